@@ -1,0 +1,7 @@
+namespace BelleTix.Utils
+{
+    public interface ICRMProvider
+    {
+        string GetCRMconnectionStrings();
+    }
+}
