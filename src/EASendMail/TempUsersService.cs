@@ -1,10 +1,10 @@
 using System;
 using AutoMapper;
-using ICalbeTorRepositories;
-using ICalbeTorRepositories.Common;
+using ISOMSightRepositories;
+using ISOMSightRepositories.Common;
 using IBelleTix.Users;
-using CalbeTorModels;
-using CalbeTorModels.Users;
+using SOMSightModels;
+using SOMSightModels.Users;
 
 namespace BelleTix
 {

@@ -1,0 +1,9 @@
+using System;
+
+namespace IBelleTix.Users
+{
+    public interface ITempUsersService
+    {
+        Guid CreateUser(Guid IdTenant);
+    }
+}

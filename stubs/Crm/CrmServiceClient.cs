@@ -1,0 +1,30 @@
+// Stand-in for Microsoft.Xrm.Tooling.Connector (not served): CrmServiceClient, connected to the in-memory Dynamics 365 stand-in.
+using System;
+using Microsoft.Xrm.Sdk;
+
+namespace Microsoft.Xrm.Tooling.Connector
+{
+    public class CrmServiceClient : IDisposable
+    {
+        private IOrganizationService service = new InMemoryOrganizationService();
+
+        public CrmServiceClient(string connectionString)
+        {
+        }
+
+        public IOrganizationService OrganizationWebProxyClient
+        {
+            get { return service; }
+        }
+
+        public IOrganizationService OrganizationServiceProxy
+        {
+            get { return null; }
+        }
+
+        public void Dispose()
+        {
+            service = null;
+        }
+    }
+}
