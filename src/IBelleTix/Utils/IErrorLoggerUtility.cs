@@ -1,0 +1,7 @@
+namespace IBelleTix.Utils
+{
+    public interface IErrorLoggerUtility
+    {
+        void LogError(string pMessage);
+    }
+}

@@ -1,0 +1,11 @@
+namespace SOMSightModels.Utils
+{
+    public interface IConfigUtility
+    {
+        string GetSiteBasePathImages(string pSubdomain);
+        string GetDefaultCrmOwnerId();
+        string GetAssignedConsultant();
+        string GetConsultantEmail();
+        string GetConsultantEmailCCo();
+    }
+}

@@ -1,0 +1,7 @@
+namespace SOMSightModels.Utils
+{
+    public interface ITranslatorUtility
+    {
+        string TranslateTextByIdentifier(string pTextIdentifier, string pLanguageId);
+    }
+}
