@@ -28,6 +28,11 @@ namespace SOMSightRepositories
             optionsBuilder.UseNpgsql(ConfigurationManager.ConnectionStrings["SOMSightContext"].ConnectionString);
         }
 
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            modelBuilder.ApplyConfigurationsFromAssembly(typeof(SOMSightContext).Assembly);
+        }
+
         /// <summary>
         /// Creates the schema from the model when the database does not have it yet.
         /// </summary>
