@@ -11,23 +11,9 @@ namespace BelleTix
     using System.Net.Mail;
     using SOMSightModels.TenantAccount;
     using SOMSightModels.Email;
-    using SOMSightModels.TwilioModels;
-    using SOMSightModels.API.Request;
-    using SOMSightModels.API.Request.Tenant;
-    using SOMSightModels.API.Response;
-    using SOMSightModels.API.Response.Tenant;
-    using static SOMSightModels.API.Response.Tenant.ActiveTenantUserResponse;
-    using static SOMSightModels.API.Request.Product;
     using Newtonsoft.Json;
-    using SOMSightModels.SubscriptionModel;
-    using SOMSightModels.Product.OutputModel;  
     using System.Net;
     using System.Net.Mime;
-    using SOMSightModels.StatisticModels;
-    using SOMSightRepositories.StatisticRepo;
-    using SOMSightModels.API.Process;
-    using SOMSightRepositories.UserData;
-    using SOMSightModels.InputModel;
     public class EmailService : IEmailService
     {
         private IEmailRepository emailRepository;

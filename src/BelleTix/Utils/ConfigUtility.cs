@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
+using System.Linq;
 using SOMSightModels.Utils;
 
 namespace BelleTix.Utils
@@ -28,9 +31,9 @@ namespace BelleTix.Utils
             return ConfigurationManager.AppSettings["ConsultantEmail"];
         }
 
-        public string GetConsultantEmailCCo()
+        public List<string> GetConsultantEmailCCo()
         {
-            return ConfigurationManager.AppSettings["ConsultantEmailCCo"];
+            return ConfigurationManager.AppSettings["ConsultantEmailCCo"].Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries).ToList();
         }
     }
 }

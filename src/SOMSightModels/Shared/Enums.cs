@@ -15,4 +15,10 @@ namespace SOMSightModels.Shared
         Hidden = 0,
         Visible = 1
     }
+
+    public enum EmailAccountConfigurationType
+    {
+        Default = 0,
+        AppFakeSender = 1
+    }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace SOMSightModels.Utils
 {
     public interface IConfigUtility
@@ -6,6 +8,6 @@ namespace SOMSightModels.Utils
         string GetDefaultCrmOwnerId();
         string GetAssignedConsultant();
         string GetConsultantEmail();
-        string GetConsultantEmailCCo();
+        List<string> GetConsultantEmailCCo();
     }
 }
