@@ -1,7 +1,10 @@
 using System;
 using System.Linq;
 using BelleTix;
+using BelleTix.Utils;
 using IBelleTix;
+using MongoDB.Driver;
+using MongoStandIn;
 using SOMSightModels;
 using SOMSightRepositories;
 using SOMSightRepositories.Common;
@@ -31,6 +34,13 @@ namespace SOMSight.Example
                 var classifications = new TranslationClassificationService(new TranslationClassificationRepository(context), unitOfWork);
                 classifications.InsertTranslationClassification(new TranslationClassificationDTO { Classification = "Menu " + tenantId, IsActive = true }).Wait();
                 Console.WriteLine("Active classifications: " + classifications.GetAllActiveClassifications().Result.Count());
+
+                // The MongoDB stand-in on a free port, in place of the server of the setting SOMSightMongo.
+                var mongo = new MongoServer();
+                mongo.Start();
+                var languages = new LanguageMongoService(new LanguageMongoRepository(new MongoUrlBuilder(MongoSettings.ConnectionString) { Server = new MongoServerAddress("127.0.0.1", mongo.Port) }.ToString(), MongoSettings.DatabaseName));
+                languages.InsertLanguage(new SOMSightModels.Translator.NS_tblTranslatorLanguageMongoDTO { CodeLanguage = "es" }).Wait();
+                Console.WriteLine("Languages in MongoDB: " + string.Join(", ", languages.GetLanguages().Select(x => x.CodeLanguage)));
             }
         }
     }

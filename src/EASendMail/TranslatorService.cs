@@ -1,8 +1,8 @@
 using AutoMapper;
-using ICalbeTorRepositories;
+using ISOMSightRepositories;
 using IBelleTix;
-using CalbeTorModels;
-using CalbeTorModels.Utils;
+using SOMSightModels;
+using SOMSightModels.Utils;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
