@@ -1,0 +1,31 @@
+using System;
+using Microsoft.AspNet.Identity.EntityFramework;
+
+namespace SOMSightModels.Users
+{
+    public class User : IdentityUser<Guid, UserLogin, UserRole, UserClaim>
+    {
+    }
+
+    public class Role : IdentityRole<Guid, UserRole>
+    {
+    }
+
+    public class UserRole : IdentityUserRole<Guid>
+    {
+    }
+
+    public class UserLogin : IdentityUserLogin<Guid>
+    {
+    }
+
+    public class UserClaim : IdentityUserClaim<Guid>
+    {
+    }
+
+    public class UserDTO
+    {
+        public Guid Id { get; set; }
+        public string UserName { get; set; }
+    }
+}

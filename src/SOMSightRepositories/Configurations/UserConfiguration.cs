@@ -1,0 +1,38 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using SOMSightModels.Users;
+
+namespace SOMSightRepositories.Configurations
+{
+    public class UserConfiguration : IEntityTypeConfiguration<User>
+    {
+        public void Configure(EntityTypeBuilder<User> pBuilder)
+        {
+            pBuilder.HasMany(u => u.Roles).WithOne().HasForeignKey(r => r.UserId);
+        }
+    }
+
+    public class RoleConfiguration : IEntityTypeConfiguration<Role>
+    {
+        public void Configure(EntityTypeBuilder<Role> pBuilder)
+        {
+            pBuilder.HasMany(r => r.Users).WithOne().HasForeignKey(r => r.RoleId);
+        }
+    }
+
+    public class UserRoleConfiguration : IEntityTypeConfiguration<UserRole>
+    {
+        public void Configure(EntityTypeBuilder<UserRole> pBuilder)
+        {
+            pBuilder.HasKey(r => new { r.UserId, r.RoleId });
+        }
+    }
+
+    public class UserLoginConfiguration : IEntityTypeConfiguration<UserLogin>
+    {
+        public void Configure(EntityTypeBuilder<UserLogin> pBuilder)
+        {
+            pBuilder.HasKey(l => new { l.LoginProvider, l.ProviderKey, l.UserId });
+        }
+    }
+}
