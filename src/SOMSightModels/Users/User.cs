@@ -25,7 +25,5 @@ namespace SOMSightModels.Users
 
     public class UserDTO
     {
-        public Guid Id { get; set; }
-        public string UserName { get; set; }
     }
 }
