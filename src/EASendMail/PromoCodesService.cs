@@ -25,7 +25,7 @@ namespace BelleTix
         private readonly IPayPalPlanRepository payPalPlanRepository;
         private readonly IUserService userService;
         private readonly IErrorLoggerUtility errorLoggerUtility;
-        private readonly ICalbeTorPlanService calbetorPlanService;
+        private readonly ISOMSightPlanService calbetorPlanService;
         #endregion
 
         #region Properties
@@ -38,7 +38,7 @@ namespace BelleTix
             , IPayPalPlanRepository pPaypalPlanRepository
             , IUserService pUserService
             , IErrorLoggerUtility pErrorLoggerUtility
-            , ICalbeTorPlanService pCalbetorPlanService)
+            , ISOMSightPlanService pCalbetorPlanService)
         {
             promoCodesRepository = pPromoCodesRepository;
             unitOfWork = pUnitOfWork;
@@ -189,7 +189,7 @@ namespace BelleTix
             await unitOfWork.CommitAsync();
         }
 
-        public async Task<bool> CheckPromoCodeAvailabilityAsync(string pPromotionalCode, CalbeTorPlanDTO pCurrentUserPlan, Guid pTenantId)
+        public async Task<bool> CheckPromoCodeAvailabilityAsync(string pPromotionalCode, SOMSightPlanDTO pCurrentUserPlan, Guid pTenantId)
         {
             var promoCode = await promoCodesRepository.GetPromotionalCodeByCodeAsync(pPromotionalCode, pTenantId);
 
@@ -214,7 +214,7 @@ namespace BelleTix
             return true;
         }
 
-        public async Task<bool> AsingPromotionalCodeAsync(string pPromotionalCode, Guid pActivatedByUserId, Guid pAssignedToUserId, CalbeTorPlanDTO pCurrentUserPlan, Guid pTenantId)
+        public async Task<bool> AsingPromotionalCodeAsync(string pPromotionalCode, Guid pActivatedByUserId, Guid pAssignedToUserId, SOMSightPlanDTO pCurrentUserPlan, Guid pTenantId)
         {
             if (!await CheckPromoCodeAvailabilityAsync(pPromotionalCode, pCurrentUserPlan, pTenantId))
             {

@@ -120,5 +120,7 @@ namespace SOMSightModels
         public int SOMSightPlanId { get; set; }
         public int SOMSightOferedModuleId { get; set; }
         public string Value { get; set; }
+        public NS_TblSOMSightPlan SOMSightPlan { get; set; }
+        public NS_TblSOMSightOfferedModule SOMSightOferedModule { get; set; }
     }
 }

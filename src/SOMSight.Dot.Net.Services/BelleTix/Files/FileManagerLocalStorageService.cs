@@ -105,9 +105,9 @@ namespace BelleTix.Files
                 {
                     string vFileExtension = Path.GetExtension(pFile.FileName);
                     string vTenantLogosFolder = SAM360Provider.GetLocalStorageLogosFolder();
-                    string vLogosSubFolder = String.Format("{0}{1}\\", pServerPath, vTenantLogosFolder);
-                    string vTenantSubFolder = String.Format("{0}{1}\\{2}\\", pServerPath, vTenantLogosFolder, pTenantId);
-                    string vFilePath = String.Format("{0}{1}\\{2}\\{3}{4}", pServerPath, vTenantLogosFolder, pTenantId, pFileName, vFileExtension);
+                    string vLogosSubFolder = String.Format("{0}{1}/", pServerPath, vTenantLogosFolder);
+                    string vTenantSubFolder = String.Format("{0}{1}/{2}/", pServerPath, vTenantLogosFolder, pTenantId);
+                    string vFilePath = String.Format("{0}{1}/{2}/{3}{4}", pServerPath, vTenantLogosFolder, pTenantId, pFileName, vFileExtension);
 
                     if (!Directory.Exists(vLogosSubFolder))
                     {
@@ -145,9 +145,9 @@ namespace BelleTix.Files
                 {
                     string vFileExtension = Path.GetExtension(pFile.FileName);
                     string vTenantLogosFolder = LocalStorageFolder;
-                    string vLogosSubFolder = String.Format("{0}{1}\\", pServerPath, vTenantLogosFolder);
-                    string vTenantSubFolder = String.Format("{0}{1}\\", pServerPath, vTenantLogosFolder);
-                    string vFilePath = String.Format("{0}{1}\\{2}{3}{4}", pServerPath, vTenantLogosFolder, pFileName, pTenantId, vFileExtension);
+                    string vLogosSubFolder = String.Format("{0}{1}/", pServerPath, vTenantLogosFolder);
+                    string vTenantSubFolder = String.Format("{0}{1}/", pServerPath, vTenantLogosFolder);
+                    string vFilePath = String.Format("{0}{1}/{2}{3}{4}", pServerPath, vTenantLogosFolder, pFileName, pTenantId, vFileExtension);
 
                     if (!Directory.Exists(vLogosSubFolder))
                     {
@@ -184,7 +184,7 @@ namespace BelleTix.Files
                 try
                 {
                     string vSiteBasePath = ConfigUtility.GetSiteBasePathImages(subdomain);
-                    string vTenantLogosSubFolder = String.Format("{0}{1}\\",
+                    string vTenantLogosSubFolder = String.Format("{0}{1}/",
                         pServerPath,
                         LocalStorageFolder);
                     string vTenantLogoUrl = String.Format("{0}{1}/",
@@ -200,7 +200,7 @@ namespace BelleTix.Files
                         return vTenantLogoUrl + vTenantFile.Name;
                     }
 
-                    string vGenericLogosSubFolder = String.Format("{0}{1}\\{2}\\",
+                    string vGenericLogosSubFolder = String.Format("{0}{1}/{2}/",
                         pServerPath,
                         LocalStorageFolder,
                         "25DA64D7-DBC6-4890-AD02-3A54E62A3CFB");
@@ -235,7 +235,7 @@ namespace BelleTix.Files
                 try
                 {
                     string vSiteBasePath = ConfigUtility.GetSiteBasePathImages(subdomain);
-                    string vTenantLogosSubFolder = String.Format("{0}{1}\\{2}\\",
+                    string vTenantLogosSubFolder = String.Format("{0}{1}/{2}/",
                         pServerPath,
                         SAM360Provider.GetLocalStorageLogosFolder(),
                         pTenantId);
@@ -253,7 +253,7 @@ namespace BelleTix.Files
                         return vTenantLogoUrl + vTenantFile.Name;
                     }
 
-                    string vGenericLogosSubFolder = String.Format("{0}{1}\\{2}\\",
+                    string vGenericLogosSubFolder = String.Format("{0}{1}/{2}/",
                         pServerPath,
                         SAM360Provider.GetLocalStorageLogosFolder(),
                         "25DA64D7-DBC6-4890-AD02-3A54E62A3CFB");
@@ -285,7 +285,7 @@ namespace BelleTix.Files
             try
             {
                 string vSiteBasePath = ConfigUtility.GetSiteBasePathImages(subdomain);
-                string vTenantLogosSubFolder = String.Format("{0}{1}\\{2}\\",
+                string vTenantLogosSubFolder = String.Format("{0}{1}/{2}/",
                     pServerPath,
                     SAM360Provider.GetLocalStorageLogosFolder(),
                     pTenantId);
@@ -303,7 +303,7 @@ namespace BelleTix.Files
                     return vTenantLogoUrl + vTenantFile.Name;
                 }
 
-                string vGenericLogosSubFolder = String.Format("{0}{1}\\{2}\\",
+                string vGenericLogosSubFolder = String.Format("{0}{1}/{2}/",
                     pServerPath,
                     SAM360Provider.GetLocalStorageLogosFolder(),
                     "25DA64D7-DBC6-4890-AD02-3A54E62A3CFB");
@@ -333,7 +333,7 @@ namespace BelleTix.Files
         {
             try
             {
-                string vTenantLogosSubFolder = String.Format("{0}{1}\\{2}\\",
+                string vTenantLogosSubFolder = String.Format("{0}{1}/{2}/",
                     pServerPath,
                     SAM360Provider.GetLocalStorageLogosFolder(),
                     pTenantId);
@@ -347,7 +347,7 @@ namespace BelleTix.Files
                     return vTenantLogosSubFolder + vTenantFile.Name;
                 }
 
-                string vGenericLogosSubFolder = String.Format("{0}{1}\\{2}\\",
+                string vGenericLogosSubFolder = String.Format("{0}{1}/{2}/",
                     pServerPath,
                     SAM360Provider.GetLocalStorageLogosFolder(),
                     "25DA64D7-DBC6-4890-AD02-3A54E62A3CFB");
