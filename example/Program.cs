@@ -1,10 +1,14 @@
 using System;
 using System.Linq;
 using BelleTix;
+using BelleTix.Files;
+using BelleTix.Utils;
 using IBelleTix;
 using SOMSightModels;
+using SOMSightModels.Tenant;
 using SOMSightRepositories;
 using SOMSightRepositories.Common;
+using SOMSightRepositories.Utils;
 
 namespace SOMSight.Example
 {
@@ -31,6 +35,15 @@ namespace SOMSight.Example
                 var classifications = new TranslationClassificationService(new TranslationClassificationRepository(context), unitOfWork);
                 classifications.InsertTranslationClassification(new TranslationClassificationDTO { Classification = "Menu " + tenantId, IsActive = true }).Wait();
                 Console.WriteLine("Active classifications: " + classifications.GetAllActiveClassifications().Result.Count());
+
+                var plans = new SOMSightPlanService(new SOMSightPlanRepository(context), new RangePriceByPlanRepository(context), new DevicesByRangeRepository(context), unitOfWork);
+                plans.InsertSOMSightPlanAsync(new SOMSightPlanDTO { TenantId = tenantId, PlanName = "Basic", IsDefault = true }).Wait();
+                Console.WriteLine("Default plan: " + plans.GetDefaultSOMSightPlanByTenantId(tenantId).PlanName);
+
+                var tenants = new TenantService(new TenantRepository(context), unitOfWork, new FileManagerLocalStorageService(new SAM360Provider(), new ConfigUtility()));
+                string subdomain = "example" + tenantId.ToString("N");
+                tenants.CreateAsync(new TenantDTO { Name = "Example tenant", TenantSubdomain = subdomain }, Guid.Empty).Wait();
+                Console.WriteLine("Tenant by subdomain: " + tenants.GetTenantBySubdomain(subdomain).Name);
             }
         }
     }

@@ -98,7 +98,10 @@ namespace SOMSight.Tests
         {
             var _tenantId = Guid.NewGuid();
             var _service = OfferedModules();
-            await _service.InsertSOMSightOfferedModuleAsync(new SOMSightOfferedModuleDTO { TenantId = _tenantId, TraslatorAdministrator_NameTextIdent = "A", ReferedModuleId = 77 }, 3, new List<int> { 1, 2 });
+            var _plans = new[] { new NS_TblSOMSightPlan { TenantId = _tenantId }, new NS_TblSOMSightPlan { TenantId = _tenantId } };
+            context.Plans.AddRange(_plans);
+            context.SaveChanges();
+            await _service.InsertSOMSightOfferedModuleAsync(new SOMSightOfferedModuleDTO { TenantId = _tenantId, TraslatorAdministrator_NameTextIdent = "A", ReferedModuleId = 77 }, 3, new List<int> { _plans[0].Id, _plans[1].Id });
             var _module = (await _service.GetAllSOMSightOfferedModuleByTenantIdAsync(_tenantId)).Single(x => x.TenantId == _tenantId);
             Assert.Equal(4, await OfferedOrders().GetOrderMaxAsync(_tenantId));
             Assert.Equal(2, context.PlanModularities.Count(x => x.SOMSightOferedModuleId == _module.Id));
