@@ -1,13 +1,16 @@
 using System;
 using System.Linq;
 using BelleTix;
+using BelleTix.Files;
 using BelleTix.Utils;
 using IBelleTix;
 using MongoDB.Driver;
 using MongoStandIn;
 using SOMSightModels;
+using SOMSightModels.Tenant;
 using SOMSightRepositories;
 using SOMSightRepositories.Common;
+using SOMSightRepositories.Utils;
 
 namespace SOMSight.Example
 {
@@ -41,6 +44,15 @@ namespace SOMSight.Example
                 var languages = new LanguageMongoService(new LanguageMongoRepository(new MongoUrlBuilder(MongoSettings.ConnectionString) { Server = new MongoServerAddress("127.0.0.1", mongo.Port) }.ToString(), MongoSettings.DatabaseName));
                 languages.InsertLanguage(new SOMSightModels.Translator.NS_tblTranslatorLanguageMongoDTO { CodeLanguage = "es" }).Wait();
                 Console.WriteLine("Languages in MongoDB: " + string.Join(", ", languages.GetLanguages().Select(x => x.CodeLanguage)));
+
+                var plans = new SOMSightPlanService(new SOMSightPlanRepository(context), new RangePriceByPlanRepository(context), new DevicesByRangeRepository(context), unitOfWork);
+                plans.InsertSOMSightPlanAsync(new SOMSightPlanDTO { TenantId = tenantId, PlanName = "Basic", IsDefault = true }).Wait();
+                Console.WriteLine("Default plan: " + plans.GetDefaultSOMSightPlanByTenantId(tenantId).PlanName);
+
+                var tenants = new TenantService(new TenantRepository(context), unitOfWork, new FileManagerLocalStorageService(new SAM360Provider(), new ConfigUtility()));
+                string subdomain = "example" + tenantId.ToString("N");
+                tenants.CreateAsync(new TenantDTO { Name = "Example tenant", TenantSubdomain = subdomain }, Guid.Empty).Wait();
+                Console.WriteLine("Tenant by subdomain: " + tenants.GetTenantBySubdomain(subdomain).Name);
             }
         }
     }
