@@ -1,0 +1,7 @@
+namespace SOMSightModels.Utils
+{
+    public interface ISessionState
+    {
+        object Get(string pKey);
+    }
+}
