@@ -61,7 +61,7 @@ namespace BelleTix
             IAssessmentFileService pAssessmentFileService,
             IModuleRepository pModuleRepository,
             ISOMSightOfferedModuleRepository pOfferedModuleRespository,
-            IRecommendationRepository pRecommendationRepository)
+            IRecommendationRepository pRecommendationRepository, ISessionState pSessionState)
         {
             this.unitOfWork = pUnitOfWork;
             this.assessmentSummeryRepository = pAssessmentSummeryRepository;
@@ -79,6 +79,7 @@ namespace BelleTix
             this.moduleRepository = pModuleRepository;
             this.offeredModuleRespository = pOfferedModuleRespository;
             this.recomendationRepository = pRecommendationRepository;
+            _sessionState = pSessionState;
         }
 
         public async Task<IEnumerable<AssessmentSummaryDTO>> GetAssessmentsSummaryAsync(Guid tenantId,Guid pUserId, bool IsTemp = false)
@@ -868,7 +869,7 @@ namespace BelleTix
             try
             {
                 var AssessmentQuestion = new NS_TblAssessmentQuestion();
-                AssessmentQuestion = await assessmentQuestionRepository.GetAssessmentsQuestionsById(objQuestion.AssessmentTypeId);//Traemos el registro a editar
+                AssessmentQuestion = await assessmentQuestionRepository.GetAssessmentsQuestionsById(objQuestion.Id);//Traemos el registro a editar
 
 
                 AssessmentQuestion.TranslatorAdministratorText = objQuestion.TranslatorAdministratorText;

@@ -1,8 +1,8 @@
-using ICalbeTorRepositories;
+using ISOMSightRepositories;
 using IBelleTix.Files;
-using CalbeTorModels;
-using CalbeTorModels.DTOs;
-using CalbeTorModels.Utils;
+using SOMSightModels;
+using SOMSightModels.DTOs;
+using SOMSightModels.Utils;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -65,25 +65,25 @@ namespace BelleTix.Assessmets
 
                     switch (_summary.AssessmentTypeId)
                     {
-                        case (int)CalbeTorModels.Shared.AssessmentType.Cybersecurity:
+                        case (int)SOMSightModels.Shared.AssessmentType.Cybersecurity:
                             _filePathTemplate = pServerBasePath + "/App_Data/word_assessments_download_templates/template_cybersecurity.docx";
                             questionColor = "#FFC000";
                             special_title = "Cybersecurity Assessment";
                             break;
 
-                        case (int)CalbeTorModels.Shared.AssessmentType.Cloud:
+                        case (int)SOMSightModels.Shared.AssessmentType.Cloud:
                             _filePathTemplate = pServerBasePath + "/App_Data/word_assessments_download_templates/template_cloud_readiness.docx";
                             questionColor = "#F94107";
                             special_title = "Cloud Readiness Assessment";
                             break;
 
-                        case (int)CalbeTorModels.Shared.AssessmentType.Productivity:
+                        case (int)SOMSightModels.Shared.AssessmentType.Productivity:
                             _filePathTemplate = pServerBasePath + "/App_Data/word_assessments_download_templates/template_productivity.docx";
                             special_title = "Productivity Assessment";
                             questionColor = "#0EABF2";
                             break;
 
-                        case (int)CalbeTorModels.Shared.AssessmentType.Insights:
+                        case (int)SOMSightModels.Shared.AssessmentType.Insights:
                             _filePathTemplate = pServerBasePath + "/App_Data/word_assessments_download_templates/template_industry_insights.docx";
                             questionColor = "#2595D3";
                             special_title = "Industry Insights Assessment";
@@ -215,25 +215,25 @@ namespace BelleTix.Assessmets
 
                     switch (_summary.AssessmentTypeId)
                     {
-                        case (int)CalbeTorModels.Shared.AssessmentType.Cybersecurity:
+                        case (int)SOMSightModels.Shared.AssessmentType.Cybersecurity:
                             _filePathTemplate = pServerBasePath + "/App_Data/word_assessments_download_templates/template_cybersecurity.docx";
                             questionColor = "#FFC000";
                             special_title = translatorUtility.TranslateTextByIdentifier("Assesment_Cybersecurity", pLanguageId);
                             break;
 
-                        case (int)CalbeTorModels.Shared.AssessmentType.Cloud:
+                        case (int)SOMSightModels.Shared.AssessmentType.Cloud:
                             _filePathTemplate = pServerBasePath + "/App_Data/word_assessments_download_templates/template_cloud_readiness.docx";
                             questionColor = "#F94107";
                             special_title = translatorUtility.TranslateTextByIdentifier("Assesment_Cloud", pLanguageId);
                             break;
 
-                        case (int)CalbeTorModels.Shared.AssessmentType.Productivity:
+                        case (int)SOMSightModels.Shared.AssessmentType.Productivity:
                             _filePathTemplate = pServerBasePath + "/App_Data/word_assessments_download_templates/template_productivity.docx";
                             special_title = translatorUtility.TranslateTextByIdentifier("Assesment_Productivity", pLanguageId);
                             questionColor = "#0EABF2";
                             break;
 
-                        case (int)CalbeTorModels.Shared.AssessmentType.Insights:
+                        case (int)SOMSightModels.Shared.AssessmentType.Insights:
                             _filePathTemplate = pServerBasePath + "/App_Data/word_assessments_download_templates/template_industry_insights.docx";
                             questionColor = "#2595D3";
                             special_title = "Industry Insights Assessment";
@@ -334,11 +334,11 @@ namespace BelleTix.Assessmets
             string _result = "";
             switch (pAssessmentMode)
             {
-                case (int)CalbeTorModels.Shared.AssessmentMode.Completed:
-                    _result = CalbeTorModels.Shared.AssessmentMode.Completed.ToString();
+                case (int)SOMSightModels.Shared.AssessmentMode.Completed:
+                    _result = SOMSightModels.Shared.AssessmentMode.Completed.ToString();
                     break;
-                case (int)CalbeTorModels.Shared.AssessmentMode.Preliminary:
-                    _result = CalbeTorModels.Shared.AssessmentMode.Preliminary.ToString();
+                case (int)SOMSightModels.Shared.AssessmentMode.Preliminary:
+                    _result = SOMSightModels.Shared.AssessmentMode.Preliminary.ToString();
                     break;
             }
             return _result;
