@@ -19,12 +19,17 @@ namespace IBelleTix
         IEnumerable<ModuleOrderDTO> AddAllModuleOrderByTenantId(IEnumerable<ModuleDTO> pModuleList, Guid pTenantId);
     }
 
-    public interface IModuleDefaulSubModuleService
+    /// <summary>What SubModuleConstraintService needs of a module: ModuleDefaulSubModuleService through IModuleDefaulSubModuleService.</summary>
+    public interface IModuleService
+    {
+        Task UpdateDefaultSubModuleIdAsync(int pModuleId, int pDefaultSubModuleId, Guid TenantId);
+    }
+
+    public interface IModuleDefaulSubModuleService : IModuleService
     {
         Task<IEnumerable<ModuleDefaultSubModuleDTO>> GetAllByTenantIdAsync(Guid pTenantId);
         Task<ModuleDefaultSubModuleDTO> GetByModuleIdAndTenantIdAsync(int pModuleId, Guid pTenantId);
         Task<IEnumerable<ModuleDefaultSubModuleDTO>> AddAllModuleDefaultSubModuleByTenantIdAsync(Guid pTenantId);
-        Task UpdateDefaultSubModuleIdAsync(int pModuleId, int pDefaultSubModuleId, Guid TenantId);
     }
 
     public interface ISOMSightOfferedModuleService : IBaseService<SOMSightOfferedModuleDTO>

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using ISOMSightRepositories.Users;
 using Microsoft.EntityFrameworkCore;
@@ -15,6 +18,11 @@ namespace SOMSightRepositories
         public async Task<User> GetUsersByUserNameAsync(string pUserName)
         {
             return await Set.AsNoTracking().FirstOrDefaultAsync(x => x.UserName == pUserName);
+        }
+
+        public async Task<IEnumerable<User>> GetAllUsersByTenantIdAsync(Guid pTenantId)
+        {
+            return await Set.AsNoTracking().Where(x => x.TenantId == pTenantId).OrderBy(x => x.Email).ToListAsync();
         }
     }
 }

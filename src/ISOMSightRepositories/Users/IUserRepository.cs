@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using SOMSightModels.Users;
 
@@ -6,5 +8,6 @@ namespace ISOMSightRepositories.Users
     public interface IUserRepository
     {
         Task<User> GetUsersByUserNameAsync(string pUserName);
+        Task<IEnumerable<User>> GetAllUsersByTenantIdAsync(Guid pTenantId);
     }
 }

@@ -5,6 +5,7 @@ namespace SOMSightModels.Users
 {
     public class User : IdentityUser<Guid, UserLogin, UserRole, UserClaim>
     {
+        public Guid TenantId { get; set; }
     }
 
     public class Role : IdentityRole<Guid, UserRole>
