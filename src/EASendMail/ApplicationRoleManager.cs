@@ -1,5 +1,5 @@
 using Microsoft.AspNet.Identity;
-using CalbeTorModels.Users;
+using SOMSightModels.Users;
 using System;
 
 namespace BelleTix

@@ -3,7 +3,7 @@ using Microsoft.AspNet.Identity.EntityFramework;
 using Microsoft.AspNet.Identity.Owin;
 using Microsoft.Owin;
 using Microsoft.Owin.Security.DataProtection;
-using CalbeTorModels.Users;
+using SOMSightModels.Users;
 using System;
 
 namespace BelleTix

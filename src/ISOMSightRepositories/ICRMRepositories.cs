@@ -16,6 +16,7 @@ namespace ISOMSightRepositories
         Task<int> GetAllNumberOfItemsAsync(Expression<Func<NS_TblCountry, bool>> pFilter);
         NS_TblCountry GetCountryByCRMId(Guid pCRMId);
         Task<Guid> GetCRMIdByCountryIdAsync(int pCountryId);
+        Guid GetCRMIdByCountryId(int pCountryId);
         Task UpdateCountryRegion(NS_TblCountry pCountry);
         Task InsertCountry(NS_TblCountry pCountry);
         Task UpdateCountry(NS_TblCountry pCountry);
@@ -40,6 +41,8 @@ namespace ISOMSightRepositories
         Task<IEnumerable<NS_TblCampaign>> GetAllCampaignsByTenantIdAsync(Guid pTenantId);
         Task<NS_TblCampaign> GetCampaignByIdAsync(int pIdCampaign);
         Task<NS_TblCampaign> GetCampaignByGuidAsync(Guid pCampaingGuid, Guid pTenantId);
+        Task<NS_TblCampaign> GetDefaultCampaignByTenantAsync(Guid pTenantId);
+        Guid GetCRMIdByCampaignId(int pIdCampaign);
         Task<NS_TblCampaign> GetCampaignByGuidCRMAsync(Guid pCRMCampaignId, Guid pTenantId);
         Task<int> ExistCampaignByGuid(Guid pCampaingGuid, Guid pTenantId);
         Task<bool> ExistsDefaultCampaingByTenantIdAsync(Guid pTenantId);

@@ -37,6 +37,7 @@ namespace ISOMSightRepositories
         Task<int> GetTotalDevicesByRangeByTenantAsync(Expression<Func<NS_TblDevicesByRange, bool>> pFilter);
         Task InsertDevicesByRangeAsync(NS_TblDevicesByRange pRange);
         Task<NS_TblDevicesByRange> GetDevicesByRangeById(int pId);
+        int GetRangeIdByNumberOfDevicesAndTenantId(int pNumberOfDevices, Guid pTenantId);
         Task UpdateDevicesByRangeAsync(NS_TblDevicesByRange pRange);
     }
 

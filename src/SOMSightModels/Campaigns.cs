@@ -13,6 +13,7 @@ namespace SOMSightModels
         public bool IsDefaultCampaign { get; set; }
         public bool Status { get; set; }
         public int? DefaultPlanTypeId { get; set; }
+        public NS_TblSOMSightPlan DefaultPlanType { get; set; }
         public Guid CreatedById { get; set; }
         public User CreatedBy { get; set; }
         public DateTime CreatedDate { get; set; }
@@ -30,6 +31,7 @@ namespace SOMSightModels
         public bool IsDefaultCampaign { get; set; }
         public bool Status { get; set; }
         public int? DefaultPlanTypeId { get; set; }
+        public SOMSightPlanDTO DefaultPlanType { get; set; }
         public Guid CreatedById { get; set; }
         public DateTime CreatedDate { get; set; }
     }

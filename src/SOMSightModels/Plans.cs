@@ -24,6 +24,7 @@ namespace SOMSightModels
         public bool IsHighestPlan { get; set; }
         public bool Visible { get; set; }
         public int DisplayOrder { get; set; }
+        public bool IsFree { get; set; }
     }
 
     public class SOMSightPlanDTO
@@ -36,6 +37,7 @@ namespace SOMSightModels
         public bool IsHighestPlan { get; set; }
         public bool Visible { get; set; }
         public int DisplayOrder { get; set; }
+        public bool IsFree { get; set; }
     }
 
     public class FilterSOMSightPlanDTO
@@ -82,6 +84,7 @@ namespace SOMSightModels
     {
         public int Id { get; set; }
         public int SOMSightPlanId { get; set; }
+        public NS_TblSOMSightPlan SOMSightPlan { get; set; }
         public int RangeId { get; set; }
         public PaymentTimeCycle PaymentTimeCycle { get; set; }
         public string Value { get; set; }

@@ -57,6 +57,11 @@ namespace SOMSightRepositories
             return await Set.Where(x => x.Id == pCountryId).Select(x => x.CountryCode).FirstOrDefaultAsync() ?? Guid.Empty;
         }
 
+        public Guid GetCRMIdByCountryId(int pCountryId)
+        {
+            return Set.Where(x => x.Id == pCountryId).Select(x => x.CountryCode).FirstOrDefault() ?? Guid.Empty;
+        }
+
         public async Task UpdateCountryRegion(NS_TblCountry pCountry)
         {
             (await Set.FindAsync(pCountry.Id)).Region = pCountry.Region;
@@ -146,12 +151,22 @@ namespace SOMSightRepositories
         /// <summary>Tracked: the caller changes it and saves.</summary>
         public async Task<NS_TblCampaign> GetCampaignByIdAsync(int pIdCampaign)
         {
-            return await Set.FindAsync(pIdCampaign);
+            return await Set.Include(x => x.DefaultPlanType).FirstOrDefaultAsync(x => x.Id == pIdCampaign);
         }
 
         public async Task<NS_TblCampaign> GetCampaignByGuidAsync(Guid pCampaingGuid, Guid pTenantId)
         {
             return await Set.AsNoTracking().FirstOrDefaultAsync(x => x.CampaingGuid == pCampaingGuid && x.TenantId == pTenantId);
+        }
+
+        public async Task<NS_TblCampaign> GetDefaultCampaignByTenantAsync(Guid pTenantId)
+        {
+            return await Set.AsNoTracking().FirstOrDefaultAsync(x => x.IsDefaultCampaign && x.TenantId == pTenantId);
+        }
+
+        public Guid GetCRMIdByCampaignId(int pIdCampaign)
+        {
+            return Set.Where(x => x.Id == pIdCampaign).Select(x => x.CRMCampaignId).FirstOrDefault() ?? Guid.Empty;
         }
 
         public async Task<NS_TblCampaign> GetCampaignByGuidCRMAsync(Guid pCRMCampaignId, Guid pTenantId)

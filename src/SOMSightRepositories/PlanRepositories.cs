@@ -138,6 +138,12 @@ namespace SOMSightRepositories
             return await Set.AsNoTracking().FirstOrDefaultAsync(x => x.Id == pId);
         }
 
+        /// <summary>The tenant's range holding that number of devices; 0 when none does.</summary>
+        public int GetRangeIdByNumberOfDevicesAndTenantId(int pNumberOfDevices, Guid pTenantId)
+        {
+            return Set.Where(x => x.TenantId == pTenantId && x.MinDevices <= pNumberOfDevices && x.MaxDevices >= pNumberOfDevices).Select(x => x.Id).FirstOrDefault();
+        }
+
         public Task UpdateDevicesByRangeAsync(NS_TblDevicesByRange pRange)
         {
             UpdateValues(pRange, pRange.Id);

@@ -83,21 +83,34 @@ namespace Microsoft.AspNet.Identity.EntityFramework
             await Context.SaveChangesAsync();
         }
 
-        public Task<TUser> FindByIdAsync(TKey userId)
+        public async Task<TUser> FindByIdAsync(TKey userId)
         {
-            return Context.Set<TUser>().FindAsync(userId).AsTask();
+            return await WithReferences(await Context.Set<TUser>().FindAsync(userId));
         }
 
-        public Task<TUser> FindByNameAsync(string userName)
+        public async Task<TUser> FindByNameAsync(string userName)
         {
             var name = userName?.ToUpper();
-            return Context.Set<TUser>().FirstOrDefaultAsync(u => u.UserName.ToUpper() == name);
+            return await WithReferences(await Context.Set<TUser>().FirstOrDefaultAsync(u => u.UserName.ToUpper() == name));
         }
 
-        public Task<TUser> FindByEmailAsync(string email)
+        public async Task<TUser> FindByEmailAsync(string email)
         {
             var upper = email?.ToUpper();
-            return Context.Set<TUser>().FirstOrDefaultAsync(u => u.Email.ToUpper() == upper);
+            return await WithReferences(await Context.Set<TUser>().FirstOrDefaultAsync(u => u.Email.ToUpper() == upper));
+        }
+
+        // The user's references (tenant, campaign ...) come loaded, as EF6 lazy loading gave them to the callers.
+        private async Task<TUser> WithReferences(TUser user)
+        {
+            if (user != null)
+            {
+                foreach (var reference in Context.Entry(user).References)
+                {
+                    await reference.LoadAsync();
+                }
+            }
+            return user;
         }
 
         public Task SetPasswordHashAsync(TUser user, string passwordHash)

@@ -1,7 +1,6 @@
 using AutoMapper;
 using SOMSightModels;
 using SOMSightModels.CRM;
-using SOMSightModels.Users;
 
 namespace BelleTix.Mapping
 {
@@ -13,7 +12,6 @@ namespace BelleTix.Mapping
             CreateMap<CRMCountryDTO, NS_TblCountry>();
             CreateMap<NS_TblStates, StatesDTO>();
             CreateMap<NS_TblCampaign, CampaignDTO>().ReverseMap();
-            CreateMap<User, UserDTO>();
         }
     }
 }

@@ -9,6 +9,8 @@ namespace SOMSightRepositories.Configurations
         public void Configure(EntityTypeBuilder<User> pBuilder)
         {
             pBuilder.HasMany(u => u.Roles).WithOne().HasForeignKey(r => r.UserId);
+            // Not the inverse of NS_TblCampaign.CreatedBy.
+            pBuilder.HasOne(u => u.Campaign).WithMany().HasForeignKey(u => u.CampaignId);
         }
     }
 

@@ -1,0 +1,9 @@
+using PayPal.Api;
+
+namespace IBelleTix
+{
+    public interface IPayPalSubscriptionsService
+    {
+        Agreement GetBillingAgreement(string pBillingAgreementId);
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using SOMSightModels.Payment;
+
+namespace SOMSightModels.Payment
+{
+    public enum SOMSightPlanStatus
+    {
+        Active = 1,
+        Inactive = 2,
+        Disabled = 3
+    }
+
+    /// <summary>The states of a PayPal billing agreement.</summary>
+    public enum PaypalBillingAgreementStatus
+    {
+        Active,
+        Pending,
+        Suspended,
+        Cancelled,
+        Expired
+    }
+}
+
+namespace SOMSightModels
+{
+    /// <summary>A plan a user took: a PayPal plan with its billing agreement, or a promotional code.</summary>
+    public class NS_TblUserPlan
+    {
+        public int Id { get; set; }
+        public Guid UserId { get; set; }
+        public int? PlanId { get; set; }
+        public NS_TblPaypalPlan Plan { get; set; }
+        public long? PromotionalCodeId { get; set; }
+        public NS_TblPromoCodes PromotionalCode { get; set; }
+        public string BillingAgreementId { get; set; }
+        public SOMSightPlanStatus Status { get; set; }
+    }
+
+    public class NS_TblPaypalPlan
+    {
+        public int Id { get; set; }
+        public int RangePriceByPlanId { get; set; }
+        public NS_TblRangePriceByPlan RangePriceByPlan { get; set; }
+    }
+
+    public class NS_TblPromoCodes
+    {
+        public long Id { get; set; }
+        public Guid TenantId { get; set; }
+        public string Code { get; set; }
+        public int PlanId { get; set; }
+        public NS_TblSOMSightPlan Plan { get; set; }
+        public bool Status { get; set; }
+        public DateTime? EndPromoCodeDate { get; set; }
+        public Guid? UpdatedById { get; set; }
+        public DateTime? UpdatedDate { get; set; }
+    }
+
+    public class NS_tblIndustry
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+    }
+}
