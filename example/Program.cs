@@ -1,13 +1,20 @@
 using System;
 using System.Linq;
 using BelleTix;
+using BelleTix.CRM;
 using BelleTix.Files;
+using BelleTix.Paypal;
+using BelleTix.Users;
 using BelleTix.Utils;
 using IBelleTix;
+using Microsoft.AspNet.Identity.EntityFramework;
+using Microsoft.Owin.Security;
+using Microsoft.Owin.Security.DataProtection;
 using MongoDB.Driver;
 using MongoStandIn;
 using SOMSightModels;
 using SOMSightModels.Tenant;
+using SOMSightModels.Users;
 using SOMSightRepositories;
 using SOMSightRepositories.Common;
 using SOMSightRepositories.Utils;
@@ -53,6 +60,18 @@ namespace SOMSight.Example
                 string subdomain = "example" + tenantId.ToString("N");
                 tenants.CreateAsync(new TenantDTO { Name = "Example tenant", TenantSubdomain = subdomain }, Guid.Empty).Wait();
                 Console.WriteLine("Tenant by subdomain: " + tenants.GetTenantBySubdomain(subdomain).Name);
+
+                // Users on the ASP.NET Identity stand-ins: register, confirm the e-mail, sign in.
+                var userManager = new ApplicationUserManager(new UserStore<User, Role, Guid, UserLogin, UserRole, UserClaim>(context), new DpapiDataProtectionProvider("SOMSight"));
+                var users = new UserService(userManager, new ApplicationSignInManager(userManager, new AuthenticationManager()), new ApplicationRoleManager(new RoleStore<Role, Guid, UserRole>(context)),
+                    new UserRepository(context), new PayPalPlanRepository(context), new IndustryInsightsRepository(context), new PromoCodesRepository(context), unitOfWork,
+                    new PayPalSubscriptionsService(), new ErrorLoggerUtility(), new CampaignRepository(context), new DevicesByRangeRepository(context), plans,
+                    new RangePriceByPlanRepository(context), new CRMService(new CRMProvider(), new UserRepository(context), new ConfigUtility()),
+                    new CountryRepository(context), new StatesRepository(context), new CRMSynchronizeService(new CRMQueueRepository(context), unitOfWork), new ConfigUtility());
+                string email = tenantId.ToString("N") + "@example.com";
+                var registered = users.Register(new UserDTO { Email = email, CompanyName = "Example company", TenantId = tenants.GetTenantBySubdomain(subdomain).Id }, "Example123", false).Result;
+                users.ConfirmEmail(registered.UserId, users.GenerateEmailConfirmationTokenAsync(registered.UserId).Result);
+                Console.WriteLine("Sign-in of the new user: " + users.SingInAsync(email, "Example123", false).Result);
             }
         }
     }

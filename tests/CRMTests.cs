@@ -62,7 +62,7 @@ namespace SOMSight.Tests
 
         private Guid NewUser(string pUserName)
         {
-            var _user = new User { Id = Guid.NewGuid(), UserName = pUserName };
+            var _user = new User { Id = Guid.NewGuid(), UserName = pUserName, Tenant = new SOMSightModels.Tenant.NS_TblTenant { Id = Guid.NewGuid() } };
             context.Users.Add(_user);
             context.SaveChanges();
             return _user.Id;

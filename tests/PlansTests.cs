@@ -101,13 +101,14 @@ namespace SOMSight.Tests
         public async Task RangePricesAreReadByPlanCycleAndRange()
         {
             int _rangeId = new Random().Next(1000000, int.MaxValue);
-            context.RangePricesByPlan.Add(new NS_TblRangePriceByPlan { SOMSightPlanId = 4, RangeId = _rangeId, PaymentTimeCycle = PaymentTimeCycle.Monthly, Value = "12" });
-            context.RangePricesByPlan.Add(new NS_TblRangePriceByPlan { SOMSightPlanId = 4, RangeId = _rangeId, PaymentTimeCycle = PaymentTimeCycle.Annual, Value = "120" });
+            var _plan = new NS_TblSOMSightPlan { TenantId = tenantId };
+            context.RangePricesByPlan.Add(new NS_TblRangePriceByPlan { SOMSightPlan = _plan, RangeId = _rangeId, PaymentTimeCycle = PaymentTimeCycle.Monthly, Value = "12" });
+            context.RangePricesByPlan.Add(new NS_TblRangePriceByPlan { SOMSightPlan = _plan, RangeId = _rangeId, PaymentTimeCycle = PaymentTimeCycle.Annual, Value = "120" });
             context.SaveChanges();
             var _service = new RangePriceByPlanService(new RangePriceByPlanRepository(context), new UnitOfWork(context));
 
-            Assert.Equal("12", _service.GetPriceByPlanAndRangeAndPaymentTimeCycle(4, PaymentTimeCycle.Monthly, _rangeId));
-            Assert.Equal("120", (await _service.GetRangePricePlanAsync(4, PaymentTimeCycle.Annual, _rangeId)).Value);
+            Assert.Equal("12", _service.GetPriceByPlanAndRangeAndPaymentTimeCycle(_plan.Id, PaymentTimeCycle.Monthly, _rangeId));
+            Assert.Equal("120", (await _service.GetRangePricePlanAsync(_plan.Id, PaymentTimeCycle.Annual, _rangeId)).Value);
             Assert.Equal("12", _service.GetRangePricePlansAsync(PaymentTimeCycle.Monthly, _rangeId).Single().Value);
         }
 

@@ -18,7 +18,7 @@ namespace SOMSightRepositories
         {
         }
 
-        private IQueryable<User> Users => Set.AsNoTracking().Include(x => x.Tenant).Include(x => x.Country).Include(x => x.Campaign);
+        private IQueryable<User> Users => Set.AsNoTracking().Include(x => x.Tenant).Include(x => x.Country).Include(x => x.Campaign).Include(x => x.IdIndustry);
 
         public async Task<User> GetUsersByUserNameAsync(string pUserName)
         {
