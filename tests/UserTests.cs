@@ -71,7 +71,7 @@ namespace SOMSight.Tests
                 new CountryRepository(context), new StatesRepository(context), new CRMSynchronizeService(new CRMQueueRepository(context), _unitOfWork), new ConfigUtility());
         }
 
-        public Task SendAsync(IdentityMessage pMessage)
+        Task IIdentityMessageService.SendAsync(IdentityMessage pMessage)
         {
             mails.Add(pMessage);
             return Task.CompletedTask;
@@ -245,7 +245,7 @@ namespace SOMSight.Tests
         public async Task UsersAreUpdatedFlaggedCleanedAndRemoved()
         {
             var _user = await Register();
-            var _industry = new NS_tblIndustry { Name = "Retail" };
+            var _industry = new NS_tblIndustry();
             context.Add(_industry);
             context.SaveChanges();
             _user.CompanyName = "Beta";
@@ -320,7 +320,7 @@ namespace SOMSight.Tests
             Func<SOMSightPlanStatus> _status = () => context.UserPlans.AsNoTracking().Single(x => x.Id == _planId).Status;
             await service.CheckUserStatusValidationsAsync(_paypal.Email);
             Assert.Equal(SOMSightPlanStatus.Inactive, _status());
-            Agreement.ReActivate(new APIContext("token"), "I-" + _paypal.Id, new AgreementStateDescriptor { note = "Paid" });
+            Agreement.ReActivate(new APIContext("token"), "I-" + _paypal.Id, new AgreementStateDescriptor());
             await service.CheckUserStatusValidationsAsync(_paypal.Email);
             Assert.Equal(SOMSightPlanStatus.Active, _status());
 

@@ -10,14 +10,10 @@ namespace SOMSightModels.Payment
         Disabled = 3
     }
 
-    /// <summary>The states of a PayPal billing agreement.</summary>
+    /// <summary>The state of a paid PayPal billing agreement; any other state reads as unpaid.</summary>
     public enum PaypalBillingAgreementStatus
     {
-        Active,
-        Pending,
-        Suspended,
-        Cancelled,
-        Expired
+        Active
     }
 }
 
@@ -59,6 +55,5 @@ namespace SOMSightModels
     public class NS_tblIndustry
     {
         public int Id { get; set; }
-        public string Name { get; set; }
     }
 }

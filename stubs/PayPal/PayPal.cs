@@ -22,15 +22,11 @@ namespace PayPal.Api
     {
         public APIContext(string accessToken)
         {
-            AccessToken = accessToken;
         }
-
-        public string AccessToken { get; }
     }
 
     public class AgreementStateDescriptor
     {
-        public string note { get; set; }
     }
 
     /// <summary>A billing agreement reads as "Pending" (unpaid) until ReActivate makes it "Active".</summary>
