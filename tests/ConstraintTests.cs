@@ -31,6 +31,7 @@ namespace SOMSight.Tests
             var _countries = new[] { "1", "2" }.Select(x => new NS_TblCountry { CountryName = "Land " + x + tenantId }).ToArray();
             var _users = new[] { "a", "b" }.Select(x => new User { Id = Guid.NewGuid(), TenantId = tenantId, UserName = x + tenantId, Email = x + "@example.com" }).ToArray();
             var _campaigns = new[] { "X", "Y" }.Select(x => new NS_TblCampaign { TenantId = tenantId, Name = x, CampaingGuid = Guid.NewGuid(), CreatedById = _users[0].Id, CreatedDate = DateTime.Now }).ToArray();
+            context.Add(new SOMSightModels.Tenant.NS_TblTenant { Id = tenantId });
             context.AddRange(_plans.Cast<object>().Concat(_countries).Concat(_users).Concat(_campaigns));
             context.SaveChanges();
             plans = _plans.Select(x => x.Id).ToArray();
