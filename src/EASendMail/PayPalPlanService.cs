@@ -4,9 +4,9 @@ using PayPal.Api;
 using AutoMapper;
 using Plan = PayPal.Api.Plan;
 using IBelleTix.Paypal;
-using CalbeTorModels.Payment;
-using ICalbeTorRepositories.Common;
-using ICalbeTorRepositories.Paypal;
+using SOMSightModels.Payment;
+using ISOMSightRepositories.Common;
+using ISOMSightRepositories.Paypal;
 using IBelleTix;
 
 namespace BelleTix.Paypal
@@ -48,7 +48,7 @@ namespace BelleTix.Paypal
             pModel.PaymentDefinition.First().PaypalPaymentDefinitionId = paypalPlanResponse.payment_definitions.First().id;
 
             //3 Save Plan in CalbeTor
-            var calbetorPlan = Mapper.Map<PaypalPlanDTO, CalbeTorModels.NS_TblPaypalPlan>(pModel);
+            var calbetorPlan = Mapper.Map<PaypalPlanDTO, SOMSightModels.NS_TblPaypalPlan>(pModel);
             calbetorPlan.NS_TblPaypalPaymentDefinition = null;
             calbetorPlan.RangePriceByPlan = null;
             calbetorPlan.NS_TblPaypalPaymentDefinition = null;

@@ -4,16 +4,16 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using AutoMapper;
-using ICalbeTorRepositories;
-using ICalbeTorRepositories.Common;
-using ICalbeTorRepositories.Paypal;
+using ISOMSightRepositories;
+using ISOMSightRepositories.Common;
+using ISOMSightRepositories.Paypal;
 using IBelleTix;
 using IBelleTix.Users;
 using IBelleTix.Utils;
-using CalbeTorModels;
-using CalbeTorModels.PromoCodes;
-using CalbeTorRepositories.Utils;
-using CalbeTorModels.Users;
+using SOMSightModels;
+using SOMSightModels.PromoCodes;
+using SOMSightRepositories.Utils;
+using SOMSightModels.Users;
 
 namespace BelleTix
 {

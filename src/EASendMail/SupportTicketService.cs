@@ -1,11 +1,11 @@
 using AutoMapper;
-using ICalbeTorRepositories;
-using ICalbeTorRepositories.Common;
+using ISOMSightRepositories;
+using ISOMSightRepositories.Common;
 using IBelleTix;
 using IBelleTix.Users;
-using CalbeTorModels;
-using CalbeTorModels.Email;
-using CalbeTorModels.Shared;
+using SOMSightModels;
+using SOMSightModels.Email;
+using SOMSightModels.Shared;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

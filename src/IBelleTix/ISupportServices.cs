@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using SOMSightModels;
+using SOMSightModels.Users;
 
 namespace IBelleTix
 {
@@ -14,5 +15,11 @@ namespace IBelleTix
     {
         Task CreateSupportTicketAsync(NS_TblSupportTicketsDTO pModel, Guid pCreatedById, Guid pTenantId);
         Task<IEnumerable<NS_TblSupportTicketsDTO>> GetTicketsByUserAsync(Guid pUserId);
+    }
+
+    public interface ISocialListeningService
+    {
+        Task GenerateInfoSocialListening(UserRegisterDTO userInfo);
+        Task CallScriptWebService(UserRegisterDTO user, ScriptsSocialListeningDTO script);
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using SOMSightModels.Payment;
+using SOMSightModels.Users;
 
 namespace SOMSightModels.Payment
 {
@@ -35,8 +37,17 @@ namespace SOMSightModels
     public class NS_TblPaypalPlan
     {
         public int Id { get; set; }
+        public string PaypalPlanId { get; set; }
+        public string Name { get; set; }
         public int RangePriceByPlanId { get; set; }
         public NS_TblRangePriceByPlan RangePriceByPlan { get; set; }
+        public List<NS_TblPaypalPaymentDefinition> NS_TblPaypalPaymentDefinition { get; set; }
+    }
+
+    public class NS_TblPaypalPaymentDefinition
+    {
+        public int Id { get; set; }
+        public string PaypalPaymentDefinitionId { get; set; }
     }
 
     public class NS_TblPromoCodes
@@ -47,6 +58,13 @@ namespace SOMSightModels
         public int PlanId { get; set; }
         public NS_TblSOMSightPlan Plan { get; set; }
         public bool Status { get; set; }
+        /// <summary>How long the code lasts once assigned: EndPromoCodeDate is then set that many days ahead.</summary>
+        public int DurationDays { get; set; }
+        public Guid CreatedById { get; set; }
+        public Guid? AssignedToId { get; set; }
+        public User AssignedTo { get; set; }
+        public Guid? ActivatedById { get; set; }
+        public DateTime? ActivatedDate { get; set; }
         public DateTime? EndPromoCodeDate { get; set; }
         public Guid? UpdatedById { get; set; }
         public DateTime? UpdatedDate { get; set; }
