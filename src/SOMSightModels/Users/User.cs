@@ -116,6 +116,8 @@ namespace SOMSightModels.Users
         public bool ForcePasswordChange { get; set; }
         public string ResetPassword { get; set; }
         public string Sam360Information { get; set; }
+        public bool HasDownloadedSAMLiveAgent { get; set; }
+        public bool HasDownloadedSAM360Agent { get; set; }
     }
 
     public class UserRegisterDTO
