@@ -34,7 +34,6 @@ namespace SOMSightModels
 
     public class ModuleConstraintDTO
     {
-        public int Id { get; set; }
         public int ModuleId { get; set; }
         public int ModuleZoneId { get; set; }
         public string Value { get; set; }

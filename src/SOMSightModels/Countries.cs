@@ -31,7 +31,6 @@ namespace SOMSightModels
     {
         public int? Id { get; set; }
         public string Name { get; set; }
-        public int CountryId { get; set; }
         public Guid? CRMId { get; set; }
     }
 }

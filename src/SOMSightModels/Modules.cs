@@ -20,7 +20,6 @@ namespace SOMSightModels
     public class ModuleDTO
     {
         public int Id { get; set; }
-        public string TraslatorAdministrator_NameTextIdent { get; set; }
         public bool HasSubmodules { get; set; }
     }
 
@@ -29,14 +28,12 @@ namespace SOMSightModels
         [Key]
         public int SubModuleId { get; set; }
         public int ModuleId { get; set; }
-        public string TraslatorAdministrator_NameTextIdent { get; set; }
     }
 
     public class SubModuleDTO
     {
         public int SubModuleId { get; set; }
         public int ModuleId { get; set; }
-        public string TraslatorAdministrator_NameTextIdent { get; set; }
     }
 
     public class NS_tblModuleOrder
@@ -49,7 +46,6 @@ namespace SOMSightModels
 
     public class ModuleOrderDTO
     {
-        public int Id { get; set; }
         public Guid TenantId { get; set; }
         public int ModuleId { get; set; }
         public int Order { get; set; }
@@ -65,7 +61,6 @@ namespace SOMSightModels
 
     public class ModuleDefaultSubModuleDTO
     {
-        public int Id { get; set; }
         public Guid TenantId { get; set; }
         public int ModuleId { get; set; }
         public int DefaultSubModuleId { get; set; }
@@ -101,7 +96,6 @@ namespace SOMSightModels
 
     public class SOMSightOfferedModuleOrderDTO
     {
-        public int Id { get; set; }
         public Guid TenantId { get; set; }
         public int OfferedModuleId { get; set; }
         public int Order { get; set; }

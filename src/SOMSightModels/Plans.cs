@@ -100,7 +100,6 @@ namespace SOMSightModels
 
     public class SOMSightPlanModularityDTO
     {
-        public int Id { get; set; }
         public Guid TenantId { get; set; }
         public int SOMSightPlanId { get; set; }
         public int SOMSightOferedModuleId { get; set; }

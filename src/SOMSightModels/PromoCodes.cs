@@ -8,7 +8,6 @@ namespace SOMSightModels.PromoCodes
         public long Id { get; set; }
         public string Code { get; set; }
         public int PlanId { get; set; }
-        public bool Status { get; set; }
         public int DurationDays { get; set; }
         /// <summary>How many codes to generate.</summary>
         public int Quantity { get; set; }

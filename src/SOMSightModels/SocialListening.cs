@@ -16,8 +16,6 @@ namespace SOMSightModels
 
     public class ScriptsSocialListeningDTO
     {
-        public int Id { get; set; }
-        public Guid TenantId { get; set; }
         public string FieldName { get; set; }
         public string HostWebService { get; set; }
         public string UrlWebService { get; set; }

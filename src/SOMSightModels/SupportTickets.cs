@@ -14,7 +14,6 @@ namespace SOMSightModels
 
     public class NS_TblSupportTicketsDTO
     {
-        public int Id { get; set; }
         public string TickedId { get; set; }
         public string TicketMessage { get; set; }
         public Guid CreatedById { get; set; }

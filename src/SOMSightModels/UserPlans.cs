@@ -47,7 +47,6 @@ namespace SOMSightModels
     public class NS_TblPaypalPaymentDefinition
     {
         public int Id { get; set; }
-        public string PaypalPaymentDefinitionId { get; set; }
     }
 
     public class NS_TblPromoCodes

@@ -8,15 +8,14 @@ namespace BelleTix.Mapping
     {
         public CatalogProfile()
         {
-            CreateMap<NS_tblModule, ModuleDTO>().ReverseMap();
-            CreateMap<NS_tblSubModule, SubModuleDTO>().ReverseMap();
+            CreateMap<NS_tblSubModule, SubModuleDTO>();
             CreateMap<NS_tblModuleOrder, ModuleOrderDTO>().ReverseMap();
             CreateMap<NS_tblModuleDefaultSubModule, ModuleDefaultSubModuleDTO>().ReverseMap();
             CreateMap<NS_TblSOMSightOfferedModule, SOMSightOfferedModuleDTO>().ReverseMap();
             CreateMap<NS_TblSOMSightOfferedModuleOrder, SOMSightOfferedModuleOrderDTO>().ReverseMap();
             CreateMap<NS_TblTranslationClassification, TranslationClassificationDTO>().ReverseMap();
             CreateMap<NS_TblCRMQueue, CRMQueueDTO>().ReverseMap();
-            CreateMap<NS_TblUsersTemp, TempUserDTO>().ReverseMap();
+            CreateMap<TempUserDTO, NS_TblUsersTemp>();
         }
     }
 }

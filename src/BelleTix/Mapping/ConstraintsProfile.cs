@@ -10,7 +10,7 @@ namespace BelleTix.Mapping
             CreateMap<NS_tblModuleConstraint, ModuleConstraintDTO>().ReverseMap();
             CreateMap<NS_tblSubmoduleConstraint, SubModuleConstraintDTO>().ReverseMap();
             CreateMap<NS_TblSupportTickets, NS_TblSupportTicketsDTO>().ReverseMap();
-            CreateMap<NS_TblScriptsSocialListening, ScriptsSocialListeningDTO>().ReverseMap();
+            CreateMap<NS_TblScriptsSocialListening, ScriptsSocialListeningDTO>();
         }
     }
 }
