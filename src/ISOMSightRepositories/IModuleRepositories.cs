@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq.Expressions;
 using System.Threading.Tasks;
 using SOMSightModels;
+using SOMSightModels.Users;
 
 namespace ISOMSightRepositories
 {
-    public interface IModuleRepository : IRepository<NS_tblModule>
+    public interface IModuleRepository
     {
         NS_tblModule AddReturnEntity(NS_tblModule pModule);
     }
@@ -49,8 +51,8 @@ namespace ISOMSightRepositories
     public interface ITranslationClassificationRepository
     {
         Task<IEnumerable<NS_TblTranslationClassification>> GetAllActiveClassifications();
-        Task<IEnumerable<NS_TblTranslationClassification>> GetAllCountriesAsync(System.Linq.Expressions.Expression<Func<NS_TblTranslationClassification, bool>> pFilter, int pPageNumber, int pPageSize);
-        Task<int> GetAllNumberOfItemsAsync(System.Linq.Expressions.Expression<Func<NS_TblTranslationClassification, bool>> pFilter);
+        Task<IEnumerable<NS_TblTranslationClassification>> GetAllCountriesAsync(Expression<Func<NS_TblTranslationClassification, bool>> pFilter, int pPageNumber, int pPageSize);
+        Task<int> GetAllNumberOfItemsAsync(Expression<Func<NS_TblTranslationClassification, bool>> pFilter);
         Task<NS_TblTranslationClassification> GetTranslationClassificationById(int pId);
         Task InsertTranslationClassification(NS_TblTranslationClassification pClassification);
         Task UpdateTranslationClassification(NS_TblTranslationClassification pClassification);
@@ -65,6 +67,6 @@ namespace ISOMSightRepositories
 
     public interface ITempUsersRepository
     {
-        void CreateUser(SOMSightModels.Users.NS_TblUsersTemp pUser);
+        void CreateUser(NS_TblUsersTemp pUser);
     }
 }

@@ -21,7 +21,7 @@ namespace SOMSightRepositories
 
         public string Message { get; private set; }
 
-        private static Expression<Func<NS_TblAssessmentSummary, bool>> Key(Guid pUserId, int pAssessmentTypeId, int pAssessmentVersion, int pAssessmentMode)
+        internal static Expression<Func<NS_TblAssessmentSummary, bool>> Key(Guid pUserId, int pAssessmentTypeId, int pAssessmentVersion, int pAssessmentMode)
         {
             return x => x.UserId == pUserId && x.AssessmentTypeId == pAssessmentTypeId && x.AssessmentVersion == pAssessmentVersion && x.AssessmentMode == pAssessmentMode;
         }
@@ -296,7 +296,7 @@ namespace SOMSightRepositories
                 return null;
             }
 
-            var _levelId = await Context.Set<NS_TblAssessmentSummary>().Where(x => x.UserId == pUserId && x.AssessmentTypeId == pAssessmentTypeId && x.AssessmentVersion == pAssessmentVersion && x.AssessmentMode == pAssessmentMode)
+            var _levelId = await Context.Set<NS_TblAssessmentSummary>().Where(AssessmentSummaryRepository.Key(pUserId, pAssessmentTypeId, pAssessmentVersion, pAssessmentMode))
                 .Select(x => x.GlobalMaturityLevelId).FirstOrDefaultAsync();
             return new AssessmentRecommendationsDTO
             {
@@ -486,10 +486,10 @@ namespace SOMSightRepositories
             return pAssessmentType.Id;
         }
 
-        public async Task<bool> UpdateAssesstmenType(NS_TblAssessmentType pAssessmentType)
+        public Task<bool> UpdateAssesstmenType(NS_TblAssessmentType pAssessmentType)
         {
-            Context.Entry(await Set.FindAsync(pAssessmentType.Id)).CurrentValues.SetValues(pAssessmentType);
-            return true;
+            UpdateValues(pAssessmentType, pAssessmentType.Id);
+            return Task.FromResult(true);
         }
 
         public async Task<bool> DeleteAssementType(int pId)

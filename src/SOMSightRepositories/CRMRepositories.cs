@@ -197,7 +197,7 @@ namespace SOMSightRepositories
 
         public void DeleteCampaign(int pIdCampaign)
         {
-            Set.Remove(Set.Find(pIdCampaign));
+            Remove(Get(pIdCampaign));
         }
     }
 }

@@ -19,9 +19,9 @@ namespace SOMSightRepositories
 
     public class AssessmentQuestionConfiguration : IEntityTypeConfiguration<NS_TblAssessmentQuestion>
     {
-        public void Configure(EntityTypeBuilder<NS_TblAssessmentQuestion> builder)
+        public void Configure(EntityTypeBuilder<NS_TblAssessmentQuestion> pBuilder)
         {
-            builder.HasMany(x => x.AssessmentQuestionOptions).WithOne().HasForeignKey(x => x.AssessmentQuestionId);
+            pBuilder.HasMany(x => x.AssessmentQuestionOptions).WithOne().HasForeignKey(x => x.AssessmentQuestionId);
         }
     }
 }

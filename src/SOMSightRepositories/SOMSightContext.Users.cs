@@ -8,7 +8,6 @@ namespace SOMSightRepositories
         public DbSet<NS_TblUserPlan> UserPlans { get; set; }
         public DbSet<NS_TblPaypalPlan> PaypalPlans { get; set; }
         public DbSet<NS_TblPromoCodes> PromoCodes { get; set; }
-        public DbSet<NS_TblPaypalPaymentDefinition> PaypalPaymentDefinitions { get; set; }
         public DbSet<NS_tblIndustry> Industries { get; set; }
     }
 }

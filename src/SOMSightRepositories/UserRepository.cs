@@ -57,7 +57,7 @@ namespace SOMSightRepositories
             var _companies = _users.Select(x => new { x.CompanyName, x.Country.CountryName }).ToList().GroupBy(x => x)
                 .Select(x => new CompanyUserDTO { CompanyName = x.Key.CompanyName, Country = x.Key.CountryName, Total = x.Count() })
                 .OrderBy(x => x.CompanyName).ToList();
-            var _page = pPage.HasValue ? _companies.Skip((pPage.Value - 1) * pPageSize.Value).Take(pPageSize.Value).ToList() : _companies.ToList();
+            var _page = pPage.HasValue ? _companies.AsQueryable().Page(pPage.Value, pPageSize.Value).ToList() : _companies.ToList();
             _page.Add(new CompanyUserDTO { Country = "-1", Total = _companies.Count });
             return _page;
         }

@@ -10,10 +10,10 @@ namespace SOMSightRepositories.Utils
             return x => true;
         }
 
-        public static Expression<Func<T, bool>> And<T>(this Expression<Func<T, bool>> left, Expression<Func<T, bool>> right)
+        public static Expression<Func<T, bool>> And<T>(this Expression<Func<T, bool>> pLeft, Expression<Func<T, bool>> pRight)
         {
-            var body = new Rebinder(right.Parameters[0], left.Parameters[0]).Visit(right.Body);
-            return Expression.Lambda<Func<T, bool>>(Expression.AndAlso(left.Body, body), left.Parameters);
+            var body = new Rebinder(pRight.Parameters[0], pLeft.Parameters[0]).Visit(pRight.Body);
+            return Expression.Lambda<Func<T, bool>>(Expression.AndAlso(pLeft.Body, body), pLeft.Parameters);
         }
 
         private class Rebinder : ExpressionVisitor
