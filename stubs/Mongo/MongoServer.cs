@@ -12,13 +12,12 @@ using System.Threading;
 
 namespace MongoStandIn
 {
-    public class MongoServer : IDisposable
+    public class MongoServer
     {
         private class Collection
         {
             public string Ns;
             public List<BsonDocument> Docs = new List<BsonDocument>();
-            public List<BsonDocument> Indexes = new List<BsonDocument> { new BsonDocument { { "v", 2 }, { "key", new BsonDocument("_id", 1) }, { "name", "_id_" } } };
         }
 
         private class MongoError : Exception
@@ -32,36 +31,18 @@ namespace MongoStandIn
         }
 
         private readonly Dictionary<string, Collection> collections = new Dictionary<string, Collection>();
-        private readonly Dictionary<long, Queue<BsonDocument>> cursors = new Dictionary<long, Queue<BsonDocument>>();
-        private readonly List<TcpClient> clients = new List<TcpClient>();
         private TcpListener listener;
-        private long nextCursorId;
         private int nextConnectionId, nextRequestId;
 
         public int Port { get; private set; }
 
         #region Connections
-        public void Start(int pPort = 0)
+        public void Start()
         {
-            listener = new TcpListener(IPAddress.Loopback, pPort);
+            listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             new Thread(Accept) { IsBackground = true }.Start();
-        }
-
-        public void Stop()
-        {
-            listener?.Stop();
-            lock (clients)
-            {
-                clients.ForEach(c => c.Close());
-                clients.Clear();
-            }
-        }
-
-        public void Dispose()
-        {
-            Stop();
         }
 
         private void Accept()
@@ -72,8 +53,6 @@ namespace MongoStandIn
                 {
                     var client = listener.AcceptTcpClient();
                     client.NoDelay = true;
-                    lock (clients)
-                        clients.Add(client);
                     var id = Interlocked.Increment(ref nextConnectionId);
                     new Thread(() => Serve(client, id)) { IsBackground = true }.Start();
                 }
@@ -95,8 +74,6 @@ namespace MongoStandIn
                     if (!ReadFull(stream, body) || opCode != 2013 && opCode != 2004)
                         break;
                     var reply = opCode == 2013 ? HandleMsg(body, pConnectionId) : HandleQuery(body, pConnectionId);
-                    if (reply == null)
-                        continue;
                     var head = new byte[16];
                     BitConverter.GetBytes(16 + reply.Length).CopyTo(head, 0);
                     BitConverter.GetBytes(Interlocked.Increment(ref nextRequestId)).CopyTo(head, 4);
@@ -109,8 +86,6 @@ namespace MongoStandIn
             catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is InvalidOperationException) { }
             finally
             {
-                lock (clients)
-                    clients.Remove(pClient);
                 pClient.Close();
             }
         }
@@ -150,10 +125,10 @@ namespace MongoStandIn
 
         private byte[] HandleMsg(byte[] pBody, int pConnectionId)
         {
-            int flags = BitConverter.ToInt32(pBody, 0), pos = 4, end = pBody.Length - ((flags & 1) != 0 ? 4 : 0);
+            int pos = 4;
             BsonDocument command = null;
             var sequences = new List<BsonElement>();
-            while (pos < end)
+            while (pos < pBody.Length)
             {
                 if (pBody[pos++] == 0)
                 {
@@ -169,8 +144,7 @@ namespace MongoStandIn
                 sequences.Add(new BsonElement(id, docs));
             }
             sequences.ForEach(s => command[s.Name] = s.Value);
-            var reply = Run(command.GetValue("$db", "admin").AsString, command, pConnectionId);
-            return (flags & 2) != 0 ? null : Prefixed(reply, 5);
+            return Prefixed(Run(command.GetValue("$db", "admin").AsString, command, pConnectionId), 5);
         }
 
         private byte[] HandleQuery(byte[] pBody, int pConnectionId)
@@ -196,7 +170,6 @@ namespace MongoStandIn
                     {
                         case "hello":
                         case "isMaster":
-                        case "ismaster":
                             return Ok(new BsonDocument
                             {
                                 { "helloOk", true }, { "ismaster", true }, { "isWritablePrimary", true },
@@ -204,53 +177,20 @@ namespace MongoStandIn
                                 { "localTime", DateTime.UtcNow }, { "logicalSessionTimeoutMinutes", 30 }, { "connectionId", pConnectionId },
                                 { "minWireVersion", 0 }, { "maxWireVersion", 21 }, { "readOnly", false }
                             });
-                        case "buildInfo":
-                        case "buildinfo":
-                            return Ok(new BsonDocument { { "version", "7.0.0" }, { "versionArray", new BsonArray { 7, 0, 0, 0 } } });
                         case "find":
-                            var found = Select(ns, pCommand.GetValue("filter", new BsonDocument()).AsBsonDocument, pCommand);
+                            var found = Select(ns, pCommand["filter"].AsBsonDocument, pCommand);
                             if (pCommand.Contains("projection"))
                                 found = found.Select(d => Project(d, pCommand["projection"].AsBsonDocument));
-                            bool single = pCommand.GetValue("singleBatch", false).ToBoolean() || pCommand.GetValue("limit", 0).ToInt32() < 0;
-                            return CursorReply(ns, found, single ? int.MaxValue : pCommand.GetValue("batchSize", 101).ToInt32());
+                            return CursorReply(ns, found);
                         case "aggregate":
-                            return CursorReply(ns, Aggregate(ns, pCommand["pipeline"].AsBsonArray), pCommand["cursor"].AsBsonDocument.GetValue("batchSize", 101).ToInt32());
-                        case "count":
-                            return Ok(new BsonDocument("n", Select(ns, pCommand.GetValue("query", new BsonDocument()).AsBsonDocument, pCommand).Count()));
-                        case "getMore":
-                            Queue<BsonDocument> rest;
-                            if (!cursors.TryGetValue(pCommand[0].ToInt64(), out rest))
-                                throw new MongoError(43, "cursor id " + pCommand[0] + " not found");
-                            return Batch(pDb + "." + pCommand["collection"], rest, pCommand[0].ToInt64(), pCommand.GetValue("batchSize", int.MaxValue).ToInt32(), "nextBatch");
-                        case "killCursors":
-                            foreach (var id in pCommand["cursors"].AsBsonArray)
-                                cursors.Remove(id.ToInt64());
-                            return Ok(new BsonDocument("cursorsKilled", pCommand["cursors"]));
+                            return CursorReply(ns, Aggregate(ns, pCommand["pipeline"].AsBsonArray));
                         case "insert":
                             return Insert(Coll(ns, true), pCommand);
                         case "update":
                             return Update(Coll(ns, true), pCommand);
                         case "delete":
                             return Delete(Coll(ns, true), pCommand);
-                        case "createIndexes":
-                            var coll = Coll(ns, true);
-                            int before = coll.Indexes.Count;
-                            foreach (BsonDocument index in pCommand["indexes"].AsBsonArray)
-                            {
-                                if (!coll.Indexes.Any(i => i["name"].Equals(index["name"])))
-                                    coll.Indexes.Add(index);
-                            }
-                            return Ok(new BsonDocument { { "createdCollectionAutomatically", false }, { "numIndexesBefore", before }, { "numIndexesAfter", coll.Indexes.Count } });
-                        case "listIndexes":
-                            if (Coll(ns, false) == null)
-                                throw new MongoError(26, "ns does not exist: " + ns);
-                            return CursorReply(ns, Coll(ns, false).Indexes, int.MaxValue);
-                        case "drop":
-                            collections.Remove(ns);
-                            return Ok(new BsonDocument("ns", ns));
-                        case "ping":
                         case "endSessions":
-                        case "getLastError":
                             return Ok(new BsonDocument());
                         default:
                             Console.Error.WriteLine("MongoStandIn: unknown command " + pCommand.ToJson());
@@ -285,7 +225,7 @@ namespace MongoStandIn
             if (pOptions.Contains("sort"))
                 docs = Sort(docs, pOptions["sort"].AsBsonDocument);
             docs = docs.Skip(pOptions.GetValue("skip", 0).ToInt32());
-            int limit = Math.Abs(pOptions.GetValue("limit", 0).ToInt32());
+            int limit = pOptions.GetValue("limit", 0).ToInt32();
             return limit > 0 ? docs.Take(limit) : docs;
         }
 
@@ -299,37 +239,16 @@ namespace MongoStandIn
                 switch (stage.GetElement(0).Name)
                 {
                     case "$match": docs = docs.Where(d => Matches(d, arg.AsBsonDocument)); break;
-                    case "$sort": docs = Sort(docs, arg.AsBsonDocument); break;
-                    case "$skip": docs = docs.Skip(arg.ToInt32()); break;
-                    case "$limit": docs = docs.Take(arg.ToInt32()); break;
-                    case "$project": docs = docs.Select(d => Project(d, arg.AsBsonDocument)); break;
                     case "$group": docs = Group(docs, arg.AsBsonDocument); break;
-                    case "$count":
-                        int n = docs.Count();
-                        docs = n == 0 ? new BsonDocument[0] : new[] { new BsonDocument(arg.AsString, n) };
-                        break;
                     default: throw new MongoError(40324, "Unrecognized pipeline stage name: " + stage.GetElement(0).Name);
                 }
             }
             return docs;
         }
 
-        private BsonDocument CursorReply(string pNs, IEnumerable<BsonDocument> pDocs, int pBatchSize)
+        private static BsonDocument CursorReply(string pNs, IEnumerable<BsonDocument> pDocs)
         {
-            return Batch(pNs, new Queue<BsonDocument>(pDocs), ++nextCursorId, pBatchSize, "firstBatch");
-        }
-
-        private BsonDocument Batch(string pNs, Queue<BsonDocument> pRest, long pId, int pBatchSize, string pKey)
-        {
-            var batch = new BsonArray();
-            while (batch.Count < pBatchSize && pRest.Count > 0)
-                batch.Add(pRest.Dequeue());
-            cursors.Remove(pId);
-            if (pRest.Count > 0)
-                cursors[pId] = pRest;
-            else
-                pId = 0;
-            return Ok(new BsonDocument("cursor", new BsonDocument { { pKey, batch }, { "id", pId }, { "ns", pNs } }));
+            return Ok(new BsonDocument("cursor", new BsonDocument { { "firstBatch", new BsonArray(pDocs) }, { "id", 0L }, { "ns", pNs } }));
         }
         #endregion
 
@@ -374,21 +293,20 @@ namespace MongoStandIn
             var reply = Write(pCommand, "updates", (update, i) =>
             {
                 var query = update["q"].AsBsonDocument;
-                var targets = pColl.Docs.Where(d => Matches(d, query)).Take(update.GetValue("multi", false).ToBoolean() ? int.MaxValue : 1).ToList();
-                if (targets.Count == 0 && update.GetValue("upsert", false).ToBoolean())
+                int index = pColl.Docs.FindIndex(d => Matches(d, query));
+                if (index < 0 && update.GetValue("upsert", false).ToBoolean())
                 {
-                    var doc = Add(pColl, Apply(Seed(new BsonDocument(), query), update["u"].AsBsonDocument, true));
+                    var doc = Add(pColl, Replace(Seed(query), update["u"].AsBsonDocument));
                     upserted.Add(new BsonDocument { { "index", i }, { "_id", doc["_id"] } });
                     return 1;
                 }
-                foreach (var doc in targets)
-                {
-                    var changed = Apply(doc, update["u"].AsBsonDocument, false);
-                    CheckUnique(pColl, changed, doc);
-                    pColl.Docs[pColl.Docs.FindIndex(d => ReferenceEquals(d, doc))] = changed;
-                    modified += changed.Equals(doc) ? 0 : 1;
-                }
-                return targets.Count;
+                if (index < 0)
+                    return 0;
+                var changed = Replace(pColl.Docs[index], update["u"].AsBsonDocument);
+                CheckUnique(pColl, changed, pColl.Docs[index]);
+                modified += changed.Equals(pColl.Docs[index]) ? 0 : 1;
+                pColl.Docs[index] = changed;
+                return 1;
             });
             reply.InsertAt(1, new BsonElement("nModified", modified));
             if (upserted.Count > 0)
@@ -401,8 +319,6 @@ namespace MongoStandIn
             return Write(pCommand, "deletes", (delete, i) =>
             {
                 var query = delete["q"].AsBsonDocument;
-                if (delete.GetValue("limit", 0).ToInt32() == 0)
-                    return pColl.Docs.RemoveAll(d => Matches(d, query));
                 int index = pColl.Docs.FindIndex(d => Matches(d, query));
                 if (index >= 0)
                     pColl.Docs.RemoveAt(index);
@@ -421,71 +337,19 @@ namespace MongoStandIn
 
         private static void CheckUnique(Collection pColl, BsonDocument pDoc, BsonDocument pReplaced)
         {
-            foreach (var index in pColl.Indexes.Where(i => i["name"].AsString == "_id_" || i.GetValue("unique", false).ToBoolean()))
-            {
-                var keys = index["key"].AsBsonDocument;
-                Func<BsonDocument, BsonDocument> keyOf = d => new BsonDocument(keys.Select(k => new BsonElement(k.Name, Values(d, k.Name).FirstOrDefault() ?? BsonNull.Value)));
-                var key = keyOf(pDoc);
-                if (pColl.Docs.Any(d => !ReferenceEquals(d, pReplaced) && keyOf(d).Equals(key)))
-                    throw new MongoError(11000, "E11000 duplicate key error collection: " + pColl.Ns + " index: " + index["name"] + " dup key: " + key.ToJson());
-            }
+            if (pColl.Docs.Any(d => !ReferenceEquals(d, pReplaced) && d["_id"].Equals(pDoc["_id"])))
+                throw new MongoError(11000, "E11000 duplicate key error collection: " + pColl.Ns + " index: _id_ dup key: " + new BsonDocument("_id", pDoc["_id"]).ToJson());
         }
 
-        private static BsonDocument Seed(BsonDocument pSeed, BsonDocument pQuery)
+        private static BsonDocument Seed(BsonDocument pQuery)
         {
-            foreach (var e in pQuery)
-            {
-                if (e.Name == "$and")
-                {
-                    foreach (BsonDocument part in e.Value.AsBsonArray)
-                        Seed(pSeed, part);
-                }
-                else if (!e.Name.StartsWith("$") && !(e.Value is BsonRegularExpression) && !IsOperators(e.Value))
-                    SetPath(pSeed, e.Name, e.Value);
-                else if (IsOperators(e.Value) && e.Value.AsBsonDocument.Contains("$eq"))
-                    SetPath(pSeed, e.Name, e.Value["$eq"]);
-            }
-            return pSeed;
+            return new BsonDocument(pQuery.Where(e => !e.Name.StartsWith("$") && !(e.Value is BsonRegularExpression)));
         }
 
-        private static BsonDocument Apply(BsonDocument pDoc, BsonDocument pUpdate, bool pInsert)
+        private static BsonDocument Replace(BsonDocument pDoc, BsonDocument pReplacement)
         {
-            if (!IsOperators(pUpdate))
-            {
-                var replaced = new BsonDocument("_id", pUpdate.GetValue("_id", pDoc.GetValue("_id", ObjectId.GenerateNewId())));
-                return replaced.AddRange(pUpdate.Where(e => e.Name != "_id"));
-            }
-            var doc = pDoc.DeepClone().AsBsonDocument;
-            foreach (var op in pUpdate)
-            {
-                foreach (var e in op.Value.AsBsonDocument)
-                {
-                    var current = Values(doc, e.Name).FirstOrDefault();
-                    if (op.Name == "$set" || op.Name == "$setOnInsert" && pInsert)
-                        SetPath(doc, e.Name, e.Value);
-                    else if (op.Name == "$unset")
-                        (Values(doc, e.Name.Contains('.') ? e.Name.Substring(0, e.Name.LastIndexOf('.')) : "").FirstOrDefault() as BsonDocument ?? doc).Remove(e.Name.Substring(e.Name.LastIndexOf('.') + 1));
-                    else if (op.Name == "$inc")
-                        SetPath(doc, e.Name, current == null ? e.Value
-                            : current.IsDouble || e.Value.IsDouble ? current.ToDouble() + e.Value.ToDouble()
-                            : current.IsInt32 && e.Value.IsInt32 ? (BsonValue)(current.AsInt32 + e.Value.AsInt32) : current.ToInt64() + e.Value.ToInt64());
-                    else if (op.Name != "$setOnInsert")
-                        throw new MongoError(9, "Unknown modifier: " + op.Name);
-                }
-            }
-            return doc;
-        }
-
-        private static void SetPath(BsonDocument pDoc, string pPath, BsonValue pValue)
-        {
-            var parts = pPath.Split('.');
-            for (int i = 0; i < parts.Length - 1; i++)
-            {
-                if (!(pDoc.GetValue(parts[i], null) is BsonDocument))
-                    pDoc[parts[i]] = new BsonDocument();
-                pDoc = pDoc[parts[i]].AsBsonDocument;
-            }
-            pDoc[parts[parts.Length - 1]] = pValue;
+            var replaced = new BsonDocument("_id", pReplacement.GetValue("_id", pDoc.GetValue("_id", ObjectId.GenerateNewId())));
+            return replaced.AddRange(pReplacement.Where(e => e.Name != "_id"));
         }
         #endregion
 
@@ -496,97 +360,39 @@ namespace MongoStandIn
             return doc != null && doc.ElementCount > 0 && doc.GetElement(0).Name.StartsWith("$");
         }
 
-        private static List<BsonValue> Values(BsonValue pValue, string pPath)
+        private static BsonValue Value(BsonDocument pDoc, string pField)
         {
-            var result = new List<BsonValue>();
-            Collect(pValue, pPath == "" ? new string[0] : pPath.Split('.'), 0, result);
-            return result;
-        }
-
-        private static void Collect(BsonValue pValue, string[] pParts, int pIndex, List<BsonValue> pResult)
-        {
-            BsonValue child;
-            if (pIndex == pParts.Length)
-                pResult.Add(pValue);
-            else if (pValue is BsonDocument && pValue.AsBsonDocument.TryGetValue(pParts[pIndex], out child))
-                Collect(child, pParts, pIndex + 1, pResult);
-            else if (pValue is BsonArray)
-            {
-                foreach (var item in pValue.AsBsonArray.OfType<BsonDocument>())
-                    Collect(item, pParts, pIndex, pResult);
-            }
+            return pDoc.GetValue(pField, BsonNull.Value);
         }
 
         private static bool Matches(BsonDocument pDoc, BsonDocument pFilter)
         {
             foreach (var e in pFilter)
             {
-                if (e.Name == "$and" && !e.Value.AsBsonArray.All(f => Matches(pDoc, f.AsBsonDocument))
-                    || e.Name == "$or" && !e.Value.AsBsonArray.Any(f => Matches(pDoc, f.AsBsonDocument))
-                    || !e.Name.StartsWith("$") && !Test(Values(pDoc, e.Name), e.Value))
+                if (e.Name == "$or" && !e.Value.AsBsonArray.Any(f => Matches(pDoc, f.AsBsonDocument))
+                    || !e.Name.StartsWith("$") && !Test(Value(pDoc, e.Name), e.Value))
                     return false;
             }
             return true;
         }
 
-        private static bool Test(List<BsonValue> pValues, BsonValue pCondition)
+        private static bool Test(BsonValue pValue, BsonValue pCondition)
         {
-            if (!IsOperators(pCondition))
-                return Test(pValues, new BsonDocument(pCondition is BsonRegularExpression ? "$regex" : "$eq", pCondition));
-            var ops = pCondition.AsBsonDocument;
-            foreach (var op in ops)
-            {
-                var x = op.Value;
-                bool ok;
-                switch (op.Name)
-                {
-                    case "$eq": ok = Any(pValues, v => Equal(v, x)); break;
-                    case "$ne": ok = !Any(pValues, v => Equal(v, x)); break;
-                    case "$in": ok = x.AsBsonArray.Any(y => Test(pValues, y)); break;
-                    case "$nin": ok = !x.AsBsonArray.Any(y => Test(pValues, y)); break;
-                    case "$gt": ok = Any(pValues, v => Compare(v, x) > 0); break;
-                    case "$gte": ok = Any(pValues, v => Compare(v, x) >= 0); break;
-                    case "$lt": ok = Any(pValues, v => Compare(v, x) < 0); break;
-                    case "$lte": ok = Any(pValues, v => Compare(v, x) <= 0); break;
-                    case "$exists": ok = pValues.Count > 0 == x.ToBoolean(); break;
-                    case "$not": ok = !Test(pValues, x); break;
-                    case "$options": ok = true; break;
-                    case "$regex":
-                        var regex = x as BsonRegularExpression;
-                        regex = new BsonRegularExpression(regex != null ? regex.Pattern : x.AsString, ops.GetValue("$options", regex != null ? regex.Options : "").AsString);
-                        ok = Any(pValues, v => v.IsString && regex.ToRegex().IsMatch(v.AsString));
-                        break;
-                    default: throw new MongoError(2, "unknown operator: " + op.Name);
-                }
-                if (!ok)
-                    return false;
-            }
-            return true;
-        }
-
-        private static bool Any(List<BsonValue> pValues, Func<BsonValue, bool> pTest)
-        {
-            return (pValues.Count == 0 ? new List<BsonValue> { BsonNull.Value } : pValues).Any(v => pTest(v) || v is BsonArray && v.AsBsonArray.Any(pTest));
-        }
-
-        private static bool Equal(BsonValue pA, BsonValue pB)
-        {
-            return pA.Equals(pB) || pA.IsNumeric && pB.IsNumeric && pA.ToDouble() == pB.ToDouble();
-        }
-
-        private static int? Compare(BsonValue pA, BsonValue pB)
-        {
-            return pA.IsNumeric && pB.IsNumeric || pA.BsonType == pB.BsonType ? pA.CompareTo(pB) : (int?)null;
+            if (IsOperators(pCondition))
+                throw new MongoError(2, "unknown operator: " + pCondition.AsBsonDocument.GetElement(0).Name);
+            var regex = pCondition as BsonRegularExpression;
+            if (regex != null)
+                return pValue.IsString && regex.ToRegex().IsMatch(pValue.AsString);
+            return pValue.Equals(pCondition) || pValue.IsNumeric && pCondition.IsNumeric && pValue.ToDouble() == pCondition.ToDouble();
         }
 
         private static IEnumerable<BsonDocument> Sort(IEnumerable<BsonDocument> pDocs, BsonDocument pSort)
         {
-            var keys = pSort.Where(s => s.Value.IsNumeric).ToList();
             return pDocs.OrderBy(d => d, Comparer<BsonDocument>.Create((a, b) =>
             {
-                foreach (var key in keys)
+                foreach (var key in pSort)
                 {
-                    int c = (Values(a, key.Name).FirstOrDefault() ?? BsonNull.Value).CompareTo(Values(b, key.Name).FirstOrDefault() ?? BsonNull.Value);
+                    int c = Value(a, key.Name).CompareTo(Value(b, key.Name));
                     if (c != 0)
                         return key.Value.ToInt32() < 0 ? -c : c;
                 }
@@ -594,41 +400,19 @@ namespace MongoStandIn
             }));
         }
 
-        private static BsonValue Eval(BsonDocument pDoc, BsonValue pExpression)
-        {
-            if (pExpression.IsString && pExpression.AsString.StartsWith("$"))
-                return Values(pDoc, pExpression.AsString.Substring(1)).FirstOrDefault();
-            if (IsOperators(pExpression))
-                throw new MongoError(168, "unsupported expression: " + pExpression.ToJson());
-            if (pExpression is BsonDocument)
-                return new BsonDocument(pExpression.AsBsonDocument.Select(e => new BsonElement(e.Name, Eval(pDoc, e.Value) ?? BsonNull.Value)));
-            return pExpression;
-        }
-
         private static BsonDocument Project(BsonDocument pDoc, BsonDocument pSpec)
         {
-            Func<BsonValue, bool> excluded = v => (v.IsNumeric || v.IsBoolean) && !v.ToBoolean();
-            if (!pSpec.Any(e => e.Name != "_id" && !excluded(e.Value)))
-            {
-                var rest = pDoc.DeepClone().AsBsonDocument;
-                pSpec.Where(e => excluded(e.Value)).ToList().ForEach(e => rest.Remove(e.Name));
-                return rest;
-            }
             var result = new BsonDocument();
             if (!pSpec.Contains("_id") && pDoc.Contains("_id"))
                 result.Add("_id", pDoc["_id"]);
-            foreach (var e in pSpec.Where(s => !excluded(s.Value)))
-            {
-                var value = e.Value.IsNumeric || e.Value.IsBoolean ? Values(pDoc, e.Name).FirstOrDefault() : Eval(pDoc, e.Value);
-                if (value != null)
-                    SetPath(result, e.Name, value);
-            }
+            foreach (var e in pSpec.Where(s => s.Value.ToBoolean() && pDoc.Contains(s.Name)))
+                result.Add(e.Name, pDoc[e.Name]);
             return result;
         }
 
         private static IEnumerable<BsonDocument> Group(IEnumerable<BsonDocument> pDocs, BsonDocument pSpec)
         {
-            foreach (var group in pDocs.GroupBy(d => Eval(d, pSpec["_id"]) ?? BsonNull.Value))
+            foreach (var group in pDocs.GroupBy(d => Eval(d, pSpec["_id"])))
             {
                 var result = new BsonDocument("_id", group.Key);
                 foreach (var e in pSpec.Where(s => s.Name != "_id"))
@@ -636,11 +420,16 @@ namespace MongoStandIn
                     var accumulator = e.Value.AsBsonDocument.GetElement(0);
                     if (accumulator.Name != "$sum")
                         throw new MongoError(15952, "unknown group operator: " + accumulator.Name);
-                    var numbers = group.Select(d => Eval(d, accumulator.Value)).Where(v => v != null && v.IsNumeric).ToList();
+                    var numbers = group.Select(d => Eval(d, accumulator.Value)).Where(v => v.IsNumeric).ToList();
                     result[e.Name] = numbers.All(v => v.IsInt32) ? (BsonValue)numbers.Sum(v => v.AsInt32) : numbers.Sum(v => v.ToDouble());
                 }
                 yield return result;
             }
+        }
+
+        private static BsonValue Eval(BsonDocument pDoc, BsonValue pExpression)
+        {
+            return pExpression.IsString && pExpression.AsString.StartsWith("$") ? Value(pDoc, pExpression.AsString.Substring(1)) : pExpression;
         }
         #endregion
     }
