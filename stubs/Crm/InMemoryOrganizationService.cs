@@ -186,8 +186,7 @@ namespace Microsoft.Xrm.Tooling.Connector
             {
                 return new OptionSetValueCollection(options.Select(o => new OptionSetValue(o.Value)).ToList());
             }
-            var money = value as Money;
-            return money != null ? new Money(money.Value) : value;
+            return value;
         }
 
         private static bool Matches(Dictionary<string, object> record, FilterExpression filter)
@@ -196,8 +195,7 @@ namespace Microsoft.Xrm.Tooling.Connector
             {
                 return true;
             }
-            var results = filter.Conditions.Select(c => Matches(record, c)).Concat(filter.Filters.Select(f => Matches(record, f)));
-            return filter.FilterOperator == LogicalOperator.And ? results.All(r => r) : results.Any(r => r);
+            return filter.Conditions.All(c => Matches(record, c));
         }
 
         private static bool Matches(Dictionary<string, object> record, ConditionExpression condition)
@@ -214,9 +212,7 @@ namespace Microsoft.Xrm.Tooling.Connector
         private static string Plain(object value)
         {
             var reference = value as EntityReference;
-            var option = value as OptionSetValue;
-            var money = value as Money;
-            value = reference != null ? reference.Id : option != null ? option.Value : money != null ? money.Value : value;
+            value = reference != null ? reference.Id : value;
             return value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
@@ -253,7 +249,7 @@ namespace Microsoft.Xrm.Tooling.Connector
             {
                 return null;
             }
-            return new[] { "fullname", "name", "new_name", "subject", "title" }.Select(a => Text(record, a)).FirstOrDefault(n => n != null);
+            return new[] { "fullname", "name", "new_name" }.Select(a => Text(record, a)).FirstOrDefault(n => n != null);
         }
 
         private static Type EarlyBoundType(string entityName)
