@@ -35,7 +35,6 @@ namespace PayPal.Api
     {
         private static readonly ConcurrentDictionary<string, string> states = new ConcurrentDictionary<string, string>();
 
-        public string id { get; set; }
         public string state { get; set; }
 
         public static Agreement Get(APIContext apiContext, string agreementId)
@@ -46,7 +45,7 @@ namespace PayPal.Api
             }
 
             string _state;
-            return new Agreement { id = agreementId, state = states.TryGetValue(agreementId, out _state) ? _state : "Pending" };
+            return new Agreement { state = states.TryGetValue(agreementId, out _state) ? _state : "Pending" };
         }
 
         public static void ReActivate(APIContext apiContext, string agreementId, AgreementStateDescriptor agreementStateDescriptor)
