@@ -168,17 +168,6 @@ namespace Microsoft.AspNet.Identity.EntityFramework
             return Task.FromResult(end.HasValue ? new DateTimeOffset(end.Value, TimeSpan.Zero) : default(DateTimeOffset));
         }
 
-        public Task SetLockoutEndDateAsync(TUser user, DateTimeOffset lockoutEnd)
-        {
-            user.LockoutEndDateUtc = lockoutEnd.UtcDateTime;
-            return Task.CompletedTask;
-        }
-
-        public Task<int> IncrementAccessFailedCountAsync(TUser user)
-        {
-            return Task.FromResult(++user.AccessFailedCount);
-        }
-
         public Task ResetAccessFailedCountAsync(TUser user)
         {
             user.AccessFailedCount = 0;

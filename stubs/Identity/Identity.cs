@@ -104,8 +104,6 @@ namespace Microsoft.AspNet.Identity
         Task<bool> GetLockoutEnabledAsync(TUser user);
         Task SetLockoutEnabledAsync(TUser user, bool enabled);
         Task<DateTimeOffset> GetLockoutEndDateAsync(TUser user);
-        Task SetLockoutEndDateAsync(TUser user, DateTimeOffset lockoutEnd);
-        Task<int> IncrementAccessFailedCountAsync(TUser user);
         Task ResetAccessFailedCountAsync(TUser user);
     }
 

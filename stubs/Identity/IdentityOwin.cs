@@ -50,16 +50,8 @@ namespace Microsoft.AspNet.Identity.Owin
                 {
                     identity.AddClaim(new Claim(ClaimTypes.Role, role));
                 }
-                AuthenticationManager.SignIn(new AuthenticationProperties { IsPersistent = isPersistent }, identity);
+                AuthenticationManager.SignIn(identity);
                 return SignInStatus.Success;
-            }
-            if (shouldLockout)
-            {
-                await UserManager.AccessFailedAsync(user.Id);
-                if (await UserManager.IsLockedOutAsync(user.Id))
-                {
-                    return SignInStatus.LockedOut;
-                }
             }
             return SignInStatus.Failure;
         }

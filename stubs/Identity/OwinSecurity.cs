@@ -6,14 +6,9 @@ using System.Text;
 
 namespace Microsoft.Owin.Security
 {
-    public class AuthenticationProperties
-    {
-        public bool IsPersistent { get; set; }
-    }
-
     public interface IAuthenticationManager
     {
-        void SignIn(AuthenticationProperties properties, params ClaimsIdentity[] identities);
+        void SignIn(params ClaimsIdentity[] identities);
         void SignOut(params string[] authenticationTypes);
     }
 
@@ -22,16 +17,14 @@ namespace Microsoft.Owin.Security
     {
         public ClaimsPrincipal User { get; private set; }
 
-        public void SignIn(AuthenticationProperties properties, params ClaimsIdentity[] identities)
+        public void SignIn(params ClaimsIdentity[] identities)
         {
             User = new ClaimsPrincipal(identities);
         }
 
-        // No types: every identity is signed out.
         public void SignOut(params string[] authenticationTypes)
         {
-            var kept = User?.Identities.Where(i => authenticationTypes.Length > 0 && !authenticationTypes.Contains(i.AuthenticationType)).ToArray();
-            User = kept?.Length > 0 ? new ClaimsPrincipal(kept) : null;
+            User = null;
         }
     }
 }

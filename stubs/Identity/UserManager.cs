@@ -11,7 +11,6 @@ namespace Microsoft.AspNet.Identity
     {
         private const string ConfirmationPurpose = "Confirmation";
         private const string ResetPasswordPurpose = "ResetPassword";
-        private const int MaxFailedAccessAttemptsBeforeLockout = 5;
 
         public UserManager(IUserStore<TUser, TKey> store)
         {
@@ -238,17 +237,6 @@ namespace Microsoft.AspNet.Identity
         {
             var user = await GetUserAsync(userId);
             return await LockoutStore.GetLockoutEnabledAsync(user) && await LockoutStore.GetLockoutEndDateAsync(user) > DateTimeOffset.UtcNow;
-        }
-
-        public async Task<IdentityResult> AccessFailedAsync(TKey userId)
-        {
-            var user = await GetUserAsync(userId);
-            if (await LockoutStore.IncrementAccessFailedCountAsync(user) >= MaxFailedAccessAttemptsBeforeLockout)
-            {
-                await LockoutStore.SetLockoutEndDateAsync(user, DateTimeOffset.UtcNow.AddMinutes(5));
-                await LockoutStore.ResetAccessFailedCountAsync(user);
-            }
-            return await UpdateAsync(user);
         }
 
         public async Task<IdentityResult> ResetAccessFailedCountAsync(TKey userId)
