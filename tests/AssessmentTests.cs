@@ -7,17 +7,12 @@ using System.Web;
 using System.Web.SessionState;
 using BelleTix;
 using BelleTix.Assessmets;
-using BelleTix.CRM;
 using BelleTix.Files;
-using BelleTix.Paypal;
 using BelleTix.Users;
 using BelleTix.Utils;
 using DocumentFormat.OpenXml.CustomProperties;
 using DocumentFormat.OpenXml.Packaging;
-using Microsoft.AspNet.Identity.EntityFramework;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.Owin.Security;
-using Microsoft.Owin.Security.DataProtection;
 using Microsoft.Xrm.Sdk;
 using Microsoft.Xrm.Sdk.Query;
 using Microsoft.Xrm.Tooling.Connector;
@@ -75,12 +70,7 @@ namespace SOMSight.Tests
         {
             _ = global.Value;
             var _unitOfWork = new UnitOfWork(context);
-            var _userManager = new ApplicationUserManager(new UserStore<User, Role, Guid, UserLogin, UserRole, UserClaim>(context), new DpapiDataProtectionProvider("SOMSight"));
-            users = new UserService(_userManager, new ApplicationSignInManager(_userManager, new AuthenticationManager()), new ApplicationRoleManager(new RoleStore<Role, Guid, UserRole>(context)),
-                new UserRepository(context), new PayPalPlanRepository(context), new IndustryInsightsRepository(context), new PromoCodesRepository(context), _unitOfWork,
-                new PayPalSubscriptionsService(), new ErrorLoggerUtility(), new CampaignRepository(context), new DevicesByRangeRepository(context),
-                new SOMSightPlanService(new SOMSightPlanRepository(context), new RangePriceByPlanRepository(context), new DevicesByRangeRepository(context), _unitOfWork),
-                new RangePriceByPlanRepository(context), Crm(), new CountryRepository(context), new StatesRepository(context), new CRMSynchronizeService(new CRMQueueRepository(context), _unitOfWork), new ConfigUtility());
+            users = TestDb.Users(context);
             questions = new AssessmentQuestionService(new AssessmentQuestionRepository(context), new AssessmentQuestionTempRepository(context));
             files = new AssessmentFileService(new AssessmentQuestionRepository(context), new TranslatorUtility(), new ConfigUtility(), new FileManagerLocalStorageService(new SAM360Provider(), new ConfigUtility()));
             service = new AssessmenstService(_unitOfWork, new AssessmentSummaryRepository(context), new AssessmentSummaryTempRepository(context), new AssessmentQuestionTempRepository(context),
@@ -89,11 +79,6 @@ namespace SOMSight.Tests
                 new RecommendationRepository(context), Session());
             context.Add(new NS_TblTenant { Id = tenantId, Name = "Tenant " + tenantId });
             context.SaveChanges();
-        }
-
-        protected CRMService Crm()
-        {
-            return new CRMService(new CRMProvider(), new UserRepository(context), new ConfigUtility());
         }
 
         /// <summary>The session of a web request, as the web front gives it, holding the selected language.</summary>
@@ -388,7 +373,7 @@ namespace SOMSight.Tests
             context.Add(new NS_TblAssessmentSummary { TenantId = tenantId, UserId = _agent.Id, AssessmentTypeId = (int)AssessmentTypeId.GIT, AssessmentMode = (int)AssessmentMode.Express, ResponseStartDate = DateTime.UtcNow, ResponseEndDate = DateTime.UtcNow });
             context.SaveChanges();
 
-            await new UserMigrationService(Crm(), service, users, new ConfigUtility(), new TranslatorUtility()).UpdateLeads(language);
+            await new UserMigrationService(TestDb.Crm(context), service, users, new ConfigUtility(), new TranslatorUtility()).UpdateLeads(language);
 
             var _lead = org.Retrieve("lead", _agentLead, new ColumnSet(true));
             Assert.Equal((int)CRMSOMSightStatusCode.Activo, ((OptionSetValue)_lead[SharedConst.CRM_SOMSIGHT_STATUS]).Value);

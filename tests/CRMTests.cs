@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using BelleTix;
-using BelleTix.CRM;
 using BelleTix.Utils;
 using Microsoft.Xrm.Sdk.Messages;
 using Microsoft.Xrm.Sdk;
@@ -12,7 +11,6 @@ using SOMSightModels;
 using SOMSightModels.Country;
 using SOMSightModels.CRM;
 using SOMSightModels.Shared;
-using SOMSightModels.Users;
 using SOMSightRepositories;
 using SOMSightRepositories.Common;
 using Xunit;
@@ -29,19 +27,14 @@ namespace SOMSight.Tests
         private readonly IOrganizationService org = new CrmServiceClient("").OrganizationWebProxyClient;
         private readonly Guid owner = new Guid(new ConfigUtility().GetDefaultCrmOwnerId());
 
-        private CRMService Crm()
-        {
-            return new CRMService(new CRMProvider(), new UserRepository(context), new ConfigUtility());
-        }
-
         private CountryService Countries()
         {
-            return new CountryService(new CountryRepository(context), Crm(), new UnitOfWork(context));
+            return new CountryService(new CountryRepository(context), TestDb.Crm(context), new UnitOfWork(context));
         }
 
         private CampaignService Campaigns()
         {
-            return new CampaignService(new CampaignRepository(context), new UnitOfWork(context), Crm(), new ConfigUtility());
+            return new CampaignService(new CampaignRepository(context), new UnitOfWork(context), TestDb.Crm(context), new ConfigUtility());
         }
 
         private CRMLeadDTO Lead(string pFirstName = "Ana")
@@ -62,8 +55,8 @@ namespace SOMSight.Tests
 
         private Guid NewUser(string pUserName)
         {
-            var _user = new User { Id = Guid.NewGuid(), UserName = pUserName, Tenant = new SOMSightModels.Tenant.NS_TblTenant { Id = Guid.NewGuid() } };
-            context.Users.Add(_user);
+            var _user = TestDb.NewUser(context, Guid.NewGuid(), "Acme");
+            _user.UserName = pUserName;
             context.SaveChanges();
             return _user.Id;
         }
@@ -71,7 +64,7 @@ namespace SOMSight.Tests
         [Fact]
         public async Task LeadIsInsertedWithItsAccountAndContactThenReadAndValidated()
         {
-            var _crm = Crm();
+            var _crm = TestDb.Crm(context);
             var _lead = Lead();
             _lead.CountryId = CrmRecord("new_country", "Chile");
             _lead.CampaignId = (Guid)_crm.InsertCRMCampaign(new CRMCampaignDTO { Name = "Spring", Ownerid = owner });
@@ -99,7 +92,7 @@ namespace SOMSight.Tests
         [Fact]
         public async Task LeadIsInsertedUpdatedAndItsStatusesSet()
         {
-            var _crm = Crm();
+            var _crm = TestDb.Crm(context);
             var _lead = Lead();
             _lead.Id = (Guid)_crm.InsertCRMLead(_lead);
             _lead.FirstName = "Bea";
@@ -125,7 +118,7 @@ namespace SOMSight.Tests
         [Fact]
         public async Task LeadsAreDeletedWithContactAndAccountAndWhenNoUserHasThem()
         {
-            var _crm = Crm();
+            var _crm = TestDb.Crm(context);
             var _leads = new[] { Lead(), Lead(), Lead() };
             foreach (var _lead in _leads)
             {
@@ -152,7 +145,7 @@ namespace SOMSight.Tests
         [Fact]
         public async Task AccountsAndContactsAreInsertedUpdatedAndRead()
         {
-            var _crm = Crm();
+            var _crm = TestDb.Crm(context);
             var _lead = Lead();
             _lead.AccountId = await _crm.InsertCRMAccount(_lead);
             _lead.CompanyName = "Beta";
@@ -169,7 +162,7 @@ namespace SOMSight.Tests
         [Fact]
         public async Task TaskIsCreatedOnALeadAndAssignedToTheTeam()
         {
-            var _crm = Crm();
+            var _crm = TestDb.Crm(context);
             Guid _leadId = (Guid)_crm.InsertCRMLead(Lead());
             Guid _team = Guid.NewGuid();
             await _crm.InsertCRMActivityAsync(new CRMTask { Subject = "Call", Description = "Done", LeadId = _leadId, OwnerId = _team });
@@ -183,7 +176,7 @@ namespace SOMSight.Tests
         [Fact]
         public async Task CRMCampaignsCountriesStatesAndOptionValuesAreServed()
         {
-            var _crm = Crm();
+            var _crm = TestDb.Crm(context);
             Guid _campaignId = (Guid)_crm.InsertCRMCampaign(new CRMCampaignDTO { Name = "Summer", ExpectedResponse = 7, Ownerid = owner });
             _crm.UpdateCRMCampaign(new CRMCampaignDTO { Id = _campaignId, Name = "Autumn", Ownerid = owner });
             var _campaign = _crm.GetCRMCampaigncById(_campaignId);
@@ -260,7 +253,7 @@ namespace SOMSight.Tests
             Guid _noLocalCountry = CrmRecord("new_state", "Lost", "new_countryid", new EntityReference("new_country", CrmRecord("new_country", "Elsewhere")));
             context.States.AddRange(new NS_TblStates { Name = "Jal.", CountryId = _countryId, CRMId = _renamed }, new NS_TblStates { Name = "Old", CountryId = _countryId });
             context.SaveChanges();
-            var _service = new StatesService(new StatesRepository(context), Countries(), Crm(), new UnitOfWork(context));
+            var _service = new StatesService(new StatesRepository(context), Countries(), TestDb.Crm(context), new UnitOfWork(context));
 
             await _service.SyncronizeCRM();
             var _states = await _service.GetStatesByCountryIdAsync(_countryId);
@@ -290,10 +283,10 @@ namespace SOMSight.Tests
 
             var _second = await _service.GetCampaignByIdAsync(_all[1].Id);
             _second.Name = "Renamed";
-            _second.CRMCampaignId = Crm().InsertCRMCampaign(new CRMCampaignDTO { Name = "Second", Ownerid = owner });
+            _second.CRMCampaignId = TestDb.Crm(context).InsertCRMCampaign(new CRMCampaignDTO { Name = "Second", Ownerid = owner });
             await _service.UpdateCampaignAsync(_second, _userId);
             Assert.Equal("Renamed", (await _service.GetCampaignByGuidCRMAsync(_second.CRMCampaignId.Value, _tenantId)).Name);
-            Assert.Equal("Renamed", Crm().GetCRMCampaigncById(_second.CRMCampaignId.Value).Name);
+            Assert.Equal("Renamed", TestDb.Crm(context).GetCRMCampaigncById(_second.CRMCampaignId.Value).Name);
 
             _service.DeleteCampaign(_all[0].Id);
             Assert.Single(await _service.GetAllCampaignsByTenantIdAsync(_tenantId));
@@ -305,14 +298,14 @@ namespace SOMSight.Tests
             var _tenantId = Guid.NewGuid();
             var _service = Campaigns();
             await _service.InsertCampaignAsync(new CampaignDTO { Name = "Local" }, NewUser(Guid.NewGuid().ToString("N")), _tenantId);
-            Guid _crmOnly = (Guid)Crm().InsertCRMCampaign(new CRMCampaignDTO { Name = "CRM only", Ownerid = owner });
+            Guid _crmOnly = (Guid)TestDb.Crm(context).InsertCRMCampaign(new CRMCampaignDTO { Name = "CRM only", Ownerid = owner });
 
             await _service.SyncronizeCampaings();
             Guid _linked = (await _service.GetAllCampaignsByTenantIdAsync(_tenantId)).Single().CRMCampaignId.Value;
-            Assert.Equal("Local", Crm().GetCRMCampaigncById(_linked).Name);
+            Assert.Equal("Local", TestDb.Crm(context).GetCRMCampaigncById(_linked).Name);
 
             await _service.DeleteCampaingsFromCRM();
-            var _crmCampaigns = await Crm().GetAllCRMCampaignsAsync();
+            var _crmCampaigns = await TestDb.Crm(context).GetAllCRMCampaignsAsync();
             Assert.Contains(_crmCampaigns, x => x.Id == _linked);
             Assert.DoesNotContain(_crmCampaigns, x => x.Id == _crmOnly);
         }

@@ -40,14 +40,9 @@ namespace SOMSight.Tests
             users = _users.Select(x => x.Id).ToArray();
         }
 
-        private SOMSightPlanService Plans()
-        {
-            return new SOMSightPlanService(new SOMSightPlanRepository(context), new RangePriceByPlanRepository(context), new DevicesByRangeRepository(context), new UnitOfWork(context));
-        }
-
         private ModuleConstraintService Modules(SOMSightContext pContext)
         {
-            return new ModuleConstraintService(new ModuleConstraintRepository(pContext), new CountryRepository(pContext), new CampaignRepository(pContext), new UserRepository(pContext), Plans(), new UnitOfWork(pContext));
+            return new ModuleConstraintService(new ModuleConstraintRepository(pContext), new CountryRepository(pContext), new CampaignRepository(pContext), new UserRepository(pContext), TestDb.Plans(context), new UnitOfWork(pContext));
         }
 
         private static List<ModuleConstraintDTO> V(params object[] pValues)
@@ -127,7 +122,7 @@ namespace SOMSight.Tests
             var _subModules = new SubModuleService(new SubModuleRepository(context), new UnitOfWork(context));
             var _defaults = new ModuleDefaulSubModuleService(new ModuleDefaulSubModuleRepository(context), _subModules);
             var _service = new SubModuleConstraintService(new SubModuleConstraintRepository(context), new CountryRepository(context), new CampaignRepository(context),
-                new UserRepository(context), new UnitOfWork(context), _subModules, _defaults, Plans());
+                new UserRepository(context), new UnitOfWork(context), _subModules, _defaults, TestDb.Plans(context));
             var _planData = Items(_sub1, plans[0]);
             _planData.Add(new SubModuleItemDTO { SubModuleID = _sub2 });
 

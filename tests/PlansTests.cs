@@ -18,11 +18,6 @@ namespace SOMSight.Tests
         private readonly SOMSightContext context = TestDb.NewContext();
         private readonly Guid tenantId = Guid.NewGuid();
 
-        private SOMSightPlanService Plans()
-        {
-            return new SOMSightPlanService(new SOMSightPlanRepository(context), new RangePriceByPlanRepository(context), new DevicesByRangeRepository(context), new UnitOfWork(context));
-        }
-
         private DevicesByRangeService Ranges()
         {
             return new DevicesByRangeService(new DevicesByRangeRepository(context), new UnitOfWork(context));
@@ -38,7 +33,7 @@ namespace SOMSight.Tests
         public async Task PlansAreInsertedWithZeroPricesAndTheFlagsMove()
         {
             int _rangeId = await AddRange(1, 10);
-            var _service = Plans();
+            var _service = TestDb.Plans(context);
             await _service.InsertSOMSightPlanAsync(new SOMSightPlanDTO { TenantId = tenantId, PlanName = "Basic", IsDefault = true, MarkAsStar = true });
             await _service.InsertSOMSightPlanAsync(new SOMSightPlanDTO { TenantId = tenantId, PlanName = "Pro", IsDefault = true, MarkAsStar = true, IsHighestPlan = true });
 
@@ -55,7 +50,7 @@ namespace SOMSight.Tests
         [Fact]
         public async Task PlansAreFilteredPagedReorderedAndUpdated()
         {
-            var _service = Plans();
+            var _service = TestDb.Plans(context);
             foreach (var _name in new[] { "Gold", "Silver", "Bronze" })
             {
                 await _service.InsertSOMSightPlanAsync(new SOMSightPlanDTO { TenantId = tenantId, PlanName = _name });
@@ -80,7 +75,7 @@ namespace SOMSight.Tests
         public async Task PricesByRangeAreSavedAndRead()
         {
             int _firstRange = await AddRange(1, 10);
-            var _service = Plans();
+            var _service = TestDb.Plans(context);
             await _service.InsertSOMSightPlanAsync(new SOMSightPlanDTO { TenantId = tenantId, PlanName = "Basic" });
             int _planId = (await _service.GetAllSOMSightPlanByTenantIdAsync(tenantId)).Single().Id;
             int _secondRange = await AddRange(11, 50);
@@ -91,7 +86,7 @@ namespace SOMSight.Tests
                 new SOMSightPlanPricesByRangeDTO { SOMSightPlanId = _planId, RangeId = _secondRange, ValueMontly = 20, ValueAnual = 200 }
             });
 
-            var _read = (await Plans().GetPricesByRange(tenantId, _planId)).ToList();
+            var _read = (await TestDb.Plans(context).GetPricesByRange(tenantId, _planId)).ToList();
             Assert.Equal(new[] { 9m, 20m }, _read.Select(x => x.ValueMontly));
             Assert.Equal(new[] { 90m, 200m }, _read.Select(x => x.ValueAnual));
             Assert.Equal(50, _read[1].MaxDevices);

@@ -5,18 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using BelleTix;
-using BelleTix.CRM;
 using BelleTix.Paypal;
-using BelleTix.Users;
 using BelleTix.Utils;
-using Microsoft.AspNet.Identity.EntityFramework;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.Owin.Security;
-using Microsoft.Owin.Security.DataProtection;
 using SOMSightModels;
 using SOMSightModels.Payment;
 using SOMSightModels.PromoCodes;
-using SOMSightModels.Tenant;
 using SOMSightModels.Users;
 using SOMSightRepositories;
 using SOMSightRepositories.Common;
@@ -36,38 +30,13 @@ namespace SOMSight.Tests
         {
             basic = new NS_TblSOMSightPlan { TenantId = tenantId, PlanName = "Basic" };
             pro = new NS_TblSOMSightPlan { TenantId = tenantId, PlanName = "Pro" };
-            user = NewUser(context, tenantId, "Acme");
+            user = TestDb.NewUser(context, tenantId, "Acme");
             user.FirstRangePriceByPlanId = 7;
             context.Add(basic);
             context.SaveChanges();
             context.Add(pro);
             context.SaveChanges();
-            service = new PromoCodesService(new PromoCodesRepository(context), new UnitOfWork(context), new PayPalPlanRepository(context), Users(context), new ErrorLoggerUtility(), Plans());
-        }
-
-        /// <summary>A user of a new tenant, named by a GUID (as after CRM synchronisation), added to the context.</summary>
-        internal static User NewUser(SOMSightContext pContext, Guid pTenantId, string pCompany)
-        {
-            var _user = new User { Id = Guid.NewGuid(), UserName = Guid.NewGuid().ToString(), Email = Guid.NewGuid().ToString("N") + "@example.com", CompanyName = pCompany, ContactName = "Ana", TenantId = pTenantId };
-            pContext.AddRange(new NS_TblTenant { Id = pTenantId, Name = "Tenant " + pTenantId }, _user);
-            return _user;
-        }
-
-        internal static UserService Users(SOMSightContext pContext)
-        {
-            var _users = new ApplicationUserManager(new UserStore<User, Role, Guid, UserLogin, UserRole, UserClaim>(pContext), new DpapiDataProtectionProvider("SOMSight"));
-            var _unitOfWork = new UnitOfWork(pContext);
-            var _plans = new SOMSightPlanService(new SOMSightPlanRepository(pContext), new RangePriceByPlanRepository(pContext), new DevicesByRangeRepository(pContext), _unitOfWork);
-            return new UserService(_users, new ApplicationSignInManager(_users, new AuthenticationManager()), new ApplicationRoleManager(new RoleStore<Role, Guid, UserRole>(pContext)),
-                new UserRepository(pContext), new PayPalPlanRepository(pContext), new IndustryInsightsRepository(pContext), new PromoCodesRepository(pContext), _unitOfWork,
-                new PayPalSubscriptionsService(), new ErrorLoggerUtility(), new CampaignRepository(pContext), new DevicesByRangeRepository(pContext), _plans,
-                new RangePriceByPlanRepository(pContext), new CRMService(new CRMProvider(), new UserRepository(pContext), new ConfigUtility()),
-                new CountryRepository(pContext), new StatesRepository(pContext), new CRMSynchronizeService(new CRMQueueRepository(pContext), _unitOfWork), new ConfigUtility());
-        }
-
-        private SOMSightPlanService Plans()
-        {
-            return new SOMSightPlanService(new SOMSightPlanRepository(context), new RangePriceByPlanRepository(context), new DevicesByRangeRepository(context), new UnitOfWork(context));
+            service = new PromoCodesService(new PromoCodesRepository(context), new UnitOfWork(context), new PayPalPlanRepository(context), TestDb.Users(context), new ErrorLoggerUtility(), TestDb.Plans(context));
         }
 
         private NS_TblPromoCodes Code(NS_TblSOMSightPlan pPlan, User pAssignedTo = null)

@@ -24,11 +24,11 @@ namespace SOMSight.Tests
         [Fact]
         public async Task TicketGetsAUniqueIdIsStoredAndMailedToSupportWithTheCompanyEncoded()
         {
-            var _user = PromoCodesTests.NewUser(context, tenantId, "A&B <Co>");
+            var _user = TestDb.NewUser(context, tenantId, "A&B <Co>");
             context.Add(new NS_TblEmailAccountConfiguration { TenantId = tenantId, AccountType = EmailAccountConfigurationType.Default, UserName = "somsight@example.com" });
             context.SaveChanges();
             var _unitOfWork = new UnitOfWork(context);
-            var _service = new SupportTicketService(new SupportTicketRepository(context), _unitOfWork, new CodeGenerator(), new EmailService(new EmailRepository(context), _unitOfWork), PromoCodesTests.Users(context));
+            var _service = new SupportTicketService(new SupportTicketRepository(context), _unitOfWork, new CodeGenerator(), new EmailService(new EmailRepository(context), _unitOfWork), TestDb.Users(context));
             await _service.CreateSupportTicketAsync(new NS_TblSupportTicketsDTO { TicketMessage = "Help <now>" }, _user.Id, tenantId);
 
             var _ticket = (await _service.GetTicketsByUserAsync(_user.Id)).Single();

@@ -72,14 +72,15 @@ namespace SOMSight.Tests
             Assert.Null(await files.SaveTenantMainLogoAsync(_tenantId, serverPath, File("a.png")));
             Assert.Null(await files.SaveTenantSecondaryLogoAsync(_tenantId, serverPath, File("b.jpg")));
             Assert.Null(await files.SaveTenantMainLogoAsync(_tenantId, serverPath, File("c.gif")));
+            Assert.Null(await files.SaveTenantFaviconAsync(_tenantId, serverPath, File("f.ico")));
             await files.SaveModuleImageAsync(_tenantId, serverPath, File("m.png"), 7);
             System.IO.File.WriteAllText(serverPath + "Logos/" + _tenantId + "/terms_and_conditions_es.pdf", "x");
-            AddGenericFiles("favicon.png", "samlive_manual_en.pdf", "privacy_data_protection_en.pdf");
+            AddGenericFiles("samlive_manual_en.pdf", "privacy_data_protection_en.pdf");
 
             Assert.Equal(serverPath + "Logos/" + _tenantId + "/main_logo.gif", await files.GetTenantMainLogoPathAsync(_tenantId, serverPath));
             Assert.Equal(_tenantUrl + "main_logo.gif", files.GetTenantMainLogoUrl(_tenantId, serverPath, "acme"));
             Assert.Equal(_tenantUrl + "secondary_logo.jpg", await files.GetTenantSecondaryLogoUrlAsync(_tenantId, serverPath, "acme"));
-            Assert.Equal("http://acme.somsight.example.com/Logos/" + GenericFolder + "/favicon.png", await files.GetTenantFaviconUrlAsync(_tenantId, serverPath, "acme"));
+            Assert.Equal(_tenantUrl + "favicon.ico", await files.GetTenantFaviconUrlAsync(_tenantId, serverPath, "acme"));
             Assert.Equal(_tenantUrl + "module7.png", await files.GetTenantModuleLogoPathAsync(_tenantId, 7, serverPath, "acme"));
 
             var _manual = await files.GetMyPlatformManualByTenantAsync(_tenantId, 1, serverPath, "en");

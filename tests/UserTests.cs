@@ -5,16 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using BelleTix;
-using BelleTix.CRM;
-using BelleTix.Paypal;
 using BelleTix.Users;
-using BelleTix.Utils;
 using Microsoft.AspNet.Identity;
 using Microsoft.AspNet.Identity.EntityFramework;
 using Microsoft.AspNet.Identity.Owin;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Owin.Security;
-using Microsoft.Owin.Security.DataProtection;
 using Microsoft.Xrm.Sdk;
 using Microsoft.Xrm.Sdk.Query;
 using Microsoft.Xrm.Tooling.Connector;
@@ -24,7 +20,6 @@ using SOMSightModels.Payment;
 using SOMSightModels.Tenant;
 using SOMSightModels.Users;
 using SOMSightRepositories;
-using SOMSightRepositories.Common;
 using Xunit;
 
 namespace SOMSight.Tests
@@ -61,14 +56,9 @@ namespace SOMSight.Tests
                 _roles.CreateAsync(new Role { Id = Guid.NewGuid(), Name = _role }).Wait();
             }
 
-            userManager = new ApplicationUserManager(new UserStore<User, Role, Guid, UserLogin, UserRole, UserClaim>(context), new DpapiDataProtectionProvider("SOMSight")) { EmailService = this };
-            var _unitOfWork = new UnitOfWork(context);
-            service = new UserService(userManager, new ApplicationSignInManager(userManager, authentication), _roles, new UserRepository(context),
-                new PayPalPlanRepository(context), new IndustryInsightsRepository(context), new PromoCodesRepository(context), _unitOfWork,
-                new PayPalSubscriptionsService(), new ErrorLoggerUtility(), new CampaignRepository(context), new DevicesByRangeRepository(context),
-                new SOMSightPlanService(new SOMSightPlanRepository(context), new RangePriceByPlanRepository(context), new DevicesByRangeRepository(context), _unitOfWork),
-                new RangePriceByPlanRepository(context), new CRMService(new CRMProvider(), new UserRepository(context), new ConfigUtility()),
-                new CountryRepository(context), new StatesRepository(context), new CRMSynchronizeService(new CRMQueueRepository(context), _unitOfWork), new ConfigUtility());
+            userManager = TestDb.UserManager(context);
+            userManager.EmailService = this;
+            service = TestDb.Users(context, userManager, authentication);
         }
 
         Task IIdentityMessageService.SendAsync(IdentityMessage pMessage)
