@@ -87,6 +87,11 @@ namespace SOMSight.Tests
 
             Assert.True(_crm.ValidateLeadIdPassword(_id, _lead.Email, "#10$5*"));
             Assert.False(_crm.ValidateLeadIdPassword(_id, _lead.Email, "#10$6*"));
+
+            // The lead of the default owner found by e-mail is updated, not inserted again.
+            _lead.FirstName = "Bea";
+            Assert.Equal(_id, await _crm.InsertCRMLeadAsync(_lead));
+            Assert.Equal("Bea", org.Retrieve("lead", _id, new ColumnSet("firstname"))["firstname"]);
         }
 
         [Fact]

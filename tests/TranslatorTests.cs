@@ -22,7 +22,6 @@ namespace SOMSight.Tests
         {
             var _server = new MongoServer();
             _server.Start();
-            BelleTix.Mapping.MappingConfig.Initialize();
             return new MongoUrlBuilder(MongoSettings.ConnectionString) { Server = new MongoServerAddress("127.0.0.1", _server.Port) }.ToString();
         });
 

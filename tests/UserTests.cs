@@ -215,6 +215,9 @@ namespace SOMSight.Tests
             Assert.Equal(2, await service.GetAllNumberOfItemsAsync(_filter));
             Assert.Equal(new[] { "Acme Two:Pro", "Acme One:Basic" }, (await service.GetAllUsersAsync(_filter, 1, 5)).Select(x => x.CompanyName + ":" + x.UserPlan.PlanName));
             Assert.Equal(_one.Id, (await service.GetAllUsersAsync(_filter, 2, 1)).Single().Id);
+            var _before = new FilterUserGridDTO { SelectedTenantId = tenantId, Client = true, RegisterOnEnd = DateTime.Today.AddDays(-1) };
+            Assert.Equal(0, await service.GetAllNumberOfItemsAsync(_before));
+            Assert.Empty(await service.GetAllUsersAsync(_before, 1, 5));
             Assert.Equal(3, await service.GetAllNumberOfItemsAsync(new FilterUserGridDTO { SelectedTenantId = tenantId, CampaignId = defaultCampaign.Id, CompanyName = "E", RegisterOnInit = DateTime.Today }));
             Assert.Equal(1, await service.GetAllNumberOfItemsAsync(new FilterUserGridDTO { AllTenant = true, Email = _admin.Email.ToUpper() }));
             Assert.Equal(0, await service.GetAllNumberOfItemsAsync(new FilterUserGridDTO { SelectedTenantId = tenantId, RegisterOnInit = DateTime.Today.AddDays(1) }));
@@ -235,15 +238,18 @@ namespace SOMSight.Tests
         public async Task UsersAreUpdatedFlaggedCleanedAndRemoved()
         {
             var _user = await Register();
-            var _industry = new NS_tblIndustry();
-            context.Add(_industry);
+            var _industries = new[] { new NS_tblIndustry(), new NS_tblIndustry() };
+            context.AddRange(_industries);
             context.SaveChanges();
             _user.CompanyName = "Beta";
             _user.Telephone = "555";
-            _user.IdIndustry_Id = _industry.Id;
+            _user.IdIndustry_Id = _industries[0].Id;
             Assert.True((await service.UpdateUserAsync(_user)).Succeeded);
             var _read = await service.GetbyUserIdAsync(_user.Id);
-            Assert.Equal(new object[] { "Beta", "555", _industry.Id }, new object[] { _read.CompanyName, _read.PhoneNumber, _read.IdIndustry_Id });
+            Assert.Equal(new object[] { "Beta", "555", _industries[0].Id }, new object[] { _read.CompanyName, _read.PhoneNumber, _read.IdIndustry_Id });
+            _user.IdIndustry_Id = _industries[1].Id;
+            Assert.True((await service.UpdateUserAsync(_user)).Succeeded);
+            Assert.Equal(_industries[1].Id, (await service.GetbyUserIdAsync(_user.Id)).IdIndustry_Id);
             Assert.True(context.CRMQueue.Any(x => x.UserId == _user.Id && !x.State));
 
             service.MarkMeasureMyPlatformAgentDownloadedSAMLive(_user.Id);
@@ -264,8 +270,14 @@ namespace SOMSight.Tests
             Assert.False(_stored.HasDownloadedSAMLiveAgent || _stored.HasAssessmentAdvanced || context.UserPlans.Any(x => x.UserId == _user.Id));
 
             UserPlan(_user.Id, Price("Pro"));
+            var _code = Code(30);
+            _code.AssignedToId = _user.Id;
+            context.Add(_code);
+            context.SaveChanges();
+            context.Entry(_code).State = Microsoft.EntityFrameworkCore.EntityState.Detached;
             Assert.Equal(2, service.RemoveUserOfSomsight(_user.Id));
             Assert.Null(await userManager.FindByIdAsync(_user.Id));
+            Assert.Null(context.PromoCodes.AsNoTracking().Single(x => x.Id == _code.Id).AssignedToId);
         }
 
         [Fact]

@@ -144,8 +144,9 @@ namespace BelleTix.CRM
                     await UpdateCRMContactAsync(pCRMLeadDTO);
                 }
                 //Check Lead on CRM
-                Guid _leadId = await ValidEntityForEmail("lead", "emailaddress1", pCRMLeadDTO.Email);
-                if (_leadId != Guid.Empty && _leadId== new Guid(this.configUtility.GetDefaultCrmOwnerId()))
+                CRMLeadDTO _lead = await GetCRMLeadByEMailAsync(pCRMLeadDTO.Email);
+                Guid _leadId = _lead != null ? _lead.Id : Guid.Empty;
+                if (_leadId != Guid.Empty && _lead.Ownerid == new Guid(this.configUtility.GetDefaultCrmOwnerId()))
                 {
                     pCRMLeadDTO.Id = _leadId;
                     await UpdateCRMLeadAsync(pCRMLeadDTO, false);

@@ -453,7 +453,7 @@ namespace BelleTix.Users
             }
             else
             {
-                _model.IdIndustry.Id = pModel.IdIndustry_Id.Value;
+                _model.IdIndustry = await industryInsights.GetIndustryByIdAsync(pModel.IdIndustry_Id.Value);
             }
 
             await _CRMSynchronizeService.InsertCRMQueueAsync(new CRMQueueDTO()
@@ -701,8 +701,8 @@ namespace BelleTix.Users
 
             if (pModel.RegisterOnEnd != null)
             {
-                pModel.RegisterOnEnd = pModel.RegisterOnEnd.Value.AddDays(1);
-                wherePredicate = wherePredicate.And(x => x.CreatedOn <= pModel.RegisterOnEnd);
+                DateTime _registerOnEnd = pModel.RegisterOnEnd.Value.AddDays(1);
+                wherePredicate = wherePredicate.And(x => x.CreatedOn <= _registerOnEnd);
             }
             if (pModel.Client)
             {

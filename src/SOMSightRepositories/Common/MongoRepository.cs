@@ -16,6 +16,7 @@ namespace SOMSightRepositories.Common
         static MongoRepository()
         {
             BsonSerializer.TryRegisterSerializer(new GuidSerializer(GuidRepresentation.Standard));
+            BelleTix.Mapping.MappingConfig.Initialize();
         }
 
         public MongoRepository(string pConnectionString, string pDatabaseName)

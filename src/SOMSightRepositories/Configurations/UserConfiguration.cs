@@ -1,5 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using SOMSightModels;
 using SOMSightModels.Users;
 
 namespace SOMSightRepositories.Configurations
@@ -11,6 +12,8 @@ namespace SOMSightRepositories.Configurations
             pBuilder.HasMany(u => u.Roles).WithOne().HasForeignKey(r => r.UserId);
             // Not the inverse of NS_TblCampaign.CreatedBy.
             pBuilder.HasOne(u => u.Campaign).WithMany().HasForeignKey(u => u.CampaignId);
+            // A removed user leaves the promotional codes assigned to it unassigned.
+            pBuilder.HasMany<NS_TblPromoCodes>().WithOne(p => p.AssignedTo).HasForeignKey(p => p.AssignedToId).OnDelete(DeleteBehavior.SetNull);
         }
     }
 
