@@ -274,6 +274,7 @@ namespace SOMSight.Tests
             _code.AssignedToId = _user.Id;
             context.Add(_code);
             context.SaveChanges();
+            // Not tracked, as in a later request: the database itself must unassign the code.
             context.Entry(_code).State = Microsoft.EntityFrameworkCore.EntityState.Detached;
             Assert.Equal(2, service.RemoveUserOfSomsight(_user.Id));
             Assert.Null(await userManager.FindByIdAsync(_user.Id));
