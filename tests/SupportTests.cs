@@ -54,9 +54,9 @@ namespace SOMSight.Tests
                 context.AddRange(new[] { "Linkedin", "Facebook", "Twitter" }.Select(x => new NS_TblScriptsSocialListening { TenantId = tenantId, FieldName = x, HostWebService = _host, UrlWebService = "{0}/{1}", FolderScript = "scripts", ScriptName = x + "_{0}.py" }));
                 context.SaveChanges();
                 var _user = new UserRegisterDTO { UserId = Guid.NewGuid(), TenantId = tenantId, Linkedin = "in/ana", Twitter = "@ana" };
-                await new SocialListeningService(new SocialListeningRepository(context)).GenerateInfoSocialListening(_user);
+                var _generated = new SocialListeningService(new SocialListeningRepository(context)).GenerateInfoSocialListening(_user);
 
-                // The service does not wait for its calls: take them as they come, then give a third one time to arrive.
+                // The service waits for each call in turn: answer them as they come, then give a third one time to arrive.
                 var _paths = new List<string>();
                 var _next = _listener.GetContextAsync();
                 while (await Task.WhenAny(_next, Task.Delay(_paths.Count < 2 ? 10000 : 500)) == _next)
@@ -67,6 +67,7 @@ namespace SOMSight.Tests
                     _next = _listener.GetContextAsync();
                 }
 
+                await _generated;
                 Assert.Equal(new[] { "Linkedin", "Twitter" }.Select(x => "/scripts/" + x + "_" + _user.UserId + ".py"), _paths.OrderBy(x => x));
             }
             finally

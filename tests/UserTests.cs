@@ -250,6 +250,9 @@ namespace SOMSight.Tests
             _user.IdIndustry_Id = _industries[1].Id;
             Assert.True((await service.UpdateUserAsync(_user)).Succeeded);
             Assert.Equal(_industries[1].Id, (await service.GetbyUserIdAsync(_user.Id)).IdIndustry_Id);
+            _user.IdIndustry_Id = null;
+            Assert.True((await service.UpdateUserAsync(_user)).Succeeded);
+            Assert.Equal(_industries[1].Id, (await service.GetbyUserIdAsync(_user.Id)).IdIndustry_Id);
             Assert.True(context.CRMQueue.Any(x => x.UserId == _user.Id && !x.State));
 
             service.MarkMeasureMyPlatformAgentDownloadedSAMLive(_user.Id);
@@ -292,6 +295,9 @@ namespace SOMSight.Tests
             Assert.True((await service.UpdateUserAdmin(_model, "Administrator")).Succeeded);
             Assert.Equal(new[] { "Consultant Advanced" }, userManager.GetRoles(_user.Id));
             Assert.Equal(CustomSignInStatusEnum.RequireToChangePassword, await service.SingInAsync(_user.Email, "Other1234", false));
+            _model.ResetPassword = "weak";
+            Assert.False((await service.UpdateUserAdmin(_model, "Administrator")).Succeeded);
+            Assert.Equal(CustomSignInStatusEnum.RequireToChangePassword, await service.SingInAsync(_user.Email, "Other1234", false));
 
             var _client = await Register();
             await service.SyncronizeUserCRM(_client.Id);
@@ -301,6 +307,10 @@ namespace SOMSight.Tests
             Assert.True((await service.UpdateUserAdmin(_model, "Administrator")).Succeeded);
             Assert.Equal(new object[] { "Gamma", "777" }, new[] { "companyname", "telephone1" }.Select(x => org.Retrieve("lead", Guid.Parse(_model.UserName), new ColumnSet(true))[x]));
             Assert.Empty(userManager.GetRoles(_client.Id));
+            _model.CountryId = null;
+            _model.CampaignId = null;
+            Assert.True((await service.UpdateUserAdmin(_model, "Administrator")).Succeeded);
+            Assert.False(org.Retrieve("lead", Guid.Parse(_model.UserName), new ColumnSet(true)).Contains("new_country"));
 
             _model.ContactName = "Eva";
             _model.CompanyName = "Ignored";
@@ -338,7 +348,13 @@ namespace SOMSight.Tests
         public async Task UsersNamedByEmailGetALeadAndAUserIsSyncedToItsLead()
         {
             var _user = await Register();
+            var _withoutCampaign = await userManager.FindByIdAsync((await Register()).Id);
+            _withoutCampaign.Campaign = null;
+            _withoutCampaign.CampaignId = null;
+            await userManager.UpdateAsync(_withoutCampaign);
             await service.SyncronizeUsers();
+            Assert.False(org.Retrieve("lead", Guid.Parse(Stored(_withoutCampaign.Id).UserName), new ColumnSet(true)).Contains("campaignid"));
+            await service.SyncronizeUserCRM(_withoutCampaign.Id);
             var _synced = Stored(_user.Id);
             var _lead = org.Retrieve("lead", Guid.Parse(_synced.UserName), new ColumnSet(true));
             Assert.Equal(new object[] { _user.Email, "Tenant " + tenantId, defaultCampaign.CRMCampaignId, country.CountryCode }, new[] { _lead["emailaddress1"], _lead["new_tenant"], ((EntityReference)_lead["campaignid"]).Id, ((EntityReference)_lead["new_country"]).Id });

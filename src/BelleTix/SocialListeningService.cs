@@ -39,10 +39,15 @@ namespace BelleTix
             var valueValidate = GetPropValue(user, script.FieldName);
             if (!string.IsNullOrEmpty(valueValidate?.ToString()))
             {
-                HttpClient httpClient = new HttpClient();
-                httpClient.BaseAddress = new Uri(script.HostWebService);
-                var ScriptName = string.Format(script.ScriptName, user.UserId.ToString());
-                httpClient.GetAsync(string.Format(script.UrlWebService, script.FolderScript, ScriptName));
+                using (HttpClient httpClient = new HttpClient())
+                {
+                    httpClient.BaseAddress = new Uri(script.HostWebService);
+                    var ScriptName = string.Format(script.ScriptName, user.UserId.ToString());
+                    using (var _response = await httpClient.GetAsync(string.Format(script.UrlWebService, script.FolderScript, ScriptName)))
+                    {
+                        _response.EnsureSuccessStatusCode();
+                    }
+                }
             }
         }
 

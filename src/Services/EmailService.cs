@@ -75,11 +75,6 @@ namespace BelleTix
                 _smtpClient.Port = emailAccountConfig.Port;
                 _smtpClient.EnableSsl = emailAccountConfig.EnableSSL;
                 _smtpClient.Timeout = 120000;
-                _smtpClient.SendCompleted += (s, e) =>
-                {
-                    _smtpClient.Dispose();
-                    _mailMessage.Dispose();
-                };
                 await _smtpClient.SendMailAsync(_mailMessage);
             }
             catch (Exception)
@@ -92,13 +87,18 @@ namespace BelleTix
                 BodyEmail = pModel.Body,
                 CCOEmail = _CCOEmail,
                 CCEmail = _CCEmail,
-                EnqueueDate = DateTime.Now,
+                EnqueueDate = DateTime.UtcNow,
                 Sended = false,
                 AccountType = pAccountType,
                 TenantId = pTenantId
                     });
                     await uow.CommitAsync();
                 }
+            finally
+            {
+                _smtpClient.Dispose();
+                _mailMessage.Dispose();
+            }
 
                
 

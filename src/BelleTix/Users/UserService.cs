@@ -219,6 +219,10 @@ namespace BelleTix.Users
         public async Task<Microsoft.AspNet.Identity.IdentityResult> ResetPasswordAsync(Guid pUserId, string pToken, string pNewPassword)
         {
             var passwordResponse = await userManager.ResetPasswordAsync(pUserId, pToken, pNewPassword);
+            if (!passwordResponse.Succeeded)
+            {
+                return passwordResponse;
+            }
             var entity = await userManager.FindByIdAsync(pUserId);
             entity.ChangePassword = false;
             var updateResponse = await userManager.UpdateAsync(entity);
@@ -359,7 +363,7 @@ namespace BelleTix.Users
             public async Task<UserDTO> GetbyUserIdAsync(Guid pUserId)
         {
             UserDTO _userDTO = Mapper.Map<User, UserDTO>(await userManager.FindByIdAsync(pUserId));
-            if (_userDTO.IsAdministrativeUser)
+            if (_userDTO != null && _userDTO.IsAdministrativeUser)
             {
                 _userDTO.NameRol = userManager.GetRoles(_userDTO.Id).FirstOrDefault();
             }
@@ -451,7 +455,7 @@ namespace BelleTix.Users
                 }
                 _model.IdIndustry = _Industry;
             }
-            else
+            else if (pModel.IdIndustry_Id.HasValue)
             {
                 _model.IdIndustry = await industryInsights.GetIndustryByIdAsync(pModel.IdIndustry_Id.Value);
             }
@@ -529,6 +533,11 @@ namespace BelleTix.Users
 
                 if (!string.IsNullOrEmpty(pModel.ResetPassword))
                 {
+                    var _passwordResult = await this.userManager.PasswordValidator.ValidateAsync(pModel.ResetPassword);
+                    if (!_passwordResult.Succeeded)
+                    {
+                        return _passwordResult;
+                    }
                     if (this.userManager.RemovePassword(pModel.Id) == Microsoft.AspNet.Identity.IdentityResult.Success)
                     {
                         this.userManager.AddPassword(pModel.Id, pModel.ResetPassword);
@@ -561,9 +570,9 @@ namespace BelleTix.Users
                     City = pModel.City,
                     NumberOfEmployees = pModel.NroOfEmployees,
                     NumberOfPCs = pModel.NroDevices,
-                    CountryId = countryRepository.GetCRMIdByCountryId(pModel.CountryId.Value),
+                    CountryId = pModel.CountryId.HasValue ? countryRepository.GetCRMIdByCountryId(pModel.CountryId.Value) : Guid.Empty,
                     StateId = _model.StateId.HasValue ? await statesRepository.GetCRMIdByStateIdAsync(_model.StateId.Value) : Guid.Empty,
-                    CampaignId = campaingRepository.GetCRMIdByCampaignId(pModel.CampaignId.Value),
+                    CampaignId = pModel.CampaignId.HasValue ? campaingRepository.GetCRMIdByCampaignId(pModel.CampaignId.Value) : Guid.Empty,
                     Ownerid = new Guid(configUtility.GetDefaultCrmOwnerId()),
                     Linkedin = pModel.Linkedin,
                     Facebook = pModel.Facebook,
@@ -866,7 +875,7 @@ namespace BelleTix.Users
                         Telephone = usr.Telephone,
                         City = usr.City,
                         CountryId = usr.CountryId != null ? usr.Country.CountryCode.Value : Guid.Empty,
-                        CampaignId = usr.Campaign.CRMCampaignId.Value,
+                        CampaignId = usr.Campaign != null && usr.Campaign.CRMCampaignId.HasValue ? usr.Campaign.CRMCampaignId.Value : Guid.Empty,
                         NumberOfEmployees = usr.NroOfEmployees,
                         NumberOfPCs = usr.NroDevices,
                         Ownerid = new Guid(configUtility.GetDefaultCrmOwnerId()),
@@ -911,7 +920,7 @@ namespace BelleTix.Users
                     _CRMlead.City = _user.City;
                     _CRMlead.NumberOfEmployees = _user.NroOfEmployees;
                     _CRMlead.NumberOfPCs = _user.NroDevices;
-                    if (_user.Campaign.CRMCampaignId.HasValue)
+                    if (_user.Campaign != null && _user.Campaign.CRMCampaignId.HasValue)
                     {
                         _CRMlead.CampaignId = _user.Campaign.CRMCampaignId.Value;
                     }
@@ -956,7 +965,7 @@ namespace BelleTix.Users
                         PersonalMail2 = _user.PersonalMail2,
                         PersonalMail3 = _user.PersonalMail3
                     };
-                    if (_user.Campaign.CRMCampaignId.HasValue)
+                    if (_user.Campaign != null && _user.Campaign.CRMCampaignId.HasValue)
                     {
                         _CRMlead.CampaignId = _user.Campaign.CRMCampaignId.Value;
                     }
