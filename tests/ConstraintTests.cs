@@ -83,6 +83,9 @@ namespace SOMSight.Tests
             _again.NonAllowedPlanData = _again.AllowedCountryData = _again.NonAllowedCampaignData = _again.AllowedUserData = V();
             await _service.SaveModuleConstrainsAsync(_again);
             Assert.Equal(new[] { plans[1].ToString() }, (await _service.GetByModuleIDAndTenantIdAsync(moduleId, tenantId)).Select(x => x.Value));
+            context.Plans.Remove(context.Plans.Find(plans[1]));
+            context.SaveChanges();
+            Assert.Empty(await _service.GetPlanModularityAsync(ModularityConstraintTypes.Allowed, moduleId, tenantId));
         }
 
         [Fact]
@@ -111,6 +114,12 @@ namespace SOMSight.Tests
         private static List<SubModuleItemDTO> Items(int pSubModuleId, object pValue)
         {
             return new List<SubModuleItemDTO> { new SubModuleItemDTO { SubModuleID = pSubModuleId, SubModuleConstraint = new List<SubModuleConstraintDTO> { new SubModuleConstraintDTO { Value = pValue.ToString() } } } };
+        }
+
+        private class FailingAdds : SubModuleConstraintRepository
+        {
+            public FailingAdds(SOMSightContext pContext) : base(pContext) { }
+            public override void AddRange(IEnumerable<NS_tblSubmoduleConstraint> entities) => throw new InvalidOperationException();
         }
 
         [Fact]
@@ -150,6 +159,25 @@ namespace SOMSight.Tests
 
             Assert.Equal(new[] { "Land 1" + tenantId, "X", "a@example.com" }, _texts);
             Assert.Equal(_sub2, (await _service.GetByModuleIdAndZoneIdAndTenantIdAsync(moduleId, 2, tenantId)).Single().SubModuleId);
+
+            // a failed save keeps the old constraints; those of a removed plan, campaign or user are listed without text
+            using (var _other = TestDb.NewContext())
+            {
+                var _failing = new SubModuleConstraintService(new FailingAdds(_other), null, null, null, new UnitOfWork(_other), null, _defaults, null);
+                await Assert.ThrowsAsync<InvalidOperationException>(() => _failing.SaveSubModuleConstrainsAsync(new EditSubModularitySubmitDTO
+                {
+                    ModuleID = moduleId, TenantId = tenantId, DefaultSubModuleId = _sub2, SubModulePlanData = Items(_sub1, plans[1]),
+                    SubModuleCountryData = Items(_sub1, countries[1]), SubModuleCampaignData = Items(_sub1, campaigns[1]), SubModuleUserData = Items(_sub1, users[1])
+                }));
+            }
+
+            Assert.Equal(4, (await _service.GetByModuleIDAndTenantIdAsync(moduleId, tenantId)).Count);
+            context.RemoveRange(context.Plans.Find(plans[0]), context.Campaigns.Find(campaigns[0]), context.Users.Find(users[0]));
+            context.SaveChanges();
+            foreach (int _zone in new[] { 1, 3, 4 })
+            {
+                Assert.Null((await _service.GetSubModuleDataByModuleIdAndZoneIDAndTenantIdAsync(moduleId, _zone, tenantId)).SelectMany(x => x.SubModuleConstraint).Single().Text);
+            }
 
             await _service.RemoveByModuleIdAndZoneIDAndTenantIdAsync(moduleId, 1, tenantId);
             Assert.Equal(new[] { 2, 3, 4 }, (await _service.GetByModuleIDAndTenantIdAsync(moduleId, tenantId)).Select(x => x.ModuleZoneId).OrderBy(x => x));

@@ -128,7 +128,8 @@ namespace BelleTix
                 foreach (var _planConstraint in _currentPlanConstraints)
                 {
                     var _plan = _plans.SingleOrDefault(plan => plan.Id.ToString() == _planConstraint.Value);
-                    _result.Add(new PlanDTO { Id = _plan.Id, Descripcion = _plan.PlanName });
+                    if (_plan != null)
+                        _result.Add(new PlanDTO { Id = _plan.Id, Descripcion = _plan.PlanName });
                 }
             }
 
@@ -173,7 +174,9 @@ namespace BelleTix
             {
                 foreach (var _countryConstraint in _currentCountryContraints)
                 {
-                    _result.Add(_countries.SingleOrDefault(country => country.Id.ToString() == _countryConstraint.Value));
+                    var _country = _countries.SingleOrDefault(country => country.Id.ToString() == _countryConstraint.Value);
+                    if (_country != null)
+                        _result.Add(_country);
                 }
             }
 
@@ -216,7 +219,9 @@ namespace BelleTix
             {
                 foreach (var _campaignConstraint in _currentCampaignContraints)
                 {
-                    _result.Add(_campaigns.SingleOrDefault(campaign => campaign.Id.ToString() == _campaignConstraint.Value));
+                    var _campaign = _campaigns.SingleOrDefault(campaign => campaign.Id.ToString() == _campaignConstraint.Value);
+                    if (_campaign != null)
+                        _result.Add(_campaign);
                 }
             }
 
@@ -257,7 +262,9 @@ namespace BelleTix
             {
                 foreach (var _userConstraint in _currentUserContraints)
                 {
-                    _result.Add(_users.SingleOrDefault(user => user.Id.ToString() == _userConstraint.Value));
+                    var _user = _users.SingleOrDefault(user => user.Id.ToString() == _userConstraint.Value);
+                    if (_user != null)
+                        _result.Add(_user);
                 }
             }
 
@@ -299,7 +306,7 @@ namespace BelleTix
                 constrains.Add(new ModuleConstraintDTO { ModuleId = data.ModuleID, ModuleZoneId = (int)ModuleZoneEnum.User, Value = item.Value, IsAllowed = true, TenantId = data.TenantId });
 
             //Una vez calculada la nueva lista de constraints, se eliminan los existetnes en la DB
-            await RemoveByModuleIDAndTenantIdAsync(data.ModuleID, data.TenantId);
+            moduleConstraintRepository.RemoveRange(await moduleConstraintRepository.GetByModuleIDAndTenantIdAsync(data.ModuleID, data.TenantId));
             moduleConstraintRepository.AddRange(Mapper.Map<IEnumerable<ModuleConstraintDTO>, IEnumerable<NS_tblModuleConstraint>>(constrains));
             await unitOfWork.CommitAsync();
         }
@@ -324,7 +331,7 @@ namespace BelleTix
 
                     });
                 }
-                await RemoveByModuleIDAndTenantIdAsync(pTargetModuleId, pTenantId);
+                moduleConstraintRepository.RemoveRange(await moduleConstraintRepository.GetByModuleIDAndTenantIdAsync(pTargetModuleId, pTenantId));
                 moduleConstraintRepository.AddRange(Mapper.Map<IEnumerable<ModuleConstraintDTO>, IEnumerable<NS_tblModuleConstraint>>(_moduleConstraintList));
                 await unitOfWork.CommitAsync();
             }

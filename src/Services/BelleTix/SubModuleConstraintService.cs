@@ -250,7 +250,7 @@ namespace BelleTix
                     }
                 }
             }
-            await RemoveByModuleIDAndTenantIdAsync(data.ModuleID, data.TenantId);
+            subModuleConstraintRepository.RemoveRange(await subModuleConstraintRepository.GetByModuleIDAndTenantIdAsync(data.ModuleID, data.TenantId));
             subModuleConstraintRepository.AddRange(Mapper.Map<IEnumerable<SubModuleConstraintDTO>, IEnumerable<NS_tblSubmoduleConstraint>>(findCriteria));
             await unitOfWork.CommitAsync();
         }
@@ -287,7 +287,7 @@ namespace BelleTix
                             _auxList.Add(new SubModuleConstraintDTO
                             {
                                 Value = _auxSubModuleConstraint.Value,
-                                Text = plans.FirstOrDefault(x => x.Id == Int32.Parse(_auxSubModuleConstraint.Value)).PlanName
+                                Text = plans.FirstOrDefault(x => x.Id == Int32.Parse(_auxSubModuleConstraint.Value))?.PlanName
                             });
                         }
                         SubModuleItemDTO pSubModuleItemModel = new SubModuleItemDTO
@@ -311,7 +311,7 @@ namespace BelleTix
                             _auxList.Add(new SubModuleConstraintDTO
                             {
                                 Value = _auxSubModuleConstraint.Value,
-                                Text = countries.FirstOrDefault(x => x.Id == Int32.Parse(_auxSubModuleConstraint.Value)).CountryName
+                                Text = countries.FirstOrDefault(x => x.Id == Int32.Parse(_auxSubModuleConstraint.Value))?.CountryName
                             });
                         }
                         SubModuleItemDTO pSubModuleItemModel = new SubModuleItemDTO
@@ -336,7 +336,7 @@ namespace BelleTix
                             _auxList.Add(new SubModuleConstraintDTO
                             {
                                 Value = _auxSubModuleConstraint.Value,
-                                Text = campaigns.FirstOrDefault(x => x.Id == Int32.Parse(_auxSubModuleConstraint.Value)).Name
+                                Text = campaigns.FirstOrDefault(x => x.Id == Int32.Parse(_auxSubModuleConstraint.Value))?.Name
                             });
                         }
                         SubModuleItemDTO pSubModuleItemModel = new SubModuleItemDTO
@@ -360,7 +360,7 @@ namespace BelleTix
                             _auxList.Add(new SubModuleConstraintDTO
                             {
                                 Value = _auxSubModuleConstraint.Value,
-                                Text = users.FirstOrDefault(x => x.Id == new Guid(_auxSubModuleConstraint.Value)).Email
+                                Text = users.FirstOrDefault(x => x.Id == new Guid(_auxSubModuleConstraint.Value))?.Email
                             });
                         }
                         SubModuleItemDTO pSubModuleItemModel = new SubModuleItemDTO
