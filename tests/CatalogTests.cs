@@ -136,6 +136,11 @@ namespace SOMSight.Tests
 
             var _orders = await OfferedOrders().GetAllByTenantIdAsync(_tenantId);
             Assert.Equal(new[] { 2, 1 }, _orders.Select(x => x.OfferedModuleId));
+
+            // one module dropped and a new one added: the new one is still appended
+            _second.ModuleOrderList = new[] { new SOMSightOfferedModuleOrderDTO { OfferedModuleId = 2, Order = 1 }, new SOMSightOfferedModuleOrderDTO { OfferedModuleId = 3, Order = 2 } };
+            Assert.Equal("", await _service.UpdateModuleOrderAsync(_second));
+            Assert.Equal(new[] { 1, 2, 3 }, (await OfferedOrders().GetAllByTenantIdAsync(_tenantId)).Select(x => x.OfferedModuleId));
         }
 
         [Fact]

@@ -110,7 +110,7 @@ namespace BelleTix
 
                     await somsightOfferedModuleOrderService.SaveModuleOrderByTenantIdAsync(data.TenantId, _moduleOrderList);
                     //adiciona al final en caso de que se agregue un nuevo modulo
-                    if (data.ModuleOrderList.Count() > _moduleOrderList.Count())
+                    if (data.ModuleOrderList.Any(x => _moduleOrderList.All(d => d.OfferedModuleId != x.OfferedModuleId)))
                     {
                         var _finalList = new List<SOMSightOfferedModuleOrderDTO>();
                         foreach (var item in data.ModuleOrderList)
