@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -81,6 +82,19 @@ namespace SOMSight.Tests
                 ActivatedDateInit = _today, ActivatedDateEnd = _today, EndPromoDateInit = _today.AddDays(10), EndPromoDateEnd = _today.AddDays(10) }, 1, 5)).Single().Id);
             Assert.Equal(1, await service.GetAllNumberOfItemsAsync(new FilterPromoCodesDTO { AllTenant = true, Code = _free.Code.ToUpper() }));
             Assert.Equal(0, await service.GetAllNumberOfItemsAsync(new FilterPromoCodesDTO { SelectedTenantId = tenantId, ActivatedDateInit = _today.AddDays(1) }));
+
+            var _culture = CultureInfo.CurrentCulture;
+            Task<int> _count;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("es-ES");
+                _count = service.GetAllNumberOfItemsAsync(new FilterPromoCodesDTO { SelectedTenantId = tenantId, ActivatedDateInit = new DateTime(2000, 1, 13) });
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = _culture;
+            }
+            Assert.Equal(1, await _count);
         }
 
         [Fact]

@@ -75,10 +75,14 @@ namespace SOMSight.Tests
             Assert.Null(await files.SaveTenantFaviconAsync(_tenantId, serverPath, File("f.ico")));
             await files.SaveModuleImageAsync(_tenantId, serverPath, File("m.png"), 7);
             System.IO.File.WriteAllText(serverPath + "Logos/" + _tenantId + "/terms_and_conditions_es.pdf", "x");
-            AddGenericFiles("samlive_manual_en.pdf", "privacy_data_protection_en.pdf");
+            AddGenericFiles("samlive_manual_en.pdf", "privacy_data_protection_en.pdf", "main_logo.png");
+            await files.SaveImageAsync(5, serverPath, File("b.png"), "banner");
+            await files.SaveImageAsync(5, serverPath, File("b.jpg"), "banner");
 
             Assert.Equal(serverPath + "Logos/" + _tenantId + "/main_logo.gif", await files.GetTenantMainLogoPathAsync(_tenantId, serverPath));
             Assert.Equal(_tenantUrl + "main_logo.gif", files.GetTenantMainLogoUrl(_tenantId, serverPath, "acme"));
+            Assert.Single(Directory.GetFiles(serverPath + "Logos/" + _tenantId, "main_logo.*"));
+            Assert.Equal("http://www.somsight.example.com/Images/banner5.jpg", await files.GetFileUrlRequestAsync(5, serverPath, "banner"));
             Assert.Equal(_tenantUrl + "secondary_logo.jpg", await files.GetTenantSecondaryLogoUrlAsync(_tenantId, serverPath, "acme"));
             Assert.Equal(_tenantUrl + "favicon.ico", await files.GetTenantFaviconUrlAsync(_tenantId, serverPath, "acme"));
             Assert.Equal(_tenantUrl + "module7.png", await files.GetTenantModuleLogoPathAsync(_tenantId, 7, serverPath, "acme"));
@@ -89,6 +93,15 @@ namespace SOMSight.Tests
             Assert.Equal("application/pdf", _manual.ContentType);
             Assert.Equal(serverPath + "Logos/" + _tenantId + "/terms_and_conditions_es.pdf", (await files.GetTermsAndConditionsByTenantAndLaguageAsync(_tenantId, serverPath, "es")).FilePath);
             Assert.Equal("Data protection policy.pdf", (await files.GetDataProtectionByTenantAndLaguageAsync(_tenantId, serverPath, "en")).FileName);
+            Assert.Null((await files.GetMyPlatformManualByTenantAsync(_tenantId, 2, serverPath, "fr")).FilePath);
+            Assert.Null((await files.GetTermsAndConditionsByTenantAndLaguageAsync(_tenantId, serverPath, "fr")).FilePath);
+            Assert.Null((await files.GetDataProtectionByTenantAndLaguageAsync(_tenantId, serverPath, "fr")).FilePath);
+
+            var _other = Guid.NewGuid();
+            string _genericLogoUrl = "http://acme.somsight.example.com/Logos/" + GenericFolder + "/main_logo.png";
+            Assert.Equal(_genericLogoUrl, await files.GetTenantMainLogoUrlAsync(_other, serverPath, "acme"));
+            Assert.Equal(_genericLogoUrl, files.GetTenantMainLogoUrl(_other, serverPath, "acme"));
+            Assert.Equal(serverPath + "Logos/" + GenericFolder + "/samlive_manual_en.pdf", (await files.GetMyPlatformManualByTenantAsync(_other, 1, serverPath, "en")).FilePath);
         }
     }
 }

@@ -67,7 +67,7 @@ namespace BelleTix
                     PlanId = planItem.PlanId,
                     PlanName = planItem.PlanName,
                     IsStarred = planItem.IsStarred,
-                    PlanPaymentCycleDescription = (paymentCycle == PaymentTimeCycle.Monthly) ? translatorUtility.TranslateTextByIdentifier(PaymentTimeCycle.Monthly.ToString(), LanguageId) : translatorUtility.TranslateTextByIdentifier(PaymentTimeCycle.Anual.ToString(), LanguageId),
+                    PlanPaymentCycleDescription = (paymentCycle == PaymentTimeCycle.Monthly) ? translatorUtility.TranslateTextByIdentifier(PaymentTimeCycle.Monthly.ToString(), LanguageId) : translatorUtility.TranslateTextByIdentifier(PaymentTimeCycle.Annual.ToString(), LanguageId),
                     PlanPaymentCycle = paymentCycle,
                     PlanRangeId = pPlanRange,
                     PlanPrice = (_rangePrice.Count() > 0) ? _rangePrice.FirstOrDefault().Value : "0",

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
@@ -131,26 +132,26 @@ namespace BelleTix
 
             if (pModel.ActivatedDateInit != null)
             {
-                SetDate(pModel.ActivatedDateInit.Value.ToString("MM/dd/yyyy"));
+                SetDate(pModel.ActivatedDateInit.Value.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
                 var fechai = Horainicio;
                 predicate = PredicateBuilder.And(predicate, x => x.ActivatedDate >= fechai);
             }
             if (pModel.ActivatedDateEnd != null)
             {
-                SetDate(pModel.ActivatedDateEnd.Value.ToString("MM/dd/yyyy"));
+                SetDate(pModel.ActivatedDateEnd.Value.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
                 var fechaf = Horafin;
                 predicate = PredicateBuilder.And(predicate, x => x.ActivatedDate <= fechaf);
             }
 
             if (pModel.EndPromoDateInit != null)
             {
-                SetDate(pModel.EndPromoDateInit.Value.ToString("MM/dd/yyyy"));
+                SetDate(pModel.EndPromoDateInit.Value.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
                 var fechai = Horainicio;
                 predicate = PredicateBuilder.And(predicate, x => x.EndPromoCodeDate >= fechai);
             }
             if (pModel.EndPromoDateEnd != null)
             {
-                SetDate(pModel.EndPromoDateEnd.Value.ToString("MM/dd/yyyy"));
+                SetDate(pModel.EndPromoDateEnd.Value.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
                 var fechaf = Horafin;
                 predicate = PredicateBuilder.And(predicate, x => x.EndPromoCodeDate <= fechaf);
             }
@@ -171,8 +172,8 @@ namespace BelleTix
         private void SetDate(string Fecha)
         {
             //dates with time
-            Horainicio = Convert.ToDateTime(Fecha);
-            Horafin = Convert.ToDateTime(Fecha).AddHours(23.9999);
+            Horainicio = Convert.ToDateTime(Fecha, CultureInfo.InvariantCulture);
+            Horafin = Convert.ToDateTime(Fecha, CultureInfo.InvariantCulture).AddHours(23.9999);
 
         }
 

@@ -7,8 +7,7 @@ namespace SOMSightModels.Payment
     public enum PaymentTimeCycle
     {
         Monthly = 1,
-        Annual = 2,
-        Anual = Annual
+        Annual = 2
     }
 }
 

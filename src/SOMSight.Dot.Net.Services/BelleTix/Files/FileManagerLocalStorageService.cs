@@ -117,15 +117,16 @@ namespace BelleTix.Files
                     {
                         Directory.CreateDirectory(vTenantSubFolder);
                     }
-                    if (File.Exists(vFilePath))
+                    foreach (FileInfo vOldFile in new DirectoryInfo(vTenantSubFolder).GetFiles().Where(x => x.Name.Split('.')[0].ToUpper().Equals(pFileName.ToUpper())))
                     {
-                        File.Delete(vFilePath);
+                        vOldFile.Delete();
                     }
 
-                    FileStream vFileStream = File.Create(vFilePath);
-                    pFile.InputStream.Seek(0, SeekOrigin.Begin);
-                    pFile.InputStream.CopyTo(vFileStream);
-                    vFileStream.Close();
+                    using (FileStream vFileStream = File.Create(vFilePath))
+                    {
+                        pFile.InputStream.Seek(0, SeekOrigin.Begin);
+                        pFile.InputStream.CopyTo(vFileStream);
+                    }
 
                     return null;
                 }
@@ -157,15 +158,16 @@ namespace BelleTix.Files
                     {
                         Directory.CreateDirectory(vTenantSubFolder);
                     }
-                    if (File.Exists(vFilePath))
+                    foreach (FileInfo vOldFile in new DirectoryInfo(vTenantSubFolder).GetFiles().Where(x => x.Name.Split('.')[0].ToUpper().Equals((pFileName + pTenantId).ToUpper())))
                     {
-                        File.Delete(vFilePath);
+                        vOldFile.Delete();
                     }
 
-                    FileStream vFileStream = File.Create(vFilePath);
-                    pFile.InputStream.Seek(0, SeekOrigin.Begin);
-                    pFile.InputStream.CopyTo(vFileStream);
-                    vFileStream.Close();
+                    using (FileStream vFileStream = File.Create(vFilePath))
+                    {
+                        pFile.InputStream.Seek(0, SeekOrigin.Begin);
+                        pFile.InputStream.CopyTo(vFileStream);
+                    }
 
                     return null;
                 }
@@ -193,7 +195,7 @@ namespace BelleTix.Files
 
                     DirectoryInfo vTenantLogosSubFolderInfo = new DirectoryInfo(vTenantLogosSubFolder);
                     FileInfo vTenantFile = vTenantLogosSubFolderInfo.GetFiles()
-                        .FirstOrDefault(x => x.Name.Split('.')[0].ToUpper().Equals(pFileName.Split('.')[0].ToUpper()));
+                        .FirstOrDefault(x => x.Name.Split('.')[0].ToUpper().Equals((pFileName.Split('.')[0] + pTenantId).ToUpper()));
 
                     if (vTenantFile != null)
                     {
@@ -245,7 +247,7 @@ namespace BelleTix.Files
                         pTenantId);
 
                     DirectoryInfo vTenantLogosSubFolderInfo = new DirectoryInfo(vTenantLogosSubFolder);
-                    FileInfo vTenantFile = vTenantLogosSubFolderInfo.GetFiles()
+                    FileInfo vTenantFile = (vTenantLogosSubFolderInfo.Exists ? vTenantLogosSubFolderInfo.GetFiles() : new FileInfo[0])
                         .FirstOrDefault(x => x.Name.Split('.')[0].ToUpper().Equals(pFileName.ToUpper()));
 
                     if (vTenantFile != null)
@@ -295,7 +297,7 @@ namespace BelleTix.Files
                     pTenantId);
 
                 DirectoryInfo vTenantLogosSubFolderInfo = new DirectoryInfo(vTenantLogosSubFolder);
-                FileInfo vTenantFile = vTenantLogosSubFolderInfo.GetFiles()
+                FileInfo vTenantFile = (vTenantLogosSubFolderInfo.Exists ? vTenantLogosSubFolderInfo.GetFiles() : new FileInfo[0])
                     .FirstOrDefault(x => x.Name.Split('.')[0].ToUpper().Equals(pFileName.ToUpper()));
 
                 if (vTenantFile != null)
@@ -339,7 +341,7 @@ namespace BelleTix.Files
                     pTenantId);
 
                 DirectoryInfo vTenantLogosSubFolderInfo = new DirectoryInfo(vTenantLogosSubFolder);
-                FileInfo vTenantFile = vTenantLogosSubFolderInfo.GetFiles()
+                FileInfo vTenantFile = (vTenantLogosSubFolderInfo.Exists ? vTenantLogosSubFolderInfo.GetFiles() : new FileInfo[0])
                     .FirstOrDefault(x => x.Name.Split('.')[0].ToUpper().Equals(pFileName.ToUpper()));
 
                 if (vTenantFile != null)
@@ -392,7 +394,7 @@ namespace BelleTix.Files
 
                 vDownloadFile.FilePath = vFilePath;
                 vDownloadFile.FileName = ConfigurationManager.AppSettings["SAMLiveManualFileName"].ToString();
-                vDownloadFile.ContentType = MimeMapping.GetMimeMapping(vFilePath);
+                vDownloadFile.ContentType = MimeMapping.GetMimeMapping(vFilePath ?? "");
 
                 return vDownloadFile;
             }));
@@ -411,7 +413,7 @@ namespace BelleTix.Files
 
                 vDownloadFile.FilePath = vFilePath;
                 vDownloadFile.FileName = ConfigurationManager.AppSettings["TermsAndConditionsFileName"].ToString();
-                vDownloadFile.ContentType = MimeMapping.GetMimeMapping(vFilePath);
+                vDownloadFile.ContentType = MimeMapping.GetMimeMapping(vFilePath ?? "");
 
                 return vDownloadFile;
             }));
@@ -430,7 +432,7 @@ namespace BelleTix.Files
 
                 vDownloadFile.FilePath = vFilePath;
                 vDownloadFile.FileName = ConfigurationManager.AppSettings["DataProtectionPolicyFileName"].ToString();
-                vDownloadFile.ContentType = MimeMapping.GetMimeMapping(vFilePath);
+                vDownloadFile.ContentType = MimeMapping.GetMimeMapping(vFilePath ?? "");
 
                 return vDownloadFile;
             }));
