@@ -695,7 +695,7 @@ namespace BelleTix
 
         public async Task<int> GetAllNumberOfItemsAsync(NS_TblAssessmentType pFilterModel)
         {
-            return await assessmentTypeRepository.GetAllNumberOfItemsAsync();
+            return await assessmentTypeRepository.GetAllNumberOfItemsAsync(pFilterModel);
         }
 
         public async Task<Boolean> DeleteAssementType(int id)
@@ -751,7 +751,6 @@ namespace BelleTix
                 record.UpdatedDate = DateTime.Now;
                 result = await assessmentTypeRepository.UpdateAssesstmenType(record);
                 await unitOfWork.CommitAsync();
-                result = true;
             } catch (Exception ex)
             {
                 var message = ex.InnerException?.Message;
@@ -774,7 +773,7 @@ namespace BelleTix
 
         public async Task<int> GetAllNumberOfItemsAsync(int pidAssessmentTypeId, NS_TblAssessmentQuestion pFilterModel)
         {
-            return await assessmentQuestionRepository.GetAllNumberOfItemsAsync(pidAssessmentTypeId);
+            return await assessmentQuestionRepository.GetAllNumberOfItemsAsync(pidAssessmentTypeId, pFilterModel?.TranslatorAdministratorText);
         }
         public async Task<List<NS_TblAssessmentQuestion>> SearchAdvanceQUestion(string TextIdentifier, int AssessmentTypeId)
         {

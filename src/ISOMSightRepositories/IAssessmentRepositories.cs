@@ -54,7 +54,7 @@ namespace ISOMSightRepositories
         Task<AssessmentRecommendationsDTO> AssessmentScoringModelAsync(int pAssessmentTypeId, int pAssessmentVersion, int pAssessmentMode, Guid pUserId, IEnumerable<NS_TblRecommendation> pRecommendations);
         AssessmentRecommendationsDTO AssessmentScoringModelNew(int pAssessmentTypeId, int pAssessmentMode, IEnumerable<NS_TblRecommendation> pRecommendations);
         Task<List<NS_TblAssessmentQuestion>> GetAssessmentsQuestions(int pPageNumber, int pPageSize, int pAssessmentTypeId, NS_TblAssessmentQuestion pFilterModel);
-        Task<int> GetAllNumberOfItemsAsync(int pAssessmentTypeId);
+        Task<int> GetAllNumberOfItemsAsync(int pAssessmentTypeId, string pText);
         Task<List<NS_TblAssessmentQuestion>> SearchAdvanceQUestion(string pTextIdentifier, int pAssessmentTypeId);
         Task<NS_TblAssessmentQuestion> GetAssessmentsQuestionsById(int pAssessmentQuestionId);
         Task<NS_TblAssessmentQuestion> GetAssessmentsQuestionsByRelatedQuestionId(int pRelatedQuestionId, string pMaturityLevelId);
@@ -71,7 +71,7 @@ namespace ISOMSightRepositories
         Task<IEnumerable<NS_TblAssessmentType>> GetAssessmentTypeAsync();
         IEnumerable<NS_TblAssessmentType> GetAssessmentType();
         Task<IEnumerable<NS_TblAssessmentType>> GetAssessmentTypeAsync(int pPage, int pPageSize, NS_TblAssessmentType pFilterModel);
-        Task<int> GetAllNumberOfItemsAsync();
+        Task<int> GetAllNumberOfItemsAsync(NS_TblAssessmentType pFilterModel);
         Task<NS_TblAssessmentType> GetAssessmentTypeByIdAsync(int pId);
         Task<NS_TblAssessmentType> GetAssessmentTypeById(int pId);
         Task<NS_TblAssessmentType> GetAssessmentTypeByNameAsync(string pAssessmentName);

@@ -324,9 +324,9 @@ namespace SOMSightRepositories
                 .OrderBy(x => x.DisplayOrder).ThenBy(x => x.Id).Page(pPageNumber, pPageSize).ToListAsync();
         }
 
-        public async Task<int> GetAllNumberOfItemsAsync(int pAssessmentTypeId)
+        public async Task<int> GetAllNumberOfItemsAsync(int pAssessmentTypeId, string pText)
         {
-            return await Set.CountAsync(x => x.AssessmentTypeId == pAssessmentTypeId);
+            return await WithText(Set.Where(x => x.AssessmentTypeId == pAssessmentTypeId), pText).CountAsync();
         }
 
         /// <summary>The advanced questions of the type whose text identifier holds the text.</summary>
@@ -456,9 +456,10 @@ namespace SOMSightRepositories
             return await _query.OrderBy(x => x.Id).Page(pPage, pPageSize).ToListAsync();
         }
 
-        public async Task<int> GetAllNumberOfItemsAsync()
+        public async Task<int> GetAllNumberOfItemsAsync(NS_TblAssessmentType pFilterModel)
         {
-            return await Set.CountAsync();
+            return await Set.CountAsync(x => (string.IsNullOrEmpty(pFilterModel.Description) || EF.Functions.ILike(x.Description, "%" + pFilterModel.Description + "%"))
+                && (string.IsNullOrEmpty(pFilterModel.TranslatorAdministratorTI) || EF.Functions.ILike(x.TranslatorAdministratorTI, "%" + pFilterModel.TranslatorAdministratorTI + "%")));
         }
 
         public async Task<NS_TblAssessmentType> GetAssessmentTypeByIdAsync(int pId)
