@@ -67,6 +67,7 @@ namespace SOMSight.Tests
             var _crm = TestDb.Crm(context);
             var _lead = Lead();
             _lead.CountryId = CrmRecord("new_country", "Chile");
+            _lead.StateId = CrmRecord("new_state", "Biobio");
             _lead.CampaignId = (Guid)_crm.InsertCRMCampaign(new CRMCampaignDTO { Name = "Spring", Ownerid = owner });
             Guid _accountId = org.Create(new Entity("account") { ["name"] = "Old", ["emailaddress1"] = _lead.Email });
 
@@ -80,10 +81,11 @@ namespace SOMSight.Tests
             Guid _consultant = org.Create(new Entity("systemuser") { ["firstname"] = "Eva", ["lastname"] = "Ruiz", ["personalemailaddress"] = "eva@example.com", ["jobtitle"] = "Consultant" });
             org.Update(new Entity("lead", _id) { ["new_consultant"] = new EntityReference("systemuser", _consultant) });
             var _read = await _crm.GetCRMLeadByEMailAsync(_lead.Email);
-            Assert.Equal(new object[] { _id, _accountId, _contactId, "Ana Diaz", "Chile", "Spring", owner, "Eva Ruiz", "eva@example.com", "Consultant" },
-                new object[] { _read.Id, _read.AccountId, _read.ContactId, _read.ContactName, _read.CountryName, _read.CampaignName, _read.Ownerid, _read.ConsultantName, _read.MicrosoftConsultantEmail, _read.Tittle });
+            Assert.Equal(new object[] { _id, _accountId, _contactId, "Ana Diaz", "Chile", "Biobio", "Spring", owner, "Eva Ruiz", "eva@example.com", "Consultant" },
+                new object[] { _read.Id, _read.AccountId, _read.ContactId, _read.ContactName, _read.CountryName, _read.StateName, _read.CampaignName, _read.Ownerid, _read.ConsultantName, _read.MicrosoftConsultantEmail, _read.Tittle });
             var _byId = _crm.GetCRMLeadById(_id);
-            Assert.Equal(new object[] { _lead.Email, _contactId, "Eva Ruiz" }, new object[] { _byId.Email, _byId.ContactId, _byId.ConsultantName });
+            Assert.Equal(new object[] { _lead.Email, _contactId, "Chile", "Biobio", "Eva Ruiz", "eva@example.com" },
+                new object[] { _byId.Email, _byId.ContactId, _byId.CountryName, _byId.StateName, _byId.ConsultantName, _byId.MicrosoftConsultantEmail });
 
             Assert.True(_crm.ValidateLeadIdPassword(_id, _lead.Email, "#10$5*"));
             Assert.False(_crm.ValidateLeadIdPassword(_id, _lead.Email, "#10$6*"));
@@ -196,7 +198,7 @@ namespace SOMSight.Tests
             Assert.Contains(_states, x => x.StateId == _stateId && x.Name == "Cusco" && x.CountryId == _countryId && x.CountryName == "Peru");
             Assert.DoesNotContain(_states, x => x.StateId == _orphanId);
 
-            var _request = new InsertOptionValueRequest { EntityLogicalName = "lead", AttributeLogicalName = SharedConst.CRM_SOMSIGHT_STATUS, Label = new Label("x", 1033) };
+            var _request = new InsertOptionValueRequest { EntityLogicalName = "lead", AttributeLogicalName = SharedConst.CRM_ASSESSMENT_STATUS, Label = new Label("x", 1033) };
             int _before = ((InsertOptionValueResponse)org.Execute(_request)).NewOptionValue;
             _crm.AddAssessmentOptionValue();
             Assert.Equal(_before + 2, ((InsertOptionValueResponse)org.Execute(_request)).NewOptionValue);
@@ -282,16 +284,27 @@ namespace SOMSight.Tests
             var _filter = new FilterCampaignDTO { CreatedBy = _userName, CreatedDateInit = DateTime.UtcNow, SelectedTenantId = _tenantId };
             Assert.Equal(2, await _service.GetAllNumberOfItemsAsync(_filter));
             Assert.Single(await _service.GetAllCampaignsAsync(_filter, 2, 1));
+            // A day-first culture reads the filter date as written.
+            var _culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("es-ES");
+            _filter.CreatedDateInit = new DateTime(2020, 1, 31);
+            Task<int> _count = _service.GetAllNumberOfItemsAsync(_filter);
+            System.Threading.Thread.CurrentThread.CurrentCulture = _culture;
+            Assert.Equal(2, await _count);
             Assert.Contains(await _service.GetAllCampaignsAsync(), x => x.Id == _all[1].Id);
             Assert.Equal(_all[1].Id, (await _service.GetCampaignByGuidAsync(_all[1].CampaingGuid, _tenantId)).Id);
             Assert.Equal(1, await _service.ExistCampaignByGuid(_all[1].CampaingGuid, _tenantId));
 
             var _second = await _service.GetCampaignByIdAsync(_all[1].Id);
             _second.Name = "Renamed";
+            _second.IsDefaultCampaign = true;
             _second.CRMCampaignId = TestDb.Crm(context).InsertCRMCampaign(new CRMCampaignDTO { Name = "Second", Ownerid = owner });
             await _service.UpdateCampaignAsync(_second, _userId);
             Assert.Equal("Renamed", (await _service.GetCampaignByGuidCRMAsync(_second.CRMCampaignId.Value, _tenantId)).Name);
             Assert.Equal("Renamed", TestDb.Crm(context).GetCRMCampaigncById(_second.CRMCampaignId.Value).Name);
+            // The default campaign, not yet in the CRM, is updated and stays the tenant's only default.
+            await _service.UpdateCampaignAsync(await _service.GetCampaignByIdAsync(_all[0].Id), _userId);
+            Assert.Equal(new[] { true, false }, (await _service.GetAllCampaignsByTenantIdAsync(_tenantId)).Select(x => x.IsDefaultCampaign));
 
             _service.DeleteCampaign(_all[0].Id);
             Assert.Single(await _service.GetAllCampaignsByTenantIdAsync(_tenantId));

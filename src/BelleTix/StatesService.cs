@@ -73,7 +73,7 @@ namespace BelleTix
                         continue;
                     }
                 }else{
-                    if (_myStateDTO.Name != item.Name)
+                    if (_myStateDTO.Name != item.Name && _countryService.GetCountryByCountryCRMId(item.CountryId) != null)
                     {
                         await _statesRepository.UpdateState(new NS_TblStates()
                         {

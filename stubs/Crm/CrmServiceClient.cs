@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.Xrm.Tooling.Connector (not served): CrmServiceClient, connected to the in-memory Dynamics 365 stand-in.
+// Stand-in for Microsoft.Xrm.Tooling.Connector (not served): CrmServiceClient, connected to the in-memory Dynamics 365 stand-in; once disposed, its service refuses work as a real proxy does.
 using System;
 using Microsoft.Xrm.Sdk;
 
@@ -6,7 +6,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 {
     public class CrmServiceClient : IDisposable
     {
-        private IOrganizationService service = new InMemoryOrganizationService();
+        private InMemoryOrganizationService service = new InMemoryOrganizationService();
 
         public CrmServiceClient(string connectionString)
         {
@@ -24,6 +24,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 
         public void Dispose()
         {
+            service.Disposed = true;
             service = null;
         }
     }

@@ -19,9 +19,11 @@ namespace Microsoft.Xrm.Tooling.Connector
         private static Dictionary<string, Type> earlyBound;
         private static int scannedAssemblies;
         private static readonly object sync = new object();
+        internal bool Disposed;
 
         public Guid Create(Entity entity)
         {
+            Open();
             lock (sync)
             {
                 var id = entity.Id != Guid.Empty ? entity.Id : entity.GetAttributeValue<Guid?>(entity.LogicalName + "id") ?? Guid.NewGuid();
@@ -35,6 +37,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 
         public Entity Retrieve(string entityName, Guid id, ColumnSet columnSet)
         {
+            Open();
             lock (sync)
             {
                 return ToEntity(entityName, id, Find(entityName, id), columnSet);
@@ -43,6 +46,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 
         public void Update(Entity entity)
         {
+            Open();
             lock (sync)
             {
                 var id = entity.Id != Guid.Empty ? entity.Id : entity.GetAttributeValue<Guid>(entity.LogicalName + "id");
@@ -52,6 +56,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 
         public void Delete(string entityName, Guid id)
         {
+            Open();
             lock (sync)
             {
                 Find(entityName, id);
@@ -61,6 +66,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 
         public EntityCollection RetrieveMultiple(QueryBase query)
         {
+            Open();
             var expression = query as QueryExpression;
             if (expression == null)
             {
@@ -77,6 +83,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 
         public OrganizationResponse Execute(OrganizationRequest request)
         {
+            Open();
             lock (sync)
             {
                 var assign = request as AssignRequest;
@@ -117,6 +124,14 @@ namespace Microsoft.Xrm.Tooling.Connector
         public void Disassociate(string entityName, Guid entityId, Relationship relationship, EntityReferenceCollection relatedEntities)
         {
             throw new NotSupportedException();
+        }
+
+        private void Open()
+        {
+            if (Disposed)
+            {
+                throw new ObjectDisposedException("CrmServiceClient");
+            }
         }
 
         private static Dictionary<Guid, Dictionary<string, object>> Table(string entityName)

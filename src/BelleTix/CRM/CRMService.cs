@@ -154,6 +154,9 @@ namespace BelleTix.CRM
                 }
 
 
+                if (!CRMIsConnected)
+                { ConnectCRM(); }
+                _orgService = crmSvc.OrganizationWebProxyClient ?? crmSvc.OrganizationServiceProxy;
                 Entity CRMLead = new Entity("lead");
                                                 
                 CRMLead["companyname"] = pCRMLeadDTO.CompanyName;
@@ -443,6 +446,7 @@ namespace BelleTix.CRM
 
             _contact = (Contact)_orgService.Retrieve("contact", IdContact, new ColumnSet(true));
             crmSvc.Dispose();
+            CRMIsConnected = false;
             return new CRMContactDTO
             {
                 Id = _contact.Id,
@@ -534,6 +538,7 @@ namespace BelleTix.CRM
                 var campaignEntity = _orgService.RetrieveMultiple(campaignQuery).Entities;
 
                 crmSvc.Dispose();
+                CRMIsConnected = false;
 
                 foreach (Campaign campaign in campaignEntity)
                 {
@@ -664,6 +669,7 @@ namespace BelleTix.CRM
                 var statesEntity = _orgService.RetrieveMultiple(statesQuery).Entities;
 
                 crmSvc.Dispose();
+                CRMIsConnected = false;
 
                 foreach (Entity state in statesEntity)
                 {
@@ -707,6 +713,7 @@ namespace BelleTix.CRM
                 var countriesEntity = _orgService.RetrieveMultiple(countriesQuery).Entities;
 
                 crmSvc.Dispose();
+                CRMIsConnected = false;
 
                 foreach (Entity country in countriesEntity)
                 {
@@ -742,6 +749,7 @@ namespace BelleTix.CRM
                 var entitatePrincipala = (Lead)_orgService.RetrieveMultiple(queryExpression).Entities.ToList().FirstOrDefault();
 
                 crmSvc.Dispose();
+                CRMIsConnected = false;
 
                 if (entitatePrincipala != null)
                 {
@@ -772,7 +780,7 @@ namespace BelleTix.CRM
                     {
                         var newStateProvince = entitatePrincipala.NewStateprovince;
                         _lead.StateId = newStateProvince.Id;
-                        _lead.CountryName = newStateProvince.Name;
+                        _lead.StateName = newStateProvince.Name;
                     }
 
                     if (entitatePrincipala.CampaignId != null)
@@ -806,8 +814,12 @@ namespace BelleTix.CRM
                         _lead.ConsultantId = consultantEntity.Id;
                         _lead.ConsultantName = consultantEntity.Name;
 
+                        if (!CRMIsConnected)
+                        { ConnectCRM(); }
+                        _orgService = crmSvc.OrganizationWebProxyClient ?? crmSvc.OrganizationServiceProxy;
                         var sytemUser = (SystemUser)_orgService.Retrieve("systemuser", consultantEntity.Id, new ColumnSet(true));
                         crmSvc.Dispose();
+                        CRMIsConnected = false;
 
                         if (sytemUser != null)
                         {
@@ -838,6 +850,7 @@ namespace BelleTix.CRM
             var entitatePrincipala = (Lead)_orgService.Retrieve("lead", IdLead, new ColumnSet(true));
 
             crmSvc.Dispose();
+            CRMIsConnected = false;
 
             if (entitatePrincipala != null)
             {
@@ -870,7 +883,7 @@ namespace BelleTix.CRM
                 {
                     var newStateProvince = entitatePrincipala.NewStateprovince;
                     _lead.StateId = newStateProvince.Id;
-                    _lead.CountryName = newStateProvince.Name;
+                    _lead.StateName = newStateProvince.Name;
                 }
 
                 if (entitatePrincipala.CampaignId != null)
@@ -898,8 +911,12 @@ namespace BelleTix.CRM
                     _lead.ConsultantId = consultantEntity.Id;
                     _lead.ConsultantName = consultantEntity.Name;
 
+                    if (!CRMIsConnected)
+                    { ConnectCRM(); }
+                    _orgService = crmSvc.OrganizationWebProxyClient ?? crmSvc.OrganizationServiceProxy;
                     var sytemUser = (SystemUser)_orgService.Retrieve("systemuser", consultantEntity.Id, new ColumnSet(true));
                     crmSvc.Dispose();
+                    CRMIsConnected = false;
 
                     if (sytemUser != null)
                     {
@@ -1071,7 +1088,7 @@ namespace BelleTix.CRM
                 var insertOptionValueRequest =
                     new InsertOptionValueRequest
                     {
-                        AttributeLogicalName = SOMSightModels.Shared.SharedConst.CRM_SOMSIGHT_STATUS,
+                        AttributeLogicalName = SOMSightModels.Shared.SharedConst.CRM_ASSESSMENT_STATUS,
                         EntityLogicalName = "lead",
                         Label = new Label(optionLabel, 1033)
                     };
@@ -1083,6 +1100,7 @@ namespace BelleTix.CRM
             }
             catch (Exception)
             {
+                throw;
             }
         }
         #endregion CRM Enums

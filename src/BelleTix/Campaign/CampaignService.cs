@@ -10,6 +10,7 @@ using SOMSightModels.Utils;
 using SOMSightRepositories.Utils;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
@@ -60,13 +61,13 @@ namespace BelleTix
             }
             if (pModel.CreatedDateInit != null)
             {
-                SetDate(pModel.CreatedDateInit.Value.ToString("MM/dd/yyyy"));
+                SetDate(pModel.CreatedDateInit.Value.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
                 DateTime? dateInit = Horainicio;
                 predicate = predicate.And(x => x.CreatedDate >= dateInit);
             }
             if (pModel.CreatedDateEnd != null)
             {
-                SetDate(pModel.CreatedDateEnd.Value.ToString("MM/dd/yyyy"));
+                SetDate(pModel.CreatedDateEnd.Value.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
                 predicate = predicate.And(x => x.CreatedDate <= Horafin);
             }
             if (!pModel.AllTenant)
@@ -110,6 +111,7 @@ namespace BelleTix
             var campaignModel = await campaignRepository.GetCampaignByIdAsync(Campaign.Id);
             campaignModel.UpdatedById = UserId;
             campaignModel.UpdatedDate = DateTime.UtcNow;
+            bool _wasDefault = campaignModel.IsDefaultCampaign;
             campaignModel.IsDefaultCampaign = Campaign.IsDefaultCampaign;
             campaignModel.Name = Campaign.Name;
             campaignModel.Status = Campaign.Status;
@@ -117,22 +119,23 @@ namespace BelleTix
             campaignModel.TenantId = campaignModel.TenantId;
             campaignModel.CRMCampaignId = Campaign.CRMCampaignId ?? campaignModel.CRMCampaignId;
 
-            if (campaignModel.IsDefaultCampaign)
+            if (campaignModel.IsDefaultCampaign && !_wasDefault)
             {
                 if (await campaignRepository.ExistsDefaultCampaingByTenantIdAsync(campaignModel.TenantId))
                 {
-                    Campaign.IsDefaultCampaign = false;
+                    campaignModel.IsDefaultCampaign = false;
                 }
             }
             await campaignRepository.UpdateCampaignAsync(campaignModel);
             await unitOfWork.CommitAsync();
 
-            crmServices.UpdateCRMCampaign(new CRMCampaignDTO()
-            {
-                Name = Campaign.Name,
-                Id = (Guid)campaignModel.CRMCampaignId,
-                Ownerid = new Guid(configUtility.GetDefaultCrmOwnerId()),
-            });
+            if (campaignModel.CRMCampaignId.HasValue)
+                crmServices.UpdateCRMCampaign(new CRMCampaignDTO()
+                {
+                    Name = Campaign.Name,
+                    Id = (Guid)campaignModel.CRMCampaignId,
+                    Ownerid = new Guid(configUtility.GetDefaultCrmOwnerId()),
+                });
 
         }
 
@@ -144,8 +147,8 @@ namespace BelleTix
 
         private void SetDate(string Fecha)
         {
-            Horainicio = Convert.ToDateTime(Fecha);
-            Horafin = (Convert.ToDateTime(Fecha).AddHours(23.9999));
+            Horainicio = Convert.ToDateTime(Fecha, CultureInfo.InvariantCulture);
+            Horafin = (Convert.ToDateTime(Fecha, CultureInfo.InvariantCulture).AddHours(23.9999));
         }
 
         public async Task<IEnumerable<CampaignDTO>> GetAllCampaignsAsync()

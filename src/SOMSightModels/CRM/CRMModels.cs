@@ -17,6 +17,7 @@ namespace SOMSightModels.CRM
         public Guid CountryId { get; set; }
         public string CountryName { get; set; }
         public Guid StateId { get; set; }
+        public string StateName { get; set; }
         public Guid ContactId { get; set; }
         public string ContactName { get; set; }
         public Guid AccountId { get; set; }

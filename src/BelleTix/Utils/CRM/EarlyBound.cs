@@ -16,9 +16,9 @@ namespace BelleTix.Utils.CRM
         public event PropertyChangedEventHandler PropertyChanged;
         public event PropertyChangingEventHandler PropertyChanging;
 
-        public string Address1_Telephone2 { get => GetAttributeValue<string>("address1_telephone2"); set => SetAttributeValue("address1_telephone2", value); }
-        public string PersonalEMailAddress { get => GetAttributeValue<string>("personalemailaddress"); set => SetAttributeValue("personalemailaddress", value); }
-        public string JobTitle { get => GetAttributeValue<string>("jobtitle"); set => SetAttributeValue("jobtitle", value); }
+        public string Address1_Telephone2 { get => GetAttributeValue<string>("address1_telephone2"); set { OnPropertyChanging("Address1_Telephone2"); SetAttributeValue("address1_telephone2", value); OnPropertyChanged("Address1_Telephone2"); } }
+        public string PersonalEMailAddress { get => GetAttributeValue<string>("personalemailaddress"); set { OnPropertyChanging("PersonalEMailAddress"); SetAttributeValue("personalemailaddress", value); OnPropertyChanged("PersonalEMailAddress"); } }
+        public string JobTitle { get => GetAttributeValue<string>("jobtitle"); set { OnPropertyChanging("JobTitle"); SetAttributeValue("jobtitle", value); OnPropertyChanged("JobTitle"); } }
 
         private void OnPropertyChanged(string propertyName)
         {
