@@ -129,7 +129,9 @@ namespace BelleTix
                 {
                     var _plan = _plans.SingleOrDefault(plan => plan.Id.ToString() == _planConstraint.Value);
                     if (_plan != null)
+                    {
                         _result.Add(new PlanDTO { Id = _plan.Id, Descripcion = _plan.PlanName });
+                    }
                 }
             }
 
@@ -176,7 +178,9 @@ namespace BelleTix
                 {
                     var _country = _countries.SingleOrDefault(country => country.Id.ToString() == _countryConstraint.Value);
                     if (_country != null)
+                    {
                         _result.Add(_country);
+                    }
                 }
             }
 
@@ -221,7 +225,9 @@ namespace BelleTix
                 {
                     var _campaign = _campaigns.SingleOrDefault(campaign => campaign.Id.ToString() == _campaignConstraint.Value);
                     if (_campaign != null)
+                    {
                         _result.Add(_campaign);
+                    }
                 }
             }
 
@@ -264,7 +270,9 @@ namespace BelleTix
                 {
                     var _user = _users.SingleOrDefault(user => user.Id.ToString() == _userConstraint.Value);
                     if (_user != null)
+                    {
                         _result.Add(_user);
+                    }
                 }
             }
 

@@ -444,6 +444,16 @@ namespace SOMSightRepositories
         /// <summary>The page of types whose description and name identifier hold the filter's.</summary>
         public async Task<IEnumerable<NS_TblAssessmentType>> GetAssessmentTypeAsync(int pPage, int pPageSize, NS_TblAssessmentType pFilterModel)
         {
+            return await Filtered(pFilterModel).OrderBy(x => x.Id).Page(pPage, pPageSize).ToListAsync();
+        }
+
+        public async Task<int> GetAllNumberOfItemsAsync(NS_TblAssessmentType pFilterModel)
+        {
+            return await Filtered(pFilterModel).CountAsync();
+        }
+
+        private IQueryable<NS_TblAssessmentType> Filtered(NS_TblAssessmentType pFilterModel)
+        {
             var _query = Set.AsNoTracking();
             if (!string.IsNullOrEmpty(pFilterModel.Description))
             {
@@ -453,13 +463,7 @@ namespace SOMSightRepositories
             {
                 _query = _query.Where(x => EF.Functions.ILike(x.TranslatorAdministratorTI, "%" + pFilterModel.TranslatorAdministratorTI + "%"));
             }
-            return await _query.OrderBy(x => x.Id).Page(pPage, pPageSize).ToListAsync();
-        }
-
-        public async Task<int> GetAllNumberOfItemsAsync(NS_TblAssessmentType pFilterModel)
-        {
-            return await Set.CountAsync(x => (string.IsNullOrEmpty(pFilterModel.Description) || EF.Functions.ILike(x.Description, "%" + pFilterModel.Description + "%"))
-                && (string.IsNullOrEmpty(pFilterModel.TranslatorAdministratorTI) || EF.Functions.ILike(x.TranslatorAdministratorTI, "%" + pFilterModel.TranslatorAdministratorTI + "%")));
+            return _query;
         }
 
         public async Task<NS_TblAssessmentType> GetAssessmentTypeByIdAsync(int pId)

@@ -130,12 +130,14 @@ namespace BelleTix
             await unitOfWork.CommitAsync();
 
             if (campaignModel.CRMCampaignId.HasValue)
+            {
                 crmServices.UpdateCRMCampaign(new CRMCampaignDTO()
                 {
                     Name = Campaign.Name,
                     Id = (Guid)campaignModel.CRMCampaignId,
                     Ownerid = new Guid(configUtility.GetDefaultCrmOwnerId()),
                 });
+            }
 
         }
 
