@@ -4,6 +4,7 @@ using ISOMSightRepositories.Common;
 using ISOMSightRepositories.Users;
 using IBelleTix;
 using SOMSightModels;
+using SOMSightModels.Shared;
 using SOMSightModels.Users;
 using System;
 using System.Collections.Generic;
@@ -104,7 +105,7 @@ namespace BelleTix
         {
             List<PlanDTO> Plans = new List<PlanDTO>();
             var allConstraints = await GetByModuleIDAndTenantIdAsync(pModuleID, pTenantId);
-            var constrainPlan = GetConstraintByZone(allConstraints, 1);
+            var constrainPlan = GetConstraintByZone(allConstraints, (int)ModuleZoneEnum.Plan);
             var plans = await somsightPlanService.GetAllSOMSightPlanByTenantIdAsync(pTenantId);
             foreach (var p in plans)
             {
@@ -125,7 +126,7 @@ namespace BelleTix
             List<CountryDTO> Countries = new List<CountryDTO>();
             var allConstraints = await GetByModuleIDAndTenantIdAsync(pModuleID, pTenantId);
             IEnumerable<CountryDTO> countries = Mapper.Map<IEnumerable<NS_TblCountry>, IEnumerable<CountryDTO>>(countryRepository.GetAllCountries());
-            var constrainCountries = GetConstraintByZone(allConstraints, 2);
+            var constrainCountries = GetConstraintByZone(allConstraints, (int)ModuleZoneEnum.Country);
             foreach (var p in countries)
             {
                 if (!constrainCountries.Exists(d => d.Value == p.Id.ToString()))
@@ -142,7 +143,7 @@ namespace BelleTix
             var allConstraints = await GetByModuleIDAndTenantIdAsync(pModuleID, pTenantId);
             IEnumerable<CampaignDTO> campaigns = Mapper.Map<IEnumerable<NS_TblCampaign>, IEnumerable<CampaignDTO>>(
                 await campaignRepository.GetAllCampaignsByTenantIdAsync(pTenantId));
-            var constraintCampaign = GetConstraintByZone(allConstraints, 3);
+            var constraintCampaign = GetConstraintByZone(allConstraints, (int)ModuleZoneEnum.Campaign);
             foreach (var p in campaigns)
             {
                 if (!constraintCampaign.Exists(d => d.Value == p.Id.ToString()))
@@ -158,7 +159,7 @@ namespace BelleTix
             List<User> Users = new List<User>();
             var allConstraints = await GetByModuleIDAndTenantIdAsync(pModuleID, pTenantId);
             IEnumerable<User> users = await userRepository.GetAllUsersByTenantIdAsync(pTenantId);
-            var constrainUsers = GetConstraintByZone(allConstraints, 4);
+            var constrainUsers = GetConstraintByZone(allConstraints, (int)ModuleZoneEnum.User);
             foreach (var p in users)
             {
                 if (!constrainUsers.Exists(d => d.Value == p.Id.ToString()))
@@ -187,7 +188,7 @@ namespace BelleTix
                         findCriteria.Add(new SubModuleConstraintDTO
                         {
                             ModuleId = data.ModuleID,
-                            ModuleZoneId = 1,
+                            ModuleZoneId = (int)ModuleZoneEnum.Plan,
                             SubModuleId = subModuleItemModel.SubModuleID,
                             Value = constraint.Value,
                             IsAllowed = true,
@@ -205,7 +206,7 @@ namespace BelleTix
                         findCriteria.Add(new SubModuleConstraintDTO
                         {
                             ModuleId = data.ModuleID,
-                            ModuleZoneId = 2,
+                            ModuleZoneId = (int)ModuleZoneEnum.Country,
                             SubModuleId = subModuleItemModel.SubModuleID,
                             Value = constraint.Value,
                             IsAllowed = true,
@@ -223,7 +224,7 @@ namespace BelleTix
                         findCriteria.Add(new SubModuleConstraintDTO
                         {
                             ModuleId = data.ModuleID,
-                            ModuleZoneId = 3,
+                            ModuleZoneId = (int)ModuleZoneEnum.Campaign,
                             SubModuleId = subModuleItemModel.SubModuleID,
                             Value = constraint.Value,
                             IsAllowed = true,
@@ -241,7 +242,7 @@ namespace BelleTix
                         findCriteria.Add(new SubModuleConstraintDTO
                         {
                             ModuleId = data.ModuleID,
-                            ModuleZoneId = 4,
+                            ModuleZoneId = (int)ModuleZoneEnum.User,
                             SubModuleId = subModuleItemModel.SubModuleID,
                             Value = constraint.Value,
                             IsAllowed = true,
@@ -275,8 +276,8 @@ namespace BelleTix
             switch (pZoneID)
             {
                 //plans
-                case 1:
-                    var constrainsPlans = GetConstraintByZone(allConstraints, 1);
+                case (int)ModuleZoneEnum.Plan:
+                    var constrainsPlans = GetConstraintByZone(allConstraints, (int)ModuleZoneEnum.Plan);
                     var plans = await somsightPlanService.GetAllSOMSightPlanByTenantIdAsync(pTenantId);
                     foreach (var sm in SubModuleList)
                     {
@@ -299,8 +300,8 @@ namespace BelleTix
                     }
                     break;
                 //countries
-                case 2:
-                    var constrainCountries = GetConstraintByZone(allConstraints, 2);
+                case (int)ModuleZoneEnum.Country:
+                    var constrainCountries = GetConstraintByZone(allConstraints, (int)ModuleZoneEnum.Country);
                     IEnumerable<CountryDTO> countries = Mapper.Map<IEnumerable<NS_TblCountry>, IEnumerable<CountryDTO>>(countryRepository.GetAllCountries());
                     foreach (var sm in SubModuleList)
                     {
@@ -323,8 +324,8 @@ namespace BelleTix
                     }
                     break;
                 //campaigns
-                case 3:
-                    var constrainCampaign = GetConstraintByZone(allConstraints, 3);
+                case (int)ModuleZoneEnum.Campaign:
+                    var constrainCampaign = GetConstraintByZone(allConstraints, (int)ModuleZoneEnum.Campaign);
                     IEnumerable<CampaignDTO> campaigns = Mapper.Map<IEnumerable<NS_TblCampaign>, IEnumerable<CampaignDTO>>(
                         await campaignRepository.GetAllCampaignsByTenantIdAsync(pTenantId));
                     foreach (var sm in SubModuleList)
@@ -348,8 +349,8 @@ namespace BelleTix
                     }
                     break;
                 //users
-                case 4:
-                    var constrainUsers = GetConstraintByZone(allConstraints, 4);
+                case (int)ModuleZoneEnum.User:
+                    var constrainUsers = GetConstraintByZone(allConstraints, (int)ModuleZoneEnum.User);
                     IEnumerable<User> users = await userRepository.GetAllUsersByTenantIdAsync(pTenantId);
                     foreach (var sm in SubModuleList)
                     {

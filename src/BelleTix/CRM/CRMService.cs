@@ -98,9 +98,9 @@ namespace BelleTix.CRM
             {
                 CRMLead["new_stateprovince"] = new EntityReference("new_state", pCRMLeadDTO.StateId);
             }
-            CRMLead["parentcontactid"] = pCRMLeadDTO.ContactId != Guid.Empty ? new EntityReference("contact", (Guid)pCRMLeadDTO.ContactId) : null;
-            CRMLead["parentaccountid"] = pCRMLeadDTO.AccountId != Guid.Empty ? new EntityReference("account", (Guid)pCRMLeadDTO.AccountId) : null;
-            CRMLead["campaignid"] = pCRMLeadDTO.CampaignId != Guid.Empty ? new EntityReference("campaign", (Guid)pCRMLeadDTO.CampaignId) : null;
+            CRMLead["parentcontactid"] = pCRMLeadDTO.ContactId != Guid.Empty ? new EntityReference("contact", pCRMLeadDTO.ContactId) : null;
+            CRMLead["parentaccountid"] = pCRMLeadDTO.AccountId != Guid.Empty ? new EntityReference("account", pCRMLeadDTO.AccountId) : null;
+            CRMLead["campaignid"] = pCRMLeadDTO.CampaignId != Guid.Empty ? new EntityReference("campaign", pCRMLeadDTO.CampaignId) : null;
             CRMLead["numberofemployees"] = pCRMLeadDTO.NumberOfEmployees;
             CRMLead["new_numberpc"] = pCRMLeadDTO.NumberOfPCs;
             CRMLead["ownerid"] = new EntityReference("team", pCRMLeadDTO.Ownerid);
@@ -185,13 +185,13 @@ namespace BelleTix.CRM
                 {
                     CRMLead["new_stateprovince"] = new EntityReference("new_state", pCRMLeadDTO.StateId);
                 }
-                CRMLead["parentcontactid"] = pCRMLeadDTO.ContactId != Guid.Empty ? new EntityReference("contact", (Guid)pCRMLeadDTO.ContactId) : null;
-                CRMLead["parentaccountid"] = pCRMLeadDTO.AccountId != Guid.Empty ? new EntityReference("account", (Guid)pCRMLeadDTO.AccountId) : null;
-                CRMLead["campaignid"] = pCRMLeadDTO.CampaignId != Guid.Empty ? new EntityReference("campaign", (Guid)pCRMLeadDTO.CampaignId) : null;
+                CRMLead["parentcontactid"] = pCRMLeadDTO.ContactId != Guid.Empty ? new EntityReference("contact", pCRMLeadDTO.ContactId) : null;
+                CRMLead["parentaccountid"] = pCRMLeadDTO.AccountId != Guid.Empty ? new EntityReference("account", pCRMLeadDTO.AccountId) : null;
+                CRMLead["campaignid"] = pCRMLeadDTO.CampaignId != Guid.Empty ? new EntityReference("campaign", pCRMLeadDTO.CampaignId) : null;
                 CRMLead["numberofemployees"] = pCRMLeadDTO.NumberOfEmployees;
                 CRMLead["new_numberpc"] = pCRMLeadDTO.NumberOfPCs;
                 CRMLead["ownerid"] = new EntityReference("team", pCRMLeadDTO.Ownerid);
-                CRMLead[SOMSightModels.Shared.SharedConst.CRM_SOMSIGHT_STATUS] = new OptionSetValue(100000005);
+                CRMLead[SOMSightModels.Shared.SharedConst.CRM_SOMSIGHT_STATUS] = new OptionSetValue((int)CRMSOMSightStatusCode.Registrado);
                 //Crear el lead en CRM.
 
                 return _orgService.Create(CRMLead);
@@ -257,10 +257,10 @@ namespace BelleTix.CRM
                     CRMLead["new_stateprovince"] = new EntityReference("new_state", pCRMLeadDTO.StateId);
                 }
                 else { CRMLead["new_stateprovince"] = null; }       
-                CRMLead["parentcontactid"] = pCRMLeadDTO.ContactId != Guid.Empty ? new EntityReference("contact", (Guid)pCRMLeadDTO.ContactId) : null;
-                CRMLead["parentaccountid"] = pCRMLeadDTO.AccountId != Guid.Empty ? new EntityReference("account", (Guid)pCRMLeadDTO.AccountId) : null;
+                CRMLead["parentcontactid"] = pCRMLeadDTO.ContactId != Guid.Empty ? new EntityReference("contact", pCRMLeadDTO.ContactId) : null;
+                CRMLead["parentaccountid"] = pCRMLeadDTO.AccountId != Guid.Empty ? new EntityReference("account", pCRMLeadDTO.AccountId) : null;
 
-                CRMLead["campaignid"] = pCRMLeadDTO.CampaignId != Guid.Empty ? new EntityReference("campaign", (Guid)pCRMLeadDTO.CampaignId) : null;
+                CRMLead["campaignid"] = pCRMLeadDTO.CampaignId != Guid.Empty ? new EntityReference("campaign", pCRMLeadDTO.CampaignId) : null;
                 CRMLead["numberofemployees"] = pCRMLeadDTO.NumberOfEmployees;
                 CRMLead["new_numberpc"] = pCRMLeadDTO.NumberOfPCs;
 
@@ -275,7 +275,7 @@ namespace BelleTix.CRM
 
                 if (updateStatus)
                 {
-                    CRMLead[SOMSightModels.Shared.SharedConst.CRM_SOMSIGHT_STATUS] = new OptionSetValue(100000005);
+                    CRMLead[SOMSightModels.Shared.SharedConst.CRM_SOMSIGHT_STATUS] = new OptionSetValue((int)CRMSOMSightStatusCode.Registrado);
                 }
 
                 //Actualiza el lead en CRM.
@@ -314,10 +314,10 @@ namespace BelleTix.CRM
             _orgService = crmSvc.OrganizationWebProxyClient != null ? crmSvc.OrganizationWebProxyClient : crmSvc.OrganizationServiceProxy;
 
             if (pLead.ContactId != Guid.Empty)
-                _orgService.Delete("contact", (Guid)pLead.ContactId);// Delete Contact
+                _orgService.Delete("contact", pLead.ContactId);// Delete Contact
 
             if (pLead.AccountId != Guid.Empty)
-                _orgService.Delete("account", (Guid)pLead.AccountId);// Delete Account
+                _orgService.Delete("account", pLead.AccountId);// Delete Account
 
             _orgService.Delete("lead", pLead.Id);// Delete Lead
 
@@ -940,7 +940,7 @@ namespace BelleTix.CRM
             _orgService = crmSvc.OrganizationWebProxyClient != null ? crmSvc.OrganizationWebProxyClient : crmSvc.OrganizationServiceProxy;
 
             if (pEntityId != Guid.Empty)
-                _orgService.Delete(pEntityName, (Guid)pEntityId);
+                _orgService.Delete(pEntityName, pEntityId);
         }
 
         public async Task<Guid> ValidEntityForEmail(string pEntity, string pColumn, string pEmailValue)
