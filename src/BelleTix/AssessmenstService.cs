@@ -805,8 +805,7 @@ namespace BelleTix
                 {
                     for (int i = 0; i < ListObjAdvance.Count; i++)
                     {
-                        var Question = new NS_TblAssessmentQuestion();
-                        Question = await assessmentQuestionRepository.GetAssessmentsQuestionsById(ListObjAdvance[i].AssessmentQuestionId);
+                        var Question = await assessmentQuestionRepository.GetAssessmentsQuestionsById(ListObjAdvance[i].AssessmentQuestionId);
                         Question.RelatedQuestionOption = ListObjAdvance[i].MaturityLevelId;
                         ListAdvanceQuestion.Add(Question);
                     }
@@ -830,16 +829,14 @@ namespace BelleTix
 
         public async Task<NS_TblAssessmentQuestion> GetAssessmentsQuestionsById(int AssessmentQuestionId)
         {
-            var entity = new NS_TblAssessmentQuestion();
             return await assessmentQuestionRepository.GetAssessmentsQuestionsById(AssessmentQuestionId);
         }
 
         public List<AssessmentOptionsVM> GetOption(int AssessmentQuestionId)
         {
 
-            var entity = new List<NS_TblAssessmentQuestionOption>();
             var opciones = new List<AssessmentOptionsVM>();
-             entity = assessmentQuestionRepository.GetOption(AssessmentQuestionId);
+            var entity = assessmentQuestionRepository.GetOption(AssessmentQuestionId);
 
             if (entity.Any())
             {
@@ -867,8 +864,7 @@ namespace BelleTix
             bool resultado = false;
             try
             {
-                var AssessmentQuestion = new NS_TblAssessmentQuestion();
-                AssessmentQuestion = await assessmentQuestionRepository.GetAssessmentsQuestionsById(objQuestion.Id);//Traemos el registro a editar
+                var AssessmentQuestion = await assessmentQuestionRepository.GetAssessmentsQuestionsById(objQuestion.Id);//Traemos el registro a editar
 
 
                 AssessmentQuestion.TranslatorAdministratorText = objQuestion.TranslatorAdministratorText;
@@ -921,8 +917,7 @@ namespace BelleTix
                 {
                     for (int i = 0; i < ListObjAdvance.Count; i++)
                     {
-                        var RelationedQuestions =new NS_TblAssessmentQuestion();
-                        RelationedQuestions = await assessmentQuestionRepository.GetAssessmentsQuestionsById(ListObjAdvance[i].AssessmentQuestionId);
+                        var RelationedQuestions = await assessmentQuestionRepository.GetAssessmentsQuestionsById(ListObjAdvance[i].AssessmentQuestionId);
                         RelationedQuestions.RelatedQuestionOption = ListObjAdvance[i].MaturityLevelId;
                         ListAdvanceQuestion.Add(RelationedQuestions);
                     }
@@ -946,8 +941,7 @@ namespace BelleTix
 
         public async Task<bool> DeleteAssementTQuestion(int Id)
         {
-            bool Resultado = false;
-            Resultado = await assessmentQuestionRepository.DeleteAssementTQuestion(Id);
+            bool Resultado = await assessmentQuestionRepository.DeleteAssementTQuestion(Id);
             await unitOfWork.CommitAsync();
             return Resultado;
         }

@@ -281,11 +281,7 @@ namespace BelleTix
 
         private List<ModuleConstraintDTO> GetConstraintByZone(List<ModuleConstraintDTO> pConstraintsList, int pZoneId)
         {
-            List<ModuleConstraintDTO> _result = new List<ModuleConstraintDTO>();
-
-            _result = pConstraintsList.Where(x => x.ModuleZoneId == pZoneId).ToList();
-
-            return _result;
+            return pConstraintsList.Where(x => x.ModuleZoneId == pZoneId).ToList();
         }
 
         public async Task SaveModuleConstrainsAsync(EditModularitySubmitDTO data)

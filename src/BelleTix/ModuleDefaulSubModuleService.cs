@@ -31,9 +31,7 @@ namespace IBelleTix
         {
             var _data = await moduleDefaulSubModuleRepository.GetByModuleIdAndTenantIdAsync(pModuleId, pTenantId);
 
-            var Result = Mapper.Map<NS_tblModuleDefaultSubModule, ModuleDefaultSubModuleDTO>(_data);
-
-            return Result;
+            return Mapper.Map<NS_tblModuleDefaultSubModule, ModuleDefaultSubModuleDTO>(_data);
         }
 
         public async Task<IEnumerable<ModuleDefaultSubModuleDTO>> AddAllModuleDefaultSubModuleByTenantIdAsync(Guid pTenantId)

@@ -24,8 +24,7 @@ namespace IBelleTix
 
         public async Task<IEnumerable<ModuleOrderDTO>> GetAllByTenantIdAsync(Guid pTenantId)
         {
-            var _ModuleXAssessmentConfiguration = Mapper.Map<IEnumerable<NS_tblModuleOrder>, IEnumerable<ModuleOrderDTO>>(await moduleOrderRepository.GetAllByTenantIdAsync(pTenantId));
-            return _ModuleXAssessmentConfiguration;
+            return Mapper.Map<IEnumerable<NS_tblModuleOrder>, IEnumerable<ModuleOrderDTO>>(await moduleOrderRepository.GetAllByTenantIdAsync(pTenantId));
         }
 
         public async Task SaveModuleOrderByTenantIdAsync(Guid pTenantId, IEnumerable<ModuleOrderDTO> pModuleOrder)

@@ -60,8 +60,7 @@ namespace BelleTix
 
         public async Task<List<SOMSightOfferedModuleDTO>> GetAllSOMSightOfferedModuleByTenantIdAsync(Guid pTenantId)
         {
-            var somSightOfferedModuleDTO = Mapper.Map<List<NS_TblSOMSightOfferedModule>, List<SOMSightOfferedModuleDTO>>(await somsightOfferedRepository.GetAllSOMSightOfferedModuleByTenantIdAsync(pTenantId));
-            return somSightOfferedModuleDTO;
+            return Mapper.Map<List<NS_TblSOMSightOfferedModule>, List<SOMSightOfferedModuleDTO>>(await somsightOfferedRepository.GetAllSOMSightOfferedModuleByTenantIdAsync(pTenantId));
         }
 
         public async Task InsertSOMSightOfferedModuleAsync(SOMSightOfferedModuleDTO pSOMSightOfferedModuleDTO, int pSOMSightOfferedModuleOrderMax, List<int> pSOMSightPlanId)
@@ -86,8 +85,7 @@ namespace BelleTix
 
         public IEnumerable<SOMSightOfferedModuleDTO> GetOfferedModulesByModule(int IdModule)
         {
-            var somSightOfferedModuleDTO = Mapper.Map<IEnumerable<NS_TblSOMSightOfferedModule>, IEnumerable<SOMSightOfferedModuleDTO>>(somsightOfferedRepository.GetOfferedModulesByModule(IdModule));
-            return somSightOfferedModuleDTO;
+            return Mapper.Map<IEnumerable<NS_TblSOMSightOfferedModule>, IEnumerable<SOMSightOfferedModuleDTO>>(somsightOfferedRepository.GetOfferedModulesByModule(IdModule));
         }
 
         /// <summary>

@@ -30,14 +30,12 @@ namespace BelleTix
 
         public async Task<List<SOMSightPlanModularityDTO>> GetSOMSightPlanModularityConstraintsByTenantIdAndSOMSightPlanIdAsync(Guid pTenantId, int pSOMSightPlanId)
         {
-            var somSightModeldDtoExample = Mapper.Map<IEnumerable<NS_TblSOMSightPlanModularity>, List<SOMSightPlanModularityDTO>>(await somsightPlanModularityRepository.GetSOMSightPlanModularityConstraintsByTenantIdAndSOMSightPlanIdAsync(pTenantId, pSOMSightPlanId));
-            return somSightModeldDtoExample;
+            return Mapper.Map<IEnumerable<NS_TblSOMSightPlanModularity>, List<SOMSightPlanModularityDTO>>(await somsightPlanModularityRepository.GetSOMSightPlanModularityConstraintsByTenantIdAndSOMSightPlanIdAsync(pTenantId, pSOMSightPlanId));
         }
 
         public async Task<List<SOMSightPlanModularityDTO>> GetAllSOMSightPlanModularityConstraintsByTenantIdAndSOMSightPlanIdAsync(Guid pTenantId)
         {
-            var somSightModeldDtoExample = Mapper.Map<IEnumerable<NS_TblSOMSightPlanModularity>, List<SOMSightPlanModularityDTO>>(await somsightPlanModularityRepository.GetSOMSightPlanModularitiesByTenantIdAsync(pTenantId));
-            return somSightModeldDtoExample;
+            return Mapper.Map<IEnumerable<NS_TblSOMSightPlanModularity>, List<SOMSightPlanModularityDTO>>(await somsightPlanModularityRepository.GetSOMSightPlanModularitiesByTenantIdAsync(pTenantId));
         }
 
         public IEnumerable<SOMSightPlanDefinitionDTO> GetPlansDefinition(Guid pTenantId, PaymentTimeCycle paymentCycle,

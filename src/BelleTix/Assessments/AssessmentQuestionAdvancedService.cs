@@ -155,14 +155,12 @@ namespace BelleTix
 
         private async Task<IEnumerable<NS_TblAssessmentQuestion>> GetAssessmentQuestionsAdvancedAsync(int pAssessmentTypeId)
         {
-            var _data = await assessmentQuestionRepository.GetAssessmentAdvancedQuestionsAsync(pAssessmentTypeId);
-            return _data;
+            return await assessmentQuestionRepository.GetAssessmentAdvancedQuestionsAsync(pAssessmentTypeId);
         }
 
         private async Task<IEnumerable<NS_TblRecommendation>> GetAssessmentRecommendationsAsync()
         {
-            var _data = await assessmentQuestionRepository.GetAssessmentRecommendationsAsync();
-            return _data;
+            return await assessmentQuestionRepository.GetAssessmentRecommendationsAsync();
         }
     }
 }

@@ -407,9 +407,7 @@ namespace BelleTix.Files
             {
                 DownloadFileDTO vDownloadFile = new DownloadFileDTO();
 
-                string vFilePath = "";
-
-                vFilePath = GetFilePath(pTenantId, pServerPath, TENANT_TERMSANDCONDITIONS + "_" + LanguageID);
+                string vFilePath = GetFilePath(pTenantId, pServerPath, TENANT_TERMSANDCONDITIONS + "_" + LanguageID);
 
                 vDownloadFile.FilePath = vFilePath;
                 vDownloadFile.FileName = ConfigurationManager.AppSettings["TermsAndConditionsFileName"].ToString();
@@ -426,9 +424,7 @@ namespace BelleTix.Files
             {
                 DownloadFileDTO vDownloadFile = new DownloadFileDTO();
 
-                string vFilePath = "";
-
-                vFilePath = GetFilePath(pTenantId, pServerPath, TENANT_DATAPROTECTION + "_" + LanguageID);
+                string vFilePath = GetFilePath(pTenantId, pServerPath, TENANT_DATAPROTECTION + "_" + LanguageID);
 
                 vDownloadFile.FilePath = vFilePath;
                 vDownloadFile.FileName = ConfigurationManager.AppSettings["DataProtectionPolicyFileName"].ToString();
