@@ -36,9 +36,9 @@ namespace BelleTix
 
      
         
-        public async Task updateStateCRMQueueAsync(long EmailQueueId)
+        public async Task updateStateCRMQueueAsync(long pCRMQueueId)
         {
-            await _CRMQueueRepository.updateStateCRMQueueAsync(EmailQueueId);
+            await _CRMQueueRepository.updateStateCRMQueueAsync(pCRMQueueId);
             await this.unitOfWork.CommitAsync();
 
         }

@@ -11,54 +11,54 @@ namespace BelleTix
     public class LanguageMongoService : ILanguageMongoService
     {
         #region Injects and Construct
-        private readonly ILanguageMongoRepository translatorMongoRepository;
+        private readonly ILanguageMongoRepository languageMongoRepository;
         private string dataTableLanguage = "NS_tblTranslatorLanguage";
         private string uniqueField = "CodeLanguage";
 
-        public LanguageMongoService(ILanguageMongoRepository pITranslatorMongoRepository)
+        public LanguageMongoService(ILanguageMongoRepository pLanguageMongoRepository)
         {
-            translatorMongoRepository = pITranslatorMongoRepository;
+            languageMongoRepository = pLanguageMongoRepository;
         }
         #endregion
         
         public async Task<IEnumerable<NS_tblTranslatorLanguageMongoDTO>> GetLanguagesAsync()
         {
-            return Mapper.Map<List<NS_tblTranslatorLanguageMongoDTO>, IEnumerable<NS_tblTranslatorLanguageMongoDTO>>(await translatorMongoRepository.GetRecordsAsync<NS_tblTranslatorLanguageMongoDTO>(dataTableLanguage));
+            return Mapper.Map<List<NS_tblTranslatorLanguageMongoDTO>, IEnumerable<NS_tblTranslatorLanguageMongoDTO>>(await languageMongoRepository.GetRecordsAsync<NS_tblTranslatorLanguageMongoDTO>(dataTableLanguage));
         }
 
         public async Task<bool> InsertLanguage(NS_tblTranslatorLanguageMongoDTO newtLanguages)
         {
-            return await translatorMongoRepository.InsertRecords<NS_tblTranslatorLanguageMongoDTO>(newtLanguages, dataTableLanguage, uniqueField, newtLanguages.CodeLanguage);
+            return await languageMongoRepository.InsertRecords<NS_tblTranslatorLanguageMongoDTO>(newtLanguages, dataTableLanguage, uniqueField, newtLanguages.CodeLanguage);
         }
 
         public async Task<int> GetAllNumberOfItemsAsync()
         {
-            return await translatorMongoRepository.GetAllNumberOfItemsAsync<NS_tblTranslatorLanguageMongoDTO>(dataTableLanguage);
+            return await languageMongoRepository.GetAllNumberOfItemsAsync<NS_tblTranslatorLanguageMongoDTO>(dataTableLanguage);
         }
 
         public async Task<NS_tblTranslatorLanguageMongoDTO> GetLanguagebyIdAsync(Guid Id)
         {
-            return await translatorMongoRepository.GetRecordById<NS_tblTranslatorLanguageMongoDTO>(Id, dataTableLanguage);
+            return await languageMongoRepository.GetRecordById<NS_tblTranslatorLanguageMongoDTO>(Id, dataTableLanguage);
         }
 
         public async Task<bool> UpdateLanguageAdmin(Guid Id, NS_tblTranslatorLanguageMongoNotIdDTO record)
         {
-            return await translatorMongoRepository.UpsertColletion<NS_tblTranslatorLanguageMongoNotIdDTO>(Id, dataTableLanguage, record);
+            return await languageMongoRepository.UpsertColletion<NS_tblTranslatorLanguageMongoNotIdDTO>(Id, dataTableLanguage, record);
         }
 
         public async Task<bool> DeleteLanguage(Guid Id)
         {
-            return await translatorMongoRepository.DeleteRecord<NS_tblTranslatorLanguageMongoDTO>(dataTableLanguage, Id);
+            return await languageMongoRepository.DeleteRecord<NS_tblTranslatorLanguageMongoDTO>(dataTableLanguage, Id);
         }
 
         public List<NS_tblTranslatorLanguageMongoDTO> GetLanguages()
         {
-            return translatorMongoRepository.GetRecords<NS_tblTranslatorLanguageMongoDTO>(dataTableLanguage);
+            return languageMongoRepository.GetRecords<NS_tblTranslatorLanguageMongoDTO>(dataTableLanguage);
         }
 
         public NS_tblTranslatorLanguageMongoDTO GetSingleLanguage(string code)
         {
-            return translatorMongoRepository.GetRecordByCode<NS_tblTranslatorLanguageMongoDTO>(code, dataTableLanguage);
+            return languageMongoRepository.GetRecordByCode<NS_tblTranslatorLanguageMongoDTO>(code, dataTableLanguage);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace BelleTix
         private readonly IPayPalPlanRepository payPalPlanRepository;
         private readonly IUserService userService;
         private readonly IErrorLoggerUtility errorLoggerUtility;
-        private readonly ISOMSightPlanService calbetorPlanService;
+        private readonly ISOMSightPlanService somsightPlanService;
         #endregion
 
         #region Properties
@@ -39,14 +39,14 @@ namespace BelleTix
             , IPayPalPlanRepository pPaypalPlanRepository
             , IUserService pUserService
             , IErrorLoggerUtility pErrorLoggerUtility
-            , ISOMSightPlanService pCalbetorPlanService)
+            , ISOMSightPlanService pSOMSightPlanService)
         {
             promoCodesRepository = pPromoCodesRepository;
             unitOfWork = pUnitOfWork;
             payPalPlanRepository = pPaypalPlanRepository;
             userService = pUserService;
             errorLoggerUtility = pErrorLoggerUtility;
-            calbetorPlanService = pCalbetorPlanService;
+            somsightPlanService = pSOMSightPlanService;
         }
         #endregion
 

@@ -21,20 +21,19 @@ namespace IBelleTix
 
         public async Task<IEnumerable<SOMSightOfferedModuleOrderDTO>> GetAllByTenantIdAsync(Guid pTenantId)
         {
-            var _ModuleXAssessmentConfiguration = Mapper.Map<IEnumerable<NS_TblSOMSightOfferedModuleOrder>, IEnumerable<SOMSightOfferedModuleOrderDTO>>(await moduleOrderRepository.GetAllByTenantIdAsync(pTenantId));
-            return _ModuleXAssessmentConfiguration;
+            return Mapper.Map<IEnumerable<NS_TblSOMSightOfferedModuleOrder>, IEnumerable<SOMSightOfferedModuleOrderDTO>>(await moduleOrderRepository.GetAllByTenantIdAsync(pTenantId));
         }
 
         public async Task SaveModuleOrderByTenantIdAsync(Guid pTenantId, IEnumerable<SOMSightOfferedModuleOrderDTO> pModuleOrder)
         {
-            var pSOMSight = Mapper.Map<IEnumerable<SOMSightOfferedModuleOrderDTO>, IEnumerable<NS_TblSOMSightOfferedModuleOrder>>(pModuleOrder);
-            await moduleOrderRepository.SaveSOMSightOfferedModuleOrderByTenantIdAsync(pTenantId, pSOMSight);
+            var _moduleOrder = Mapper.Map<IEnumerable<SOMSightOfferedModuleOrderDTO>, IEnumerable<NS_TblSOMSightOfferedModuleOrder>>(pModuleOrder);
+            await moduleOrderRepository.SaveSOMSightOfferedModuleOrderByTenantIdAsync(pTenantId, _moduleOrder);
         }
 
         public  async Task InsertSOMSightOfferedModuleOrderAsync(IEnumerable<SOMSightOfferedModuleOrderDTO> pSOMSightOfferedModuleOrder)
         {
-            var _SOMSight = Mapper.Map<IEnumerable<SOMSightOfferedModuleOrderDTO>, IEnumerable<NS_TblSOMSightOfferedModuleOrder>>(pSOMSightOfferedModuleOrder);
-            await moduleOrderRepository.InsertSOMSightOfferedModuleOrderAsync(_SOMSight);
+            var _moduleOrder = Mapper.Map<IEnumerable<SOMSightOfferedModuleOrderDTO>, IEnumerable<NS_TblSOMSightOfferedModuleOrder>>(pSOMSightOfferedModuleOrder);
+            await moduleOrderRepository.InsertSOMSightOfferedModuleOrderAsync(_moduleOrder);
             await unitOfWork.CommitAsync();
         }
         public async Task<int> GetOrderMaxAsync(Guid pTenantId)

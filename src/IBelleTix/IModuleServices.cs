@@ -67,6 +67,6 @@ namespace IBelleTix
     {
         Task<IEnumerable<CRMQueueDTO>> GetAllCRMQueueAsync();
         Task InsertCRMQueueAsync(CRMQueueDTO pCRMQueueDTO);
-        Task updateStateCRMQueueAsync(long EmailQueueId);
+        Task updateStateCRMQueueAsync(long pCRMQueueId);
     }
 }

@@ -90,6 +90,6 @@ namespace IBelleTix.Files
         Task<string> GetTenantModuleLogoPathAsync(Guid pTenantId, int pModuleId, string pServerPath, string pSubdomain);
         Task<string> SaveModuleImageAsync(Guid pTenantId, string pServerPath, FileDTO pFile, int pModuleId);
         Task<string> GetFileUrlRequestAsync(int pTenantId, string pServerPath, string imageName);
-        Task<string> SaveImageAsync(int pTenantId, string pServerPath, FileDTO pFile, string SaveImageAsync);
+        Task<string> SaveImageAsync(int pTenantId, string pServerPath, FileDTO pFile, string pImageName);
     }
 }

@@ -450,9 +450,9 @@ namespace BelleTix.Files
             return file;
         }
 
-        public async Task<string> SaveImageAsync(int pTenantId, string pServerPath, FileDTO pFile, string SaveImageAsync)
+        public async Task<string> SaveImageAsync(int pTenantId, string pServerPath, FileDTO pFile, string pImageName)
         {
-            return await SaveFile(pTenantId, pServerPath, pFile, SaveImageAsync, SAM360Provider.GetLocalStorageLogosFolder(IMAGES_URL));
+            return await SaveFile(pTenantId, pServerPath, pFile, pImageName, SAM360Provider.GetLocalStorageLogosFolder(IMAGES_URL));
         }
         #endregion
     }

@@ -47,12 +47,12 @@ namespace BelleTix.Paypal
 
             pModel.PaymentDefinition.First().PaypalPaymentDefinitionId = paypalPlanResponse.payment_definitions.First().id;
 
-            //3 Save Plan in CalbeTor
-            var calbetorPlan = Mapper.Map<PaypalPlanDTO, SOMSightModels.NS_TblPaypalPlan>(pModel);
-            calbetorPlan.NS_TblPaypalPaymentDefinition = null;
-            calbetorPlan.RangePriceByPlan = null;
-            calbetorPlan.NS_TblPaypalPaymentDefinition = null;
-            _payPalPlanRepository.CreatePayPalPlan(calbetorPlan);
+            //3 Save Plan in SOMSight
+            var somsightPlan = Mapper.Map<PaypalPlanDTO, SOMSightModels.NS_TblPaypalPlan>(pModel);
+            somsightPlan.NS_TblPaypalPaymentDefinition = null;
+            somsightPlan.RangePriceByPlan = null;
+            somsightPlan.NS_TblPaypalPaymentDefinition = null;
+            _payPalPlanRepository.CreatePayPalPlan(somsightPlan);
 
             unitOfWork.Commit();
 
