@@ -782,20 +782,20 @@ namespace BelleTix
 
 
 
-        public async Task<bool> CreateAssessmentQuestion(Guid _userData, NS_TblAssessmentQuestion objQuestion, List<NS_TblAssessmentQuestionOption> ListObjOptions, List<NS_TblAssessmentQuestionOption> ListObjAdvance)
+        public async Task<bool> CreateAssessmentQuestion(Guid pUserId, NS_TblAssessmentQuestion objQuestion, List<NS_TblAssessmentQuestionOption> ListObjOptions, List<NS_TblAssessmentQuestionOption> ListObjAdvance)
         {
             bool resultado = false;
             try
             {
                 var ListAdvanceQuestion = new List<NS_TblAssessmentQuestion>();
-                objQuestion.CreatedById = _userData;
+                objQuestion.CreatedById = pUserId;
                 objQuestion.CreatedDate = DateTime.UtcNow;
 
                 if (ListObjOptions != null)
                 {
                     for (int i = 0; i < ListObjOptions.Count; i++)
                     {
-                        ListObjOptions[i].CreatedById = _userData;
+                        ListObjOptions[i].CreatedById = pUserId;
                         ListObjOptions[i].CreatedDate = DateTime.UtcNow;
                     }
 
@@ -859,7 +859,7 @@ namespace BelleTix
 
         }
 
-        public async Task<bool> UpdateAssessmentQuestion(Guid _userData, NS_TblAssessmentQuestion objQuestion, List<NS_TblAssessmentQuestionOption> ListObjOptions, List<NS_TblAssessmentQuestionOption> ListObjAdvance, List<NS_TblRecommendation> ListRecomendation)
+        public async Task<bool> UpdateAssessmentQuestion(Guid pUserId, NS_TblAssessmentQuestion objQuestion, List<NS_TblAssessmentQuestionOption> ListObjOptions, List<NS_TblAssessmentQuestionOption> ListObjAdvance, List<NS_TblRecommendation> ListRecomendation)
         {
             bool resultado = false;
             try
@@ -868,7 +868,7 @@ namespace BelleTix
 
 
                 AssessmentQuestion.TranslatorAdministratorText = objQuestion.TranslatorAdministratorText;
-                AssessmentQuestion.UpdatedById = _userData;
+                AssessmentQuestion.UpdatedById = pUserId;
                 AssessmentQuestion.UpdatedDate = DateTime.Now;
                 AssessmentQuestion.Status = objQuestion.Status;
                 AssessmentQuestion.DisplayOrder = objQuestion.DisplayOrder;
@@ -892,7 +892,7 @@ namespace BelleTix
                         {
                             encontrar_opcion.AssessmentQuestionId = AssessmentQuestion.Id;
                             encontrar_opcion.Id = item.Id;
-                            encontrar_opcion.UpdatedById = _userData;
+                            encontrar_opcion.UpdatedById = pUserId;
                             encontrar_opcion.UpdatedDate = DateTime.UtcNow;
                         }
 
@@ -904,7 +904,7 @@ namespace BelleTix
                         if (item.Id == 0)
                         {
                             item.AssessmentQuestionId = AssessmentQuestion.Id;
-                            item.CreatedById = _userData;
+                            item.CreatedById = pUserId;
                             item.CreatedDate = DateTime.UtcNow;
                         }
                     }
@@ -946,19 +946,19 @@ namespace BelleTix
             return Resultado;
         }
 
-        public async Task<bool> CreateAssessmentQuestionAdvance(Guid _userData, NS_TblAssessmentQuestion objQuestion, List<NS_TblAssessmentQuestionOption> ListObjOptions, List<NS_TblRecommendation> ListRecomendation)
+        public async Task<bool> CreateAssessmentQuestionAdvance(Guid pUserId, NS_TblAssessmentQuestion objQuestion, List<NS_TblAssessmentQuestionOption> ListObjOptions, List<NS_TblRecommendation> ListRecomendation)
         {
             bool resultado = false;
             try
             {
-                objQuestion.CreatedById = _userData;
+                objQuestion.CreatedById = pUserId;
                 objQuestion.CreatedDate = DateTime.UtcNow;
 
                 for (int i = 0; i < ListObjOptions.Count; i++)
                 {
-                    ListObjOptions[i].CreatedById = _userData;
+                    ListObjOptions[i].CreatedById = pUserId;
                     ListObjOptions[i].CreatedDate = DateTime.UtcNow;
-                    ListRecomendation[i].CreatedById = _userData;
+                    ListRecomendation[i].CreatedById = pUserId;
                     ListRecomendation[i].CreatedDate = DateTime.UtcNow;
                 }
 

@@ -201,9 +201,9 @@ namespace BelleTix
             return response;
         }
 
-        public async Task SavePricesByRange(IEnumerable<SOMSightPlanPricesByRangeDTO> SavePricesByRange)
+        public async Task SavePricesByRange(IEnumerable<SOMSightPlanPricesByRangeDTO> pPricesByRange)
         {
-            foreach (var item in SavePricesByRange)
+            foreach (var item in pPricesByRange)
             {
                 var priceMontly = await _rangePriceByPlanRepository.GetRangePricePlanAsync(item.SOMSightPlanId, PaymentTimeCycle.Monthly, item.RangeId);
 

@@ -33,7 +33,7 @@ namespace BelleTix
         public async Task<IEnumerable<TranslationClassificationDTO>> GetAllClassifications(FilterTranslationClassificationDTO filterModel, int pageNumber, int pageSize)
         {
             Expression<Func<NS_TblTranslationClassification, bool>> filter = BuildPredicate(filterModel);
-            return Mapper.Map<IEnumerable<NS_TblTranslationClassification>, IEnumerable<TranslationClassificationDTO>>(await translationClassificationRepository.GetAllCountriesAsync(filter, pageNumber, pageSize));
+            return Mapper.Map<IEnumerable<NS_TblTranslationClassification>, IEnumerable<TranslationClassificationDTO>>(await translationClassificationRepository.GetAllClassificationsAsync(filter, pageNumber, pageSize));
         }
 
         public async Task<int> GetAllNumberOfItemsAsync(FilterTranslationClassificationDTO filterModel)

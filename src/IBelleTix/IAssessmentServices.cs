@@ -41,11 +41,11 @@ namespace IBelleTix
         Task<List<NS_TblAssessmentQuestion>> GetAssessmentsQuestions(int _pageNumber, int _pageSize, int pidAssessmentTypeId, NS_TblAssessmentQuestion pFilterModel);
         Task<int> GetAllNumberOfItemsAsync(int pidAssessmentTypeId, NS_TblAssessmentQuestion pFilterModel);
         Task<List<NS_TblAssessmentQuestion>> SearchAdvanceQUestion(string TextIdentifier, int AssessmentTypeId);
-        Task<bool> CreateAssessmentQuestion(Guid _userData, NS_TblAssessmentQuestion objQuestion, List<NS_TblAssessmentQuestionOption> ListObjOptions, List<NS_TblAssessmentQuestionOption> ListObjAdvance);
-        Task<bool> CreateAssessmentQuestionAdvance(Guid _userData, NS_TblAssessmentQuestion objQuestion, List<NS_TblAssessmentQuestionOption> ListObjOptions, List<NS_TblRecommendation> ListRecomendation);
+        Task<bool> CreateAssessmentQuestion(Guid pUserId, NS_TblAssessmentQuestion objQuestion, List<NS_TblAssessmentQuestionOption> ListObjOptions, List<NS_TblAssessmentQuestionOption> ListObjAdvance);
+        Task<bool> CreateAssessmentQuestionAdvance(Guid pUserId, NS_TblAssessmentQuestion objQuestion, List<NS_TblAssessmentQuestionOption> ListObjOptions, List<NS_TblRecommendation> ListRecomendation);
         Task<NS_TblAssessmentQuestion> GetAssessmentsQuestionsById(int AssessmentQuestionId);
         List<AssessmentOptionsVM> GetOption(int AssessmentQuestionId);
-        Task<bool> UpdateAssessmentQuestion(Guid _userData, NS_TblAssessmentQuestion objQuestion, List<NS_TblAssessmentQuestionOption> ListObjOptions, List<NS_TblAssessmentQuestionOption> ListObjAdvance, List<NS_TblRecommendation> ListRecomendation);
+        Task<bool> UpdateAssessmentQuestion(Guid pUserId, NS_TblAssessmentQuestion objQuestion, List<NS_TblAssessmentQuestionOption> ListObjOptions, List<NS_TblAssessmentQuestionOption> ListObjAdvance, List<NS_TblRecommendation> ListRecomendation);
         Task<bool> DeleteAssementTQuestion(int Id);
         Task<List<NS_TblAssessmentQuestionOption>> SearchAdvanceQUestionOptions(int question);
         Task<NS_TblAssessmentQuestion> GetAssessmentsQuestionsByRelatedQuestionId(int id, string MaturityLevel);

@@ -66,7 +66,7 @@ namespace IBelleTix
         Task<int> GetAllNumberOfItemsAsync(FilterCampaignDTO pFilterModel);
         Task<IEnumerable<CampaignDTO>> GetAllCampaignsByTenantIdAsync(Guid TenantId);
         Task<CampaignDTO> GetCampaignByIdAsync(int IdCampaign);
-        Task<CampaignDTO> GetCampaignByGuidAsync(Guid Guid, Guid TenantId);
+        Task<CampaignDTO> GetCampaignByGuidAsync(Guid pCampaignGuid, Guid TenantId);
         Task<CampaignDTO> GetCampaignByGuidCRMAsync(Guid pCRMCampaignId, Guid pTenantId);
         Task<int> ExistCampaignByGuid(Guid pCampaingGuid, Guid pTenantId);
         Task InsertCampaignAsync(CampaignDTO newCampaign, Guid UserId, Guid TenantId);

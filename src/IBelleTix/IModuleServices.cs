@@ -19,7 +19,7 @@ namespace IBelleTix
         IEnumerable<ModuleOrderDTO> AddAllModuleOrderByTenantId(IEnumerable<ModuleDTO> pModuleList, Guid pTenantId);
     }
 
-    /// <summary>What SubModuleConstraintService needs of a module: ModuleDefaulSubModuleService through IModuleDefaulSubModuleService.</summary>
+    /// <summary>Sets the default submodule of a module for a tenant.</summary>
     public interface IModuleService
     {
         Task UpdateDefaultSubModuleIdAsync(int pModuleId, int pDefaultSubModuleId, Guid TenantId);

@@ -22,7 +22,7 @@ namespace IBelleTix
         Task<int> GetTotalPlansByTenantAsync(FilterSOMSightPlanDTO pFilterModel);
         Task<SOMSightPlanDTO> GetSOMSightPlanById(int pId);
         Task<IEnumerable<SOMSightPlanPricesByRangeDTO>> GetPricesByRange(Guid _tenantId, int pPlanId);
-        Task SavePricesByRange(IEnumerable<SOMSightPlanPricesByRangeDTO> SavePricesByRange);
+        Task SavePricesByRange(IEnumerable<SOMSightPlanPricesByRangeDTO> pPricesByRange);
         Task<SOMSightPlanDTO> GetHighestPlanByTenant(Guid pTenantId);
     }
 

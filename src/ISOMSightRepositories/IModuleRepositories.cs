@@ -51,7 +51,7 @@ namespace ISOMSightRepositories
     public interface ITranslationClassificationRepository
     {
         Task<IEnumerable<NS_TblTranslationClassification>> GetAllActiveClassifications();
-        Task<IEnumerable<NS_TblTranslationClassification>> GetAllCountriesAsync(Expression<Func<NS_TblTranslationClassification, bool>> pFilter, int pPageNumber, int pPageSize);
+        Task<IEnumerable<NS_TblTranslationClassification>> GetAllClassificationsAsync(Expression<Func<NS_TblTranslationClassification, bool>> pFilter, int pPageNumber, int pPageSize);
         Task<int> GetAllNumberOfItemsAsync(Expression<Func<NS_TblTranslationClassification, bool>> pFilter);
         Task<NS_TblTranslationClassification> GetTranslationClassificationById(int pId);
         Task InsertTranslationClassification(NS_TblTranslationClassification pClassification);

@@ -23,7 +23,7 @@ namespace SOMSightRepositories
             return await Set.AsNoTracking().Where(x => x.IsActive).OrderBy(x => x.Classification).ToListAsync();
         }
 
-        public async Task<IEnumerable<NS_TblTranslationClassification>> GetAllCountriesAsync(Expression<Func<NS_TblTranslationClassification, bool>> pFilter, int pPageNumber, int pPageSize)
+        public async Task<IEnumerable<NS_TblTranslationClassification>> GetAllClassificationsAsync(Expression<Func<NS_TblTranslationClassification, bool>> pFilter, int pPageNumber, int pPageSize)
         {
             return await Set.AsNoTracking().Where(pFilter).OrderBy(x => x.Classification).Page(pPageNumber, pPageSize).ToListAsync();
         }

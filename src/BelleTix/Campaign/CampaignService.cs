@@ -163,9 +163,9 @@ namespace BelleTix
             return Mapper.Map<IEnumerable<NS_TblCampaign>, IEnumerable<CampaignDTO>>(await campaignRepository.GetAllCampaignsByTenantIdAsync(TenantId));
         }
 
-        public async Task<CampaignDTO> GetCampaignByGuidAsync(Guid Guid, Guid TenantId)
+        public async Task<CampaignDTO> GetCampaignByGuidAsync(Guid pCampaignGuid, Guid TenantId)
         {
-            return Mapper.Map<NS_TblCampaign, CampaignDTO>(await campaignRepository.GetCampaignByGuidAsync(Guid, TenantId));
+            return Mapper.Map<NS_TblCampaign, CampaignDTO>(await campaignRepository.GetCampaignByGuidAsync(pCampaignGuid, TenantId));
         }
 
         public async Task<CampaignDTO> GetCampaignByGuidCRMAsync(Guid pCRMCampaignId, Guid pTenantId)

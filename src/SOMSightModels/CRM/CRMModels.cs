@@ -92,7 +92,7 @@ namespace SOMSightModels.CRM
         public Guid OwnerId { get; set; }
     }
 
-    /// <summary>Option values of the lead's SOMSight status (SharedConst.CRM_SOMSIGHT_STATUS); a new lead gets 100000005.</summary>
+    /// <summary>Option values of the lead's SOMSight status (SharedConst.CRM_SOMSIGHT_STATUS); a new lead gets Registrado.</summary>
     public enum CRMSOMSightStatusCode
     {
         Registrado = 100000005,
