@@ -45,7 +45,7 @@ namespace SOMSight.Tests
             return new ModuleConstraintService(new ModuleConstraintRepository(pContext), new CountryRepository(pContext), new CampaignRepository(pContext), new UserRepository(pContext), TestDb.Plans(context), new UnitOfWork(pContext));
         }
 
-        private static List<ModuleConstraintDTO> V(params object[] pValues)
+        private static List<ModuleConstraintDTO> Values(params object[] pValues)
         {
             return pValues.Select(x => new ModuleConstraintDTO { Value = x.ToString() }).ToList();
         }
@@ -54,9 +54,9 @@ namespace SOMSight.Tests
         {
             return new EditModularitySubmitDTO
             {
-                ModuleID = pModuleId, TenantId = tenantId, NonAllowedPlanData = V(plans[0]), AllowedPlanData = V(plans[1]),
-                NonAllowedCountryData = V(), AllowedCountryData = V(countries[0]), NonAllowedCampaignData = V(campaigns[0]), AllowedCampaignData = V(),
-                NonAllowedUserData = V(), AllowedUserData = V(users[0])
+                ModuleID = pModuleId, TenantId = tenantId, NonAllowedPlanData = Values(plans[0]), AllowedPlanData = Values(plans[1]),
+                NonAllowedCountryData = Values(), AllowedCountryData = Values(countries[0]), NonAllowedCampaignData = Values(campaigns[0]), AllowedCampaignData = Values(),
+                NonAllowedUserData = Values(), AllowedUserData = Values(users[0])
             };
         }
 
@@ -80,7 +80,7 @@ namespace SOMSight.Tests
             Assert.Equal(2, (await _service.GetByModuleIdAndZoneIdAndTenantIdAsync(moduleId, (int)ModuleZoneEnum.Plan, tenantId)).Count());
 
             var _again = Submit(moduleId);
-            _again.NonAllowedPlanData = _again.AllowedCountryData = _again.NonAllowedCampaignData = _again.AllowedUserData = V();
+            _again.NonAllowedPlanData = _again.AllowedCountryData = _again.NonAllowedCampaignData = _again.AllowedUserData = Values();
             await _service.SaveModuleConstrainsAsync(_again);
             Assert.Equal(new[] { plans[1].ToString() }, (await _service.GetByModuleIDAndTenantIdAsync(moduleId, tenantId)).Select(x => x.Value));
             context.Plans.Remove(context.Plans.Find(plans[1]));
@@ -149,7 +149,7 @@ namespace SOMSight.Tests
             Assert.Equal(new[] { campaigns[1] }, (await _service.GetAvailableCampaignSubModularityByModuleIdAndTenantIdAsync(moduleId, tenantId)).Select(x => x.Id));
             Assert.Equal(new[] { users[1] }, (await _service.GetAvailableUserSubModularityByModuleIdAndTenantIdAsync(moduleId, tenantId)).Select(x => x.Id));
 
-            var _plansData = await _service.GetSubModuleDataByModuleIdAndZoneIDAndTenantIdAsync(moduleId, 1, tenantId);
+            var _plansData = await _service.GetSubModuleDataByModuleIdAndZoneIDAndTenantIdAsync(moduleId, (int)ModuleZoneEnum.Plan, tenantId);
             Assert.Equal(new[] { _sub1 + ":" + plans[0] + "=A", _sub2 + ":" }, _plansData.Select(x => x.SubModuleID + ":" + string.Join(",", x.SubModuleConstraint.Select(c => c.Value + "=" + c.Text))));
             var _texts = new List<string>();
             for (int _zone = 2; _zone <= 4; _zone++)
@@ -158,7 +158,7 @@ namespace SOMSight.Tests
             }
 
             Assert.Equal(new[] { "Land 1" + tenantId, "X", "a@example.com" }, _texts);
-            Assert.Equal(_sub2, (await _service.GetByModuleIdAndZoneIdAndTenantIdAsync(moduleId, 2, tenantId)).Single().SubModuleId);
+            Assert.Equal(_sub2, (await _service.GetByModuleIdAndZoneIdAndTenantIdAsync(moduleId, (int)ModuleZoneEnum.Country, tenantId)).Single().SubModuleId);
 
             // a failed save keeps the old constraints; those of a removed plan, campaign or user are listed without text
             using (var _other = TestDb.NewContext())
@@ -179,7 +179,7 @@ namespace SOMSight.Tests
                 Assert.Null((await _service.GetSubModuleDataByModuleIdAndZoneIDAndTenantIdAsync(moduleId, _zone, tenantId)).SelectMany(x => x.SubModuleConstraint).Single().Text);
             }
 
-            await _service.RemoveByModuleIdAndZoneIDAndTenantIdAsync(moduleId, 1, tenantId);
+            await _service.RemoveByModuleIdAndZoneIDAndTenantIdAsync(moduleId, (int)ModuleZoneEnum.Plan, tenantId);
             Assert.Equal(new[] { 2, 3, 4 }, (await _service.GetByModuleIDAndTenantIdAsync(moduleId, tenantId)).Select(x => x.ModuleZoneId).OrderBy(x => x));
             await _service.RemoveByModuleIDAndTenantIdAsync(moduleId, tenantId);
             Assert.Empty(await _service.GetByModuleIDAndTenantIdAsync(moduleId, tenantId));

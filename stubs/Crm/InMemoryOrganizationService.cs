@@ -23,7 +23,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 
         public Guid Create(Entity entity)
         {
-            Open();
+            ThrowIfDisposed();
             lock (sync)
             {
                 var id = entity.Id != Guid.Empty ? entity.Id : entity.GetAttributeValue<Guid?>(entity.LogicalName + "id") ?? Guid.NewGuid();
@@ -37,7 +37,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 
         public Entity Retrieve(string entityName, Guid id, ColumnSet columnSet)
         {
-            Open();
+            ThrowIfDisposed();
             lock (sync)
             {
                 return ToEntity(entityName, id, Find(entityName, id), columnSet);
@@ -46,7 +46,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 
         public void Update(Entity entity)
         {
-            Open();
+            ThrowIfDisposed();
             lock (sync)
             {
                 var id = entity.Id != Guid.Empty ? entity.Id : entity.GetAttributeValue<Guid>(entity.LogicalName + "id");
@@ -56,7 +56,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 
         public void Delete(string entityName, Guid id)
         {
-            Open();
+            ThrowIfDisposed();
             lock (sync)
             {
                 Find(entityName, id);
@@ -66,7 +66,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 
         public EntityCollection RetrieveMultiple(QueryBase query)
         {
-            Open();
+            ThrowIfDisposed();
             var expression = query as QueryExpression;
             if (expression == null)
             {
@@ -83,7 +83,7 @@ namespace Microsoft.Xrm.Tooling.Connector
 
         public OrganizationResponse Execute(OrganizationRequest request)
         {
-            Open();
+            ThrowIfDisposed();
             lock (sync)
             {
                 var assign = request as AssignRequest;
@@ -126,7 +126,7 @@ namespace Microsoft.Xrm.Tooling.Connector
             throw new NotSupportedException();
         }
 
-        private void Open()
+        private void ThrowIfDisposed()
         {
             if (Disposed)
             {

@@ -1,4 +1,4 @@
-// Early-bound Dynamics 365 classes (CrmSvcUtil style) for the entities the project names; the rest of SystemUser is in the generated partial files.
+// Early-bound Dynamics 365 classes: Lead, Contact and Campaign with the attributes CRMService uses, the core of SystemUser (its relationships are in the generated SystemUser*.cs partial files), and bare classes for the entities that those relationships and the other generated classes name.
 using System;
 using System.ComponentModel;
 using Microsoft.Xrm.Sdk;
