@@ -66,17 +66,17 @@ namespace BelleTix
             Guid objGuid = Guid.NewGuid();
             string base64String = Convert.ToBase64String(objGuid.ToByteArray());
             base64String = base64String.Replace("+", "").Replace("=", "");
-            string VJCode = (codeGenerator.GenerateCode("TK-", 4, 2) + base64String).ToUpper();
+            string ticketCode = (codeGenerator.GenerateCode("TK-", 4, 2) + base64String).ToUpper();
 
-            while (supportTicketRepository.ExistTicketId(VJCode))
+            while (supportTicketRepository.ExistTicketId(ticketCode))
             {
                 objGuid = Guid.NewGuid();
                 base64String = Convert.ToBase64String(objGuid.ToByteArray());
                 base64String = base64String.Replace("+", "").Replace("=", "");
-                VJCode = (codeGenerator.GenerateCode("TK-", 4, 2) + base64String).ToUpper();
+                ticketCode = (codeGenerator.GenerateCode("TK-", 4, 2) + base64String).ToUpper();
             }
 
-            return VJCode;
+            return ticketCode;
 
         }
 
